@@ -1,0 +1,34 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Enemy.Bosses.hellboss.Fireball
+{
+    public class AttackActivator : MonoBehaviour
+    {
+        /// <summary>
+        /// Spawns one bullet per trajectory, aimed from the trajectory object toward its PointTo at
+        /// the given speed in units per second.
+        /// </summary>
+        internal void Execute(Trajectory[] trajectory, GameObject bullet, int speed)
+        {
+            foreach (var trajector in trajectory)
+            {
+                var pointTo = trajector.GetComponent<Trajectory>().PointTo;
+                // The cast to Vector2 drops z, so depth differences do not slow the shot after
+                // normalization.
+                var direction = (Vector2) (pointTo.transform.position - trajector.transform.position);
+                direction.Normalize();
+                var rotation = Quaternion.LookRotation(direction, trajector.transform.position.normalized);
+                // Zeroing w and z leaves a non-unit quaternion, used only for the spawned sprite's
+                // orientation.
+                rotation.w = 0;
+                rotation.z = 0;
+
+                var fireball = Instantiate(bullet, trajector.gameObject.transform.position,
+                    rotation);
+
+                fireball.GetComponent<Rigidbody2D>().velocity =
+                    direction * speed;
+            }
+        }
+    }
+}

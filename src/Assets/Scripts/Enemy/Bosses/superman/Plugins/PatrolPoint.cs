@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Enemy.Bosses.superman.Plugins
+{
+    public class PatrolPoint : MonoBehaviour
+    {
+        public Vector2 GetPosition()
+        {
+            return transform.position;
+        }
+    }
+}

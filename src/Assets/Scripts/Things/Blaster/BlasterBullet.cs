@@ -1,0 +1,65 @@
+using Assets.Scripts.Interfaces;
+using Things.Bullets;
+using UnityEngine;
+
+namespace Assets.Scripts.Things.Blaster
+{
+    public class BlasterBullet : MonoBehaviour
+    {
+        private const int DAMAGE_TO_HERO = 5;
+
+        void Awake()
+        {
+            Destroy(gameObject, 2f);
+        }
+
+        void OnTriggerEnter2D(Collider2D obj)
+        {
+            // One hit can match several tags. Destroy is deferred, so the checks below still run.
+            if (obj.gameObject.CompareTag("Bulletproof"))
+            {
+                ActivateRikoshet();
+                Destroy(gameObject);
+            }
+
+            if (obj.gameObject.CompareTag("Destroyable"))
+            {
+                ActivateRikoshet();
+                var item = obj.gameObject.GetComponent<IHealth>();
+                // Dead targets are not hit again, but the bullet is still spent.
+                if(!item.IsDead)
+                {
+                    item.TakeDamage(DAMAGE_TO_HERO, DeathType.NotSet);
+                }
+                Destroy(gameObject);
+            }
+
+            if (obj.gameObject.tag == "Player")
+            {
+                var player = obj.gameObject.GetComponent<IHealth>();
+                player.TakeDamage(DAMAGE_TO_HERO, DeathType.NotSet);
+                Destroy(gameObject);
+            }
+            Debug.Log(obj.gameObject.name);
+        }
+        void OnBecameInvisible()
+        {
+            Destroy(gameObject);
+        }
+
+        private void ActivateRikoshet()
+        {
+            var reticka = gameObject.GetComponentInChildren<Riсoсhet>(true);
+            if (reticka)
+            {
+                reticka.gameObject.SetActive(true);
+				// The ricochet is detached so it outlives this bullet, which is destroyed in the
+				// same frame.
+				reticka.gameObject.transform.parent = null;
+				reticka.gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+                // This destroys the Riсoсhet component only, not its GameObject.
+                Destroy(reticka, 0.5f);
+            }
+        }
+    }
+}

@@ -1,0 +1,42 @@
+using System;
+using UnityEngine;
+using Assets.Scripts.Enemy.DecisionMaking;
+
+namespace Enemy.DecisionMaking
+{
+	/// <summary>
+	/// Reports danger while a trigger tagged Projectile or colliderFireball overlaps.
+	/// </summary>
+	public  class FireIndicator : MonoBehaviour, IDangerIndicator
+	{
+		public LayerMask WhatIsFloor;
+
+		bool _isInDanger;
+		public bool IsInDanger
+		{ 
+			get { return _isInDanger; } 	
+		}
+
+		public event EventHandler OnDanger;
+
+		void OnTriggerEnter2D (Collider2D obj)
+		{
+			var isInFire = obj.gameObject.CompareTag ("Projectile") || obj.gameObject.CompareTag ("colliderFireball");
+			// OnDanger fires only on the change from safe to danger.
+			if (_isInDanger != isInFire && isInFire) 
+			{ 
+				if(OnDanger != null)
+					OnDanger(this, EventArgs.Empty);
+			}
+			// Any non-fire trigger entering clears the flag even if fire still overlaps.
+			_isInDanger = isInFire;
+		}
+			
+		void OnTriggerExit2D (Collider2D obj)
+		{
+			// Leaving any tracked fire trigger keeps danger set only if it was already set.
+			var isInFire = _isInDanger && (obj.gameObject.CompareTag ("Projectile") || obj.gameObject.CompareTag ("colliderFireball"));
+			_isInDanger = isInFire;
+		}
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty state behaviour, so it keeps the base class's no-op callbacks.
+/// </summary>
+public class FiremanAttackBehaviour : StateMachineBehaviour
+{
+}
