@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using Pooling;
 public class BackAfterShot : MonoBehaviour
 {
 

@@ -12,7 +12,6 @@ public class Idle : BasePlugin
     public AudioClip AttackAudio;
     public GameObject Target;
 
-    private State _state;
     public bool IsVulnerable => false;
 
     private void StopAttack()

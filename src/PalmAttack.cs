@@ -24,7 +24,9 @@ public class PalmAttack : BasePlugin
 
     internal void PalmShot()
     {
-
+        FistShot();
+        foreach (var point in Points)
+            Instantiate(Bullet, point.transform.position, Quaternion.identity);
     }
 
     void Update()

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Pooling;
 public class ShotToBoss : MonoBehaviour {
 
     // Use this for initialization

@@ -296,6 +296,10 @@ namespace Dialogs
             {
                 return CreateGoToLevelAction((GoToLevelAction)tweenAction);
             }
+            else if (tweenAction is PlaySoundAction)
+            {
+                return CreatePlaySoundAction((PlaySoundAction)tweenAction);
+            }
             else
             {
                 throw new NotImplementedException("DotAction not implemented");

@@ -37,7 +37,7 @@ namespace Enemy
 	    public bool Camikaze;
 
         [Inject]
-	    private Assets.IDistanceMeter _distanceMeter;
+	    private Assets.Scripts.Enemy.Bosses.IDistanceMeter _distanceMeter;
 
 	    private float _timer;
 

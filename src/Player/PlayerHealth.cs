@@ -1,7 +1,5 @@
 using Assets.Scripts;
-using Assets.Scripts.Audio.Controller;
 using Assets.Scripts.Camera;
-using Assets.Scripts.Castle;
 using Assets.Scripts.Interfaces;
 using Manager;
 using Assets.Scripts.Player;

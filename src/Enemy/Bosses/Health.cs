@@ -7,7 +7,6 @@ using DG.Tweening;
 using Enemy.Bosses;
 using UnityEngine;
 using Utils;
-using Other = Assets.Scripts.StaticResources.Other;
 
 namespace Enemy.Bosses
 {

@@ -29,7 +29,7 @@ namespace Enemy.Flying
             anim.SetTrigger("Hit");
             if (BalloonDestroySound)
             {
-                Utils.Sound.PlayClipAt(BalloonDestroySound, transform.position,true);
+                global::Utils.Sound.PlayClipAt(BalloonDestroySound, transform.position,true);
             }
 
             DOTween.Sequence()
@@ -41,11 +41,11 @@ namespace Enemy.Flying
                 int randomSound = UnityEngine.Random.Range(0, attackAudioList.Length);
                 if (attackAudioList.Length > 0)
                 {
-                    Utils.Sound.PlayClipAt(attackAudioList[randomSound], transform.position, false);
+                    global::Utils.Sound.PlayClipAt(attackAudioList[randomSound], transform.position, false);
                 }
                 else
                 {
-                    Utils.Sound.PlayClipAt(attackAudio, transform.position, false);
+                    global::Utils.Sound.PlayClipAt(attackAudio, transform.position, false);
                 }
             });
 

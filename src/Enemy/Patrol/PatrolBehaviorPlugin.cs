@@ -82,7 +82,7 @@ namespace Enemy.Patrol
                     _behavior.Children.Add(goBear);
                     // AddComponent runs on every Start, so re-enabling the object must not call
                     // Start again or a second decision maker is attached.
-                    _behavior.Children.Add(new HotDogAttackBehaviour(gameObject.AddComponent<HotDogSpottedDecisionMaker>()));
+                    _behavior.Children.Add(new HotDogAttackBehaviour(gameObject.AddComponent<HotDogSpottedDecisionMaker>().Initialize(indicators)));
                     break;
             }
         }

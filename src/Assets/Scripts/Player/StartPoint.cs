@@ -1,4 +1,3 @@
-using Assets.Scripts.Castle;
 using UnityEngine;
 
 namespace Assets.Scripts.Player

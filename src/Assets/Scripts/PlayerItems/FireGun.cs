@@ -56,8 +56,8 @@ namespace Assets.Scripts.PlayerItems
                 return;
 
             Shoot(direction);
-            Utils.Sound.PlayClipAt(Clip, transform.position, true);
-            Utils.Sound.PlayClipAt(BodyClip, transform.position, true);
+            global::Utils.Sound.PlayClipAt(Clip, transform.position, true);
+            global::Utils.Sound.PlayClipAt(BodyClip, transform.position, true);
         }
 
         protected override void Shoot(int direction)

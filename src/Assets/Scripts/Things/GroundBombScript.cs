@@ -1,6 +1,5 @@
 using Enemy.Utils;
 using Player;
-using Things.GroundBomb;
 using UnityEngine;
 
 namespace Assets.Scripts.Things

@@ -71,7 +71,7 @@ namespace Enemy.Bosses.diablo
         void Update()
         {
             // Freezes the boss while a dialog controller is active.
-            if (Controller.IsActive) return;
+            if (Dialogs.Controller.IsActive) return;
 
             var inActions = _currentAction && _currentAction.InAction;
             // Random.Range(int, int) excludes its upper bound, so this is always 2 seconds.

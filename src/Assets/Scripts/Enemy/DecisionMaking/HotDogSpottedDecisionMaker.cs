@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.Scripts.Enemy.Health;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -23,14 +22,15 @@ namespace Assets.Scripts.Enemy.DecisionMaking
 		const float TIME_GOBACK = 1.6f;
 		const float EXIT_TIME = 2;
 
-		public HotDogSpottedDecisionMaker(List<IDangerIndicator> indicators)
+		public HotDogSpottedDecisionMaker Initialize(List<IDangerIndicator> indicators)
 		{
 			_indicators = indicators;
 			foreach (var item in _indicators)
 			{
-				// Indicators are only subscribed when the constructor is used.
+				// Indicators are only subscribed when Initialize is used.
 				item.OnDanger += Item_OnDanger;
 			}
+			return this;
 		}
 
 

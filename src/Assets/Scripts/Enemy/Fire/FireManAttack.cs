@@ -1,5 +1,4 @@
 using Enemy;
-using Enums;
 using Player;
 using Utils;
 using System;

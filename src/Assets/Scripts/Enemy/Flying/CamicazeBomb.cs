@@ -1,5 +1,4 @@
 using Utils;
-using Spine;
 using System.Linq;
 using UnityEngine;
 

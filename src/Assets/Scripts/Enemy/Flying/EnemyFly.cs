@@ -1,5 +1,4 @@
 using Player;
-using Spine;
 using UnityEngine;
 
 namespace Assets.Scripts.Enemy.Flying

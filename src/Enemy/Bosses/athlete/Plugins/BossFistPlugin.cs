@@ -43,7 +43,7 @@ namespace Enemy.Bosses.athlete.Plugins
 
       if (AttackAudio != null)
       {
-        Utils.Sound.PlayClipAt(AttackAudio, player.transform.position);
+        global::Utils.Sound.PlayClipAt(AttackAudio, player.transform.position);
       }
       HitPlayer();
       DropSoffits();

@@ -51,11 +51,11 @@ namespace Enemy.Bosses.diablo.Plugins
             {
                 var randomPhrase = randomPhraseAudio[Random.Range(0, randomPhraseAudio.Length)];
                 if (randomPhrase)
-                    Utils.Sound.PlayClipAt(randomPhrase, gameObject.transform.position);
+                    global::Utils.Sound.PlayClipAt(randomPhrase, gameObject.transform.position);
             }
 
             if (guitarSound)
-                Utils.Sound.PlayClipAt(guitarSound, gameObject.transform.position);
+                global::Utils.Sound.PlayClipAt(guitarSound, gameObject.transform.position);
         }
 
         public void Update()

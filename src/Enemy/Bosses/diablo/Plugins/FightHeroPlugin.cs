@@ -30,7 +30,7 @@ namespace Enemy.Bosses.diablo.Plugins
             {
                 var randomPhrase = randomPhraseAudio[UnityEngine.Random.Range(0, randomPhraseAudio.Length)];
                 if (randomPhrase)
-                    Utils.Sound.PlayClipAt(randomPhrase, gameObject.transform.position);
+                    global::Utils.Sound.PlayClipAt(randomPhrase, gameObject.transform.position);
             }
         }
 

@@ -9,7 +9,7 @@ namespace Assets.Scripts.Enemy.Bosses.athlete
     {
         GameObject player;
 
-        Player.PlayerHealth _playerHealth;
+        global::Player.PlayerHealth _playerHealth;
 
         public GameObject explosion;
         public AudioClip SoffitDropAudio;
@@ -30,7 +30,7 @@ namespace Assets.Scripts.Enemy.Bosses.athlete
             if (col.gameObject.tag == "Player")
             {
                 player = col.gameObject;
-                _playerHealth = player.GetComponent<Player.PlayerHealth>();
+                _playerHealth = player.GetComponent<global::Player.PlayerHealth>();
                 // Knocks the player down on a direct hit before the explosion is spawned.
                 _playerHealth.Falling();
                 CreateExplosion();

@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.Audio;
 using DG.Tweening;
 using UnityEngine;
 using Utils;

@@ -75,7 +75,7 @@ namespace Assets.Scripts.Enemy.Bosses.diablo.Plugins
             {
                 var randomPhrase = randomPhraseAudio[Random.Range(0, randomPhraseAudio.Length)];
                 if (randomPhrase)
-                    Utils.Sound.PlayClipAt(randomPhrase, gameObject.transform.position);
+                    global::Utils.Sound.PlayClipAt(randomPhrase, gameObject.transform.position);
             }
         }
 
@@ -158,12 +158,12 @@ namespace Assets.Scripts.Enemy.Bosses.diablo.Plugins
                     {
                         Stuck();
                         if (groundedStuckAudio)
-                            Utils.Sound.PlayClipAt(groundedStuckAudio, transform.position);
+                            global::Utils.Sound.PlayClipAt(groundedStuckAudio, transform.position);
                         return;
                     }
 
                     if (groundedAudio)
-                        Utils.Sound.PlayClipAt(groundedAudio, transform.position);
+                        global::Utils.Sound.PlayClipAt(groundedAudio, transform.position);
                     Animator.SetBool("IsGrounded", true);
                     DOTween.Sequence().SetAutoKill(true)
                         .SetDelay(0.5f)
@@ -248,7 +248,7 @@ namespace Assets.Scripts.Enemy.Bosses.diablo.Plugins
             {
                 var randomPhrase = randomPhraseWeakAudio[Random.Range(0, randomPhraseWeakAudio.Length)];
                 if (randomPhrase)
-                    Utils.Sound.PlayClipAt(randomPhrase, gameObject.transform.position);
+                    global::Utils.Sound.PlayClipAt(randomPhrase, gameObject.transform.position);
             }
             Animator.SetInteger("AttackType", 0);
             Animator.ResetTrigger("Attack");

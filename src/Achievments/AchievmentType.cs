@@ -1,0 +1,9 @@
+namespace Achievments
+{
+    public enum AchievmentType
+    {
+        FlyWithoutDead,
+        Secret2,
+        BlowUp10Cars
+    }
+}

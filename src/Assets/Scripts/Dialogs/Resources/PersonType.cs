@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Dialogs.Resources
+{
+    public enum PersonType
+    {
+        Person1,
+        Person2
+    }
+}

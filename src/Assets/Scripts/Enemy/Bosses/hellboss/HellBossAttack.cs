@@ -1,0 +1,12 @@
+namespace Assets.Scripts.Enemy.Bosses.hellboss
+{
+    public enum HellBossAttack
+    {
+        CallMinions,
+        Palm,
+        Fist,
+        Idle,
+        FireAttack,
+        Weakpoint
+    }
+}

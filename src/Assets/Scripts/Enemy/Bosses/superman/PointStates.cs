@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Enemy.Bosses.superman
+{
+    public enum PointStates
+    {
+        Watching,
+        Sleep,
+        Danger
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Enemy.DecisionMaking
+{
+    public enum HotDogBehaviourState
+    {
+        Idle,
+        Prepare,
+        Attack,
+        GoBack
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Enemy.DecisionMaking
+{
+    public enum PatrolSpottedStates
+    {
+        Patrol,
+        Spotted,
+        Stop,
+        StopAndChangeDirection
+    }
+}

@@ -1,0 +1,10 @@
+namespace Assets.Scripts.Enemy.DecisionMaking
+{
+    public enum SpottedStates
+    {
+        Stop,
+        MovingTo,
+        MovingOut,
+        Fighting
+    }
+}

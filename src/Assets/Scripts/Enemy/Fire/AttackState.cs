@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Enemy.Fire
+{
+    public enum AttackState
+    {
+        Attack,
+        Chasing
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Enemy.Interfaces
+{
+    // Marks an enemy's attack component.
+    public interface IEnemyAttack
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Enemy.Moving.Step
+{
+    public enum StepStates
+    {
+        Stepping,
+        Staying
+    }
+}

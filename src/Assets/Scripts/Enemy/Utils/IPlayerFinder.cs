@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Assets.Scripts.Enemy.Utils
+{
+    public interface IPlayerFinder
+    {
+        GameObject GetPlayer();
+    }
+}

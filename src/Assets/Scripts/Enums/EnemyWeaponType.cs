@@ -1,0 +1,8 @@
+namespace Assets.Scripts.Enums
+{
+    // The guns that ShootFabric can build for an enemy.
+    public enum EnemyWeaponType
+    {
+        PandaFireball
+    }
+}

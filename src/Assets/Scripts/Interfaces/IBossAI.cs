@@ -1,0 +1,11 @@
+namespace Assets.Scripts.Interfaces
+{
+    public interface IBossAI
+    {
+        string BossName { get; }
+
+        bool IsVulnerable { get; }
+
+        void SetDefaultAnimatorValue();
+    }
+}

@@ -1,0 +1,7 @@
+namespace Assets.Scripts.Interfaces
+{
+    public interface IHealthAdding
+    {
+        void AddHealth(int health);
+    }
+}

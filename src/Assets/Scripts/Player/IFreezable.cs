@@ -1,0 +1,9 @@
+namespace Assets.Scripts.Player
+{
+    public interface IFreezable
+    {
+        void Freeze();
+
+        void UnFreeze();
+    }
+}

@@ -1,0 +1,8 @@
+namespace Assets.Scripts.PlayerItems
+{
+    public enum ShootState
+    {
+        Paused,
+        Shooting
+    }
+}

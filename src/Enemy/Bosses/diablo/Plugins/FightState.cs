@@ -1,0 +1,9 @@
+namespace Enemy.Bosses.diablo.Plugins
+{
+    public enum FightState
+    {
+        FindHero,
+        Fight,
+        AxIsStuck
+    }
+}

@@ -1,0 +1,10 @@
+namespace Enemy.Bosses.panda.Plugins
+{
+    public enum PandaAttack
+    {
+        Fireball,
+        Rocket,
+        Shooting,
+        Stepping
+    }
+}

@@ -1,0 +1,12 @@
+namespace Enemy.Bosses.superman.Plugins
+{
+    public enum KamikazeStates
+    {
+        Prepare,
+        FindHero,
+        ReadyToFall,
+        Falling,
+        GoOutStart,
+        GoOut
+    }
+}

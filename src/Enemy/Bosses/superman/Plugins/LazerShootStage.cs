@@ -1,0 +1,12 @@
+namespace Enemy.Bosses.superman.Plugins
+{
+    public enum LazerShootStage
+    {
+        FindThePlace,
+        StayAndShoot,
+        ShootProcess,
+        AnimationStop,
+        AnimationShootProcess,
+        AnimationShootStop
+    }
+}

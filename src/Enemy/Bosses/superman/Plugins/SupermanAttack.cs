@@ -1,0 +1,10 @@
+namespace Enemy.Bosses.superman.Plugins
+{
+    public enum SupermanAttack
+    {
+        JustGo,
+        Lazer,
+        Kamikaze,
+        StayAndShoot
+    }
+}

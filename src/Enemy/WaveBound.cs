@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Enemy
+{
+    // Marks the two respawn points that bound a wave's area.
+    public class WaveBound : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,5 @@
+public enum ExplosiveTypes
+{
+    Molotov,
+    Grenade
+}

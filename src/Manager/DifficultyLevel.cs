@@ -1,0 +1,9 @@
+namespace Manager
+{
+    public enum DifficultyLevel
+    {
+        Easy,
+        Normal,
+        Hard
+    }
+}

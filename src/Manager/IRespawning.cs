@@ -1,0 +1,7 @@
+namespace Manager
+{
+    public interface IRespawning
+    {
+        void Respawn();
+    }
+}

@@ -1,0 +1,44 @@
+// Stand-in for UnityEngine's AudioSource (plain engine stand-in): plays nothing; isPlaying holds from Play (or the
+// scheduled start of PlayDelayed) until the clip's length has passed in unscaled time, or until Stop; a loop holds on.
+using System;
+
+namespace UnityEngine
+{
+    public sealed class AudioSource : Behaviour
+    {
+        public AudioClip clip { get; set; }
+        public bool mute { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool loop { get; set; }
+        public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
+
+        bool _playing;
+        double _end, _oneShotEnd;
+
+        static double Now => Time.unscaledD + 1e-6;
+
+        public bool isPlaying => (_playing && (loop || Now < _end)) || Now < _oneShotEnd;
+
+        public void Play() => PlayDelayed(0f);
+
+        public void PlayDelayed(float delay)
+        {
+            _playing = clip != null;
+            _end = Time.unscaledD + delay + (clip != null ? clip.length : 0f);
+        }
+
+        public void PlayOneShot(AudioClip clip) => _oneShotEnd = Math.Max(_oneShotEnd, Time.unscaledD + clip.length);
+
+        public void Stop() { _playing = false; _oneShotEnd = 0d; }
+
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
+        {
+            var go = new GameObject("One shot audio");
+            go.transform.position = position;
+            var source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.Play();
+            Destroy(go, clip.length);
+        }
+    }
+}

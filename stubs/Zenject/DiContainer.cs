@@ -1,0 +1,155 @@
+// Stand-in for Zenject's DiContainer and its binding chain (working injection): Bind/To/From*/As*, Inject, Resolve.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+namespace Zenject
+{
+    public class DiContainer
+    {
+        const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        readonly List<BindInfo> _bindings = new List<BindInfo>();
+        readonly Dictionary<object, object> _cache = new Dictionary<object, object>();
+
+        public BindInfo Bind<T>() => Bind(typeof(T));
+
+        public BindInfo Bind(params Type[] contracts)
+        {
+            var info = new BindInfo(contracts);
+            _bindings.Add(info);
+            return info;
+        }
+
+        public BindInfo BindInterfacesTo<T>() => Bind(typeof(T).GetInterfaces()).To<T>();
+
+        public BindInfo BindInterfacesAndSelfTo<T>() => Bind(typeof(T).GetInterfaces().Append(typeof(T)).ToArray()).To<T>();
+
+        public T Resolve<T>() => (T)Resolve(typeof(T), null);
+
+        public object Resolve(Type type) => Resolve(type, null);
+
+        public List<T> ResolveAll<T>() => _bindings.Where(b => b.Contracts.Contains(typeof(T))).Select(b => (T)Get(b, typeof(T), null)).ToList();
+
+        public void Inject(object target)
+        {
+            var types = new List<Type>();
+            for (var t = target.GetType(); t != null; t = t.BaseType) types.Insert(0, t);
+            foreach (var t in types)
+            {
+                foreach (var f in t.GetFields(Members).Where(f => f.IsDefined(typeof(InjectAttribute))))
+                    f.SetValue(target, Resolve(f.FieldType, target));
+                foreach (var p in t.GetProperties(Members).Where(p => p.IsDefined(typeof(InjectAttribute))))
+                    p.SetValue(target, Resolve(p.PropertyType, target));
+            }
+            foreach (var m in types.SelectMany(t => t.GetMethods(Members)).Where(m => m.IsDefined(typeof(InjectAttribute))))
+                m.Invoke(target, m.GetParameters().Select(p => Resolve(p.ParameterType, target)).ToArray());
+        }
+
+        internal void ResolveNonLazy()
+        {
+            foreach (var b in _bindings.Where(b => b.IsNonLazy)) Get(b, b.Contracts[0], null);
+        }
+
+        object Resolve(Type type, object target)
+        {
+            var found = _bindings.Where(b => b.Contracts.Contains(type)).ToList();
+            if (found.Count == 0 && type.IsGenericType)
+                found = _bindings.Where(b => b.Contracts.Contains(type.GetGenericTypeDefinition())).ToList();
+            if (found.Count != 1)
+                throw new ZenjectException((found.Count == 0 ? "Unable to resolve '" : "Found multiple matches for '") + type +
+                                           "'" + (target == null ? "" : " while injecting " + target.GetType()));
+            return Get(found[0], type, target);
+        }
+
+        object Get(BindInfo b, Type requested, object target)
+        {
+            var concrete = b.Concrete ?? requested;
+            if (concrete.IsGenericTypeDefinition) concrete = concrete.MakeGenericType(requested.GetGenericArguments());
+            if (b.Scope == BindInfo.Lifetime.Transient) return Create(b, concrete, target);
+            object key = b.Scope == BindInfo.Lifetime.Single ? concrete : (b, concrete);
+            if (!_cache.TryGetValue(key, out var value)) _cache[key] = value = Create(b, concrete, target);
+            return value;
+        }
+
+        object Create(BindInfo b, Type concrete, object target)
+        {
+            if (b.Provider != null)
+                return b.Provider(concrete, target) ?? throw new ZenjectException("Unable to find a '" + concrete + "' for " + target?.GetType());
+            if (typeof(Component).IsAssignableFrom(concrete))
+                throw new ZenjectException("Cannot create component '" + concrete + "' with new");
+            var ctors = concrete.GetConstructors(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var ctor = ctors.FirstOrDefault(c => c.IsDefined(typeof(InjectAttribute))) ??
+                       ctors.Where(c => c.IsPublic).OrderBy(c => c.GetParameters().Length).FirstOrDefault() ??
+                       throw new ZenjectException("No public constructor on '" + concrete + "'");
+            var obj = ctor.Invoke(ctor.GetParameters().Select(p => Resolve(p.ParameterType, null)).ToArray());
+            Inject(obj);
+            return obj;
+        }
+    }
+
+    public class BindInfo
+    {
+        internal enum Lifetime { Transient, Single, Cached }
+
+        internal readonly Type[] Contracts;
+        internal Type Concrete;
+        internal Func<Type, object, object> Provider;
+        internal Lifetime Scope;
+        internal bool IsNonLazy;
+
+        internal BindInfo(Type[] contracts)
+        {
+            Contracts = contracts;
+        }
+
+        public BindInfo To<T>() => To(typeof(T));
+
+        public BindInfo To(Type concrete)
+        {
+            Concrete = concrete;
+            return this;
+        }
+
+        public BindInfo ToSelf() => this;
+
+        public BindInfo FromNew() => this;
+
+        public BindInfo FromInstance(object instance)
+        {
+            Provider = (type, target) => instance;
+            return this;
+        }
+
+        public BindInfo FromComponentInHierarchy()
+        {
+            Provider = (type, target) => UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(type.IsInstanceOfType);
+            return this;
+        }
+
+        public BindInfo FromComponentSibling()
+        {
+            Provider = (type, target) => (target as Component)?.GetComponent(type);
+            return this;
+        }
+
+        public BindInfo AsSingle() => As(Lifetime.Single);
+
+        public BindInfo AsTransient() => As(Lifetime.Transient);
+
+        public BindInfo AsCached() => As(Lifetime.Cached);
+
+        public BindInfo NonLazy()
+        {
+            IsNonLazy = true;
+            return this;
+        }
+
+        BindInfo As(Lifetime scope)
+        {
+            Scope = scope;
+            return this;
+        }
+    }
+}

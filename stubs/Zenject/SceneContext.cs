@@ -1,0 +1,41 @@
+// Stand-in for Zenject's MonoInstaller and SceneContext (working injection): installs, injects the scene, ticks ITickables.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Zenject
+{
+    public abstract class MonoInstaller : MonoBehaviour
+    {
+        [Inject] protected DiContainer Container;
+
+        public abstract void InstallBindings();
+    }
+
+    public class SceneContext : MonoBehaviour
+    {
+        public List<MonoInstaller> Installers = new List<MonoInstaller>();
+        List<ITickable> _tickables = new List<ITickable>();
+
+        public DiContainer Container { get; private set; }
+
+        void Awake()
+        {
+            Container = new DiContainer();
+            Container.Bind<DiContainer>().FromInstance(Container);
+            foreach (var installer in Installers)
+            {
+                Container.Inject(installer);
+                installer.InstallBindings();
+            }
+            Container.ResolveNonLazy();
+            foreach (var behaviour in FindObjectsOfType<MonoBehaviour>())
+                if (!(behaviour is MonoInstaller)) Container.Inject(behaviour);
+            _tickables = Container.ResolveAll<ITickable>();
+        }
+
+        void Update()
+        {
+            foreach (var tickable in _tickables) tickable.Tick();
+        }
+    }
+}
