@@ -11,13 +11,12 @@ namespace UnityEngine
         // Settable in the stand-in (a host points saves at its own folder); default a temp folder.
         public static string persistentDataPath
         {
-            get => dataPath ??= Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "unity-standin-data")).FullName;
+            get => dataPath ??= Path.Combine(Path.GetTempPath(), "unity-standin-" + Environment.ProcessId);
             set { dataPath = value; PlayerPrefs.Unload(); }
         }
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static bool isPlaying => true;
         public static void Quit() { foreach (var mb in Engine.live.ToArray()) if (!mb.destroyed) Engine.Send(mb, "OnApplicationQuit"); }
-        internal static void Reset() { }
     }
 
     public class AsyncOperation : YieldInstruction
@@ -33,7 +32,7 @@ namespace UnityEngine
         public static void Register(string path, Object asset) => assets[path] = asset;
         public static Object Load(string path) => assets.TryGetValue(path, out var a) && a ? a : null;
         public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        public static Object Load(string path, Type systemTypeInstance)
+        static Object Load(string path, Type systemTypeInstance)
         {
             var a = Load(path);
             if (systemTypeInstance.IsInstanceOfType(a)) return a;

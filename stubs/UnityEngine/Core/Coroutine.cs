@@ -40,7 +40,7 @@ namespace UnityEngine
         internal bool Ready(Engine.Phase phase) => wait switch
         {
             Wait.Frame => phase == Engine.Phase.Update && Time.frameCount >= frame,
-            Wait.Seconds => phase == Engine.Phase.Update && Time.time >= until,
+            Wait.Seconds => phase == Engine.Phase.Update && Time.frameCount >= frame && Time.Due(until),
             Wait.EndOfFrame => phase == Engine.Phase.EndOfFrame && Time.frameCount >= frame,
             Wait.Routine => phase == Engine.Phase.Update && other.done,
             Wait.Async => phase == Engine.Phase.Update && op.isDone,
@@ -66,7 +66,7 @@ namespace UnityEngine
                 {
                     case IEnumerator nested: stack.Push(nested); continue;
                     case Coroutine co: if (co.done) continue; wait = Wait.Routine; other = co; return;
-                    case WaitForSeconds w: wait = Wait.Seconds; until = Time.time + w.seconds; return;
+                    case WaitForSeconds w: wait = Wait.Seconds; until = Time.timeD + w.seconds; frame = Time.frameCount + 1; return;
                     case WaitForEndOfFrame _: wait = Wait.EndOfFrame; frame = Engine.phase == Engine.Phase.EndOfFrame || !Engine.inFrame ? Time.frameCount + 1 : Time.frameCount; return;
                     case AsyncOperation a: if (a.isDone) continue; wait = Wait.Async; op = a; return;
                     default: wait = Wait.Frame; frame = Time.frameCount + 1; return;

@@ -69,7 +69,6 @@ namespace UnityEngine
             Input.Reset();
             Resources.Reset();
             SceneManager.Reset();
-            Application.Reset();
             Resetting?.Invoke();
         }
 
@@ -187,15 +186,14 @@ namespace UnityEngine
         {
             for (var guard = 0; guard < 100 && destroyQueue.Count > 0; guard++)
             {
-                var now = Time.timeD + 1e-9;
-                var due = destroyQueue.Where(d => d.at <= now).ToList();
+                var due = destroyQueue.Where(d => Time.Due(d.at)).ToList();
                 if (due.Count == 0) break;
-                destroyQueue.RemoveAll(d => d.at <= now);
-                foreach (var d in due) if (Object.Alive(d.o)) DestroyNow(d.o, false);
+                destroyQueue.RemoveAll(d => Time.Due(d.at));
+                foreach (var d in due) if (Object.Alive(d.o)) DestroyNow(d.o);
             }
         }
 
-        internal static void DestroyNow(Object o, bool immediate)
+        internal static void DestroyNow(Object o)
         {
             if (o is GameObject g)
             {
@@ -269,8 +267,7 @@ namespace UnityEngine
 
         internal static void RunInvokes()
         {
-            var now = Time.timeD + 1e-9;
-            foreach (var inv in invokes.Where(i => i.due <= now).OrderBy(i => i.due).ToArray())
+            foreach (var inv in invokes.Where(i => Time.Due(i.due)).OrderBy(i => i.due).ToArray())
             {
                 if (!invokes.Contains(inv)) continue;
                 if (inv.mb.destroyed) { invokes.Remove(inv); continue; }

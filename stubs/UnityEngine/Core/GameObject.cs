@@ -71,9 +71,7 @@ namespace UnityEngine
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
         public Component GetComponent(Type type) { Check(); foreach (var c in comps) if (type.IsInstanceOfType(c)) return c; return null; }
         public T[] GetComponents<T>() => comps.OfType<T>().ToArray();
-        public Component[] GetComponents(Type type) => comps.Where(type.IsInstanceOfType).ToArray();
-        public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)GetComponentInChildren(typeof(T), includeInactive);
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => ChildComps(type, includeInactive).FirstOrDefault();
+        public T GetComponentInChildren<T>(bool includeInactive = false) => (T)(object)ChildComps(typeof(T), includeInactive).FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => ChildComps(typeof(T), includeInactive).Cast<T>().ToArray();
         public T GetComponentInParent<T>(bool includeInactive = false) => (T)(object)ParentComps(typeof(T), includeInactive).FirstOrDefault();
 

@@ -78,7 +78,8 @@ namespace UnityEngine
         static readonly HashSet<string> engineAssemblies = new HashSet<string> { "UnityEngine", "DOTween", "Zenject", "InControl", "ProCamera2D", "Spine", "I2Loc", "_2dxFX" };
         const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        static bool IsEngine(Type t) => engineAssemblies.Contains(t.Assembly.GetName().Name);
+        static readonly Dictionary<Assembly, bool> engineCache = new Dictionary<Assembly, bool>();
+        static bool IsEngine(Type t) => engineCache.TryGetValue(t.Assembly, out var e) ? e : engineCache[t.Assembly] = engineAssemblies.Contains(t.Assembly.GetName().Name);
 
         internal static void CopyFields(object src, object dst, Dictionary<object, object> map)
         {
@@ -133,8 +134,7 @@ namespace UnityEngine
             }
             if (t.IsValueType ? !IsEngine(t) && t.IsSerializable : t.IsSerializable && !t.IsAbstract)
             {
-                var n = t.IsValueType ? v : Engine.Create(t);
-                if (t.IsValueType) n = System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(v);
+                var n = t.IsValueType ? System.Runtime.CompilerServices.RuntimeHelpers.GetObjectValue(v) : Engine.Create(t);
                 map[v] = n;
                 CopyFields(v, n, map);
                 return n;

@@ -37,12 +37,6 @@ namespace UnityEngine
             if (obj is Transform) { Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead."); return; }
             Engine.QueueDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj)
-        {
-            if (!Alive(obj)) return;
-            if (obj is Transform) { Debug.LogError("Destroying the transform component is not permitted. Destroy the GameObject instead."); return; }
-            Engine.DestroyNow(obj, true);
-        }
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target as GameObject ?? (target as Component)?.gameObject;
@@ -52,10 +46,8 @@ namespace UnityEngine
             else root.dontDestroy = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
-        public static Object FindObjectOfType(Type type) => Engine.FindObjects(type, false).FirstOrDefault();
-        public static Object[] FindObjectsOfType(Type type) => Engine.FindObjects(type, false).ToArray();
+        public static T FindObjectOfType<T>() where T : Object => (T)Engine.FindObjects(typeof(T), false).FirstOrDefault();
+        public static T[] FindObjectsOfType<T>() where T : Object => Engine.FindObjects(typeof(T), false).Cast<T>().ToArray();
     }
     public class MissingReferenceException : Exception { public MissingReferenceException(string message) : base(message) { } }
 }

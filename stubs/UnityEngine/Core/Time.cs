@@ -22,6 +22,7 @@ namespace UnityEngine
             timeD += delta;
             unscaledD += frameDelta;
         }
+        internal static bool Due(double at) => at <= timeD + 1e-5;
         internal static void LevelLoaded() => levelLoadD = timeD;
         internal static void Reset()
         {

@@ -62,7 +62,7 @@ namespace UnityEngine.SceneManagement
         static void Load(int index)
         {
             foreach (var go in Engine.all.ToArray())
-                if (!go.destroyed && go.tr.parentTr == null && !go.prefab && !go.dontDestroy) Engine.DestroyNow(go, false);
+                if (!go.destroyed && go.tr.parentTr == null && !go.prefab && !go.dontDestroy) Engine.DestroyNow(go);
             active = index;
             Time.LevelLoaded();
             if (builders.TryGetValue(Names[index], out var build)) build();
