@@ -275,10 +275,8 @@ namespace Player
             this.animator.SetInteger("AimType", 0);
             this.animator.SetTrigger("FallDown");
 			// All Transitions subscribers freeze for 0.3 seconds to play the fall animation.
+			Transitions.Self.Freeze();
 			DOTween.Sequence().SetAutoKill(true)
-				.OnPlay(
-					Transitions.Self.Freeze
-				)
 				.SetDelay(0.3f)
 				.OnComplete(
 					Transitions.Self.UnFreeze

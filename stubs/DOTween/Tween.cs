@@ -93,7 +93,8 @@ namespace DG.Tweening
                 case Ease.InQuad: return p * p;
                 case Ease.OutQuad: return -p * (p - 2f);
                 case Ease.Flash:
-                    // Triangle wave: `overshoot` flashes between start (0) and end (1) over the duration.
+                    // Triangle wave: `overshoot` flashes (1 by default for Flash, as documented) between start (0) and end (1):
+                    // an odd count ends on the end value, an even one on the start value.
                     float x = p * overshoot;
                     int k = (int)Math.Floor(x);
                     float f = x - k;

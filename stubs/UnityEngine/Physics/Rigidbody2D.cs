@@ -11,6 +11,7 @@ namespace UnityEngine
         public Vector2 velocity { get; set; }
         public float angularVelocity { get; set; }
         public float gravityScale { get; set; } = 1f;
+        public float mass { get; set; } = 1f;
         public RigidbodyType2D bodyType { get; set; }
         public RigidbodyConstraints2D constraints { get; set; }
         Vector2 _force;
@@ -30,16 +31,15 @@ namespace UnityEngine
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
             if (bodyType != RigidbodyType2D.Dynamic) return;
-            if (mode == ForceMode2D.Impulse) velocity += force; else _force += force;
+            if (mode == ForceMode2D.Impulse) velocity += force / mass; else _force += force;
         }
 
         internal bool Dynamic => bodyType == RigidbodyType2D.Dynamic;
 
-        // Mass is 1 (Unity's default); src never changes it.
         internal void Step(float dt, List<Physics2D.Entry> cols)
         {
             var v = velocity;
-            if (Dynamic) v += (Physics2D.gravity * gravityScale + _force) * dt;
+            if (Dynamic) v += (Physics2D.gravity * gravityScale + _force / mass) * dt;
             _force = Vector2.zero;
             if (((int)constraints & 1) != 0) v.x = 0;
             if (((int)constraints & 2) != 0) v.y = 0;

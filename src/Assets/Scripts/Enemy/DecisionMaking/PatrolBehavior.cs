@@ -59,8 +59,8 @@ namespace Assets.Scripts.Enemy.DecisionMaking
 				if (state == PatrolSpottedStates.Spotted)
 				{
 					
-					// Exactly one child must be named "Spotted"; none or several throws.
-					return Children.Single(c => c.Name == "Spotted");
+					// A Patrol-type enemy has no "Spotted" child and keeps patrolling; several throw.
+					return Children.SingleOrDefault(c => c.Name == "Spotted") ?? this;
 				}
 			}
 			return this;

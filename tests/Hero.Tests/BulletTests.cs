@@ -1,0 +1,68 @@
+using Assets.Scripts.PlayerItems;
+using Enemy;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Hero
+{
+    public class BulletTests : EngineTest
+    {
+        [Theory]
+        [InlineData("Enemy", 80)]
+        [InlineData("Destroyable", 80)]
+        [InlineData("Bulletproof", 100)]
+        [InlineData("Untagged", 100)]
+        public void P3_bullet_damages_enemies_and_destroyables_ricochets_off_walls_and_dies_off_screen(string tag, int left)
+        {
+            Level.Build();
+            var target = Level.Target(tag, new Vector3(10, 2)).Get<EnemyHealth>();
+            Press(KeyCode.Z);
+            EngineLoop.RunFor(0.3f);
+            Assert.Equal(left, target.currentHealth);
+            Assert.Equal(tag == "Untagged" ? 1 : 0, Object.FindObjectsOfType<global::Shoot>().Length);
+            EngineLoop.RunFor(1);
+            Assert.Empty(Object.FindObjectsOfType<global::Shoot>());
+        }
+
+        [Fact]
+        public void P3_a_piercing_bullet_carries_the_damage_left_after_a_kill()
+        {
+            Level.Build();
+            Level.Weapon<Assets.Scripts.PlayerItems.HandGun>().Bullet.Get<global::Shoot>().DestroyOnHit = false;
+            var first = Level.Target("Enemy", new Vector3(8, 2), 15).Get<EnemyHealth>();
+            var second = Level.Target("Enemy", new Vector3(14, 2)).Get<EnemyHealth>();
+            Press(KeyCode.Z);
+            EngineLoop.RunFor(0.5f);
+            Assert.True(first.IsDead);
+            Assert.Equal(95, second.currentHealth);
+        }
+
+        [Fact]
+        public void P3_a_punch_pushes_and_vanishes_near_the_hero_and_a_hypnoshit_ray_turns_an_enemy_to_dung()
+        {
+            Level.Build(false, typeof(Fist), typeof(Hypnoshit));
+            Level.Weapon<Fist>().Bullet = Level.BulletPrefab(typeof(ShootFist));
+            var ray = Level.Weapon<Hypnoshit>().Bullet = Level.BulletPrefab(typeof(HypnoshitShoot));
+            ray.GetComponent<HypnoshitShoot>().ShitDeath = EngineLoop.MakePrefab(new GameObject("Dung"));
+            var enemy = Level.Target("Enemy", new Vector3(5, 2));
+            var body = enemy.Get<Rigidbody2D>();
+            body.isKinematic = false;
+            body.gravityScale = 0;
+            Press(KeyCode.Z);
+            EngineLoop.RunFor(0.1f);
+            Assert.Equal(80, enemy.Get<EnemyHealth>().currentHealth);
+            Assert.Equal(10, body.velocity.x, 1);
+            Object.Destroy(enemy);
+            EngineLoop.RunFor(0.1f);
+            Assert.Null(Object.FindObjectOfType<ShootFist>());
+
+            enemy = Level.Target("Enemy", new Vector3(10, 2));
+            Level.Items.Add(PlayerItems.WeaponType.Hypnoshit, 5);
+            EngineLoop.RunFor(0.4f);
+            Press(KeyCode.Z);
+            EngineLoop.RunFor(0.3f);
+            Assert.True(enemy == null);
+            Assert.NotNull(GameObject.Find("Dung(Clone)"));
+        }
+    }
+}

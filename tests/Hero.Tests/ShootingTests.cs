@@ -1,0 +1,43 @@
+using System;
+using Assets.Scripts.PlayerItems;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Hero
+{
+    public class ShootingTests : EngineTest
+    {
+        [Theory]
+        [InlineData(typeof(HandGun), 3.2f, 3.9f, 1)]
+        [InlineData(typeof(Fist), 3.1f, 3f, 1)]
+        [InlineData(typeof(Blaster), 3.2f, 3.3f, 1)]
+        [InlineData(typeof(Hypnoshit), 3.2f, 3.9f, 1)]
+        [InlineData(typeof(Bazooka), 5.5f, 4f, 1)]
+        [InlineData(typeof(ShootGun), 4f, 3.5f, 1)]
+        [InlineData(typeof(Submachinegun), 4f, 3.2f, 3)]
+        [InlineData(typeof(FlyAK), 4f, 3.1f, 3)]
+        public void P2_fire_key_shoots_the_current_weapon_at_its_offset_and_rate(Type weapon, float x, float y, int shots)
+        {
+            Level.Build(false, weapon);
+            Input.SetKey(KeyCode.Z, true);
+            EngineLoop.Frame();
+            var bullet = UnityEngine.Object.FindObjectOfType<global::Shoot>().transform.position;
+            Assert.Equal(x, bullet.x, 3);
+            Assert.Equal(y, bullet.y, 3);
+            EngineLoop.Frames(14);
+            Assert.Equal(shots, UnityEngine.Object.FindObjectsOfType<global::Shoot>().Length);
+        }
+
+        [Fact]
+        public void P2_no_shot_while_the_game_is_paused()
+        {
+            Level.Build();
+            Press(KeyCode.Escape);
+            Press(KeyCode.Z, 10);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<global::Shoot>());
+            Press(KeyCode.Escape);
+            Press(KeyCode.Z);
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<global::Shoot>());
+        }
+    }
+}
