@@ -37,19 +37,20 @@ namespace Game.Tests.Enemies
         public void E9_flier_follows_the_hero_drops_its_bomb_once_above_him_and_flies_away()
         {
             GroundedHero();
-            var e = Flier(-10, 13, typeof(EnemyFly), typeof(FlyingAttack));
-            e.GetComponent<FlyingAttack>().bomb = Prefab("Fish");
-            e.SetActive(true);
-            var hit = Flier(10, 13, typeof(EnemyFly), typeof(FlyingAttack));
-            hit.SetActive(true);
+            var fish = Prefab("Fish");
+            var (e, hit) = (Flier(-10, 13, typeof(EnemyFly), typeof(FlyingAttack)), Flier(10, 13, typeof(EnemyFly), typeof(FlyingAttack)));
+            foreach (var f in new[] { e, hit })
+            {
+                f.GetComponent<FlyingAttack>().bomb = fish;
+                f.SetActive(true);
+            }
             EngineLoop.Frame();
             hit.GetComponent<EnemyHealth>().TakeDamage(10);
             EngineLoop.RunFor(0.5f);
             Assert.Equal(13, e.transform.position.y, 1);
             Assert.Equal(0, Count("Fish"));
             EngineLoop.RunFor(1.5f);
-            var fish = Object.FindObjectsOfType<Transform>().Single(t => t.name == "Fish(Clone)");
-            Assert.Equal(13 - 3.7f, fish.position.y, 1);
+            Assert.Equal(13 - 3.7f, Object.FindObjectsOfType<Transform>().Single(t => t.name == "Fish(Clone)").position.y, 1);
             Assert.True(Anim(e).GetBool("NoBomb"));
             EngineLoop.RunFor(5);
             Assert.True(e == null && hit == null);

@@ -124,7 +124,7 @@ namespace Game.Tests.Enemies
                 EngineLoop.RunFor(3);
             }
         }
-    
+
         [Fact]
         public void E12_a_chained_point_waits_until_the_previous_one_is_done_and_its_enemies_are_dead()
         {

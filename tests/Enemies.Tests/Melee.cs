@@ -143,7 +143,7 @@ namespace Game.Tests.Enemies
             pitch.AttackEnd.localPosition = new Vector3(range, 0);
             return e;
         }
-    
+
         [Theory]
         [InlineData(false, 90)]
         [InlineData(true, 85)]

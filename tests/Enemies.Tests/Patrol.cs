@@ -33,7 +33,7 @@ namespace Game.Tests.Enemies
             EngineLoop.RunFor(3);
             Assert.Equal(2 * shouts, Plays(Shout));
         }
-    
+
         [Fact]
         public void E2_melee_enemy_chases_the_hero_holds_near_him_and_stops_while_hit()
         {

@@ -32,6 +32,7 @@ namespace Game.Tests.Flow
             var level = new SaveDataRepository().GetAll().Levels.Single();
             Assert.Equal(("level-1", 3), (level.Id, level.Index));
             Assert.Equal(0.5f, Stat.GetAmountFactor());
+            Assert.True(HeroX(s) > 1f);
             Add<Loader>("Loader2", l => l.gameManager = s.GameManagerPrefab);
             EngineLoop.Frame();
             Assert.Single(Object.FindObjectsOfType<GameManager>());
@@ -58,11 +59,13 @@ namespace Game.Tests.Flow
 
         static int Sounds(string clip) => Object.FindObjectsOfType<AudioSource>().Count(a => a.name == "TempAudio " + clip);
 
-        [Fact]
-        public void C11_checkpoint_stores_the_point_snapshots_weapons_and_saves_statistics()
+        [Theory]
+        [InlineData(0, 10f)]
+        [InlineData(2, 5f)]
+        public void C11_checkpoint_stores_the_point_snapshots_weapons_and_saves_statistics(int earlierIndex, float respawnX)
         {
-            CheckpointBehaviour late = null, early = null;
-            var s = Level(() => { late = Checkpoint(10, 1); early = Checkpoint(5, 0); });
+            CheckpointBehaviour late = null;
+            var s = Level(() => { late = Checkpoint(10, 1); Checkpoint(5, earlierIndex); });
             s.Items.Add(WeaponType.Shootgun, 20);
             TempStatisticInfo.EnemyKills = 2;
             Walk(s, 10);
@@ -74,7 +77,7 @@ namespace Game.Tests.Flow
             s.Items.CurrentWeapon.Charge = 3;
             s.HeroController.GrenadesLeft = 0;
             s.LevelManager.RespawnPlayer();
-            Assert.Equal(10f, s.Hero.transform.position.x);
+            Assert.Equal(respawnX, s.Hero.transform.position.x);
             Assert.Equal((WeaponType.Shootgun, 20, 3), (s.Items.CurrentWeapon.CurrentType, s.Items.CurrentWeapon.Charge, s.HeroController.GrenadesLeft));
         }
 

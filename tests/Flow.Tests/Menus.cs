@@ -126,6 +126,7 @@ namespace Game.Tests.Flow
         public void C5_level_select_unlocks_saved_levels_and_opens_the_chosen_one_once()
         {
             new SaveDataRepository().Save(new LevelInfo { Id = "level-2-cave", Index = 4 });
+            new SaveDataRepository().Save(new LevelInfo { Id = "records", Index = 7 });
             var events = Add<EventSystem>("EventSystem");
             var place = Add<Image>("Preview");
             var start = Add<LevelStart>("Go", s => s.CurrentButton = With<Button>(s));

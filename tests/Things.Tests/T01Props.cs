@@ -33,7 +33,7 @@ namespace Game.Tests.Things
         static int Pieces(Component c) => c.GetComponentsInChildren<Transform>().Count(t => t.name == "Debris(Clone)");
 
         [Fact]
-        public void T1_balloon_blasts_once_after_a_second_hurting_enemies_within_9_and_reset_restores_it()
+        public void T1_balloon_blasts_once_after_a_second_hurting_enemies_within_9_and_the_respawn_restores_it()
         {
             var b = Prop<BallonScript>(out var intact, out var wreck);
             var boom = Clip("boom");

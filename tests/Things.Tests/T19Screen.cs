@@ -47,9 +47,10 @@ namespace Game.Tests.Things
             EngineLoop.RunFor(0.3f);
             Assert.Equal(1, group.alpha);
             MoveTo(hero, 10, 0);
-            EngineLoop.RunFor(0.5f);
+            EngineLoop.RunFor(0.3f);
+            Assert.True(hint.Hint.activeSelf && group.alpha < 0.3f);
+            EngineLoop.RunFor(0.2f);
             Assert.False(hint.Hint.activeSelf);
-            Assert.Equal(0, group.alpha);
             MoveTo(hero, 5, 0);
             EngineLoop.Frame();
             Assert.False(hint.Hint.activeSelf);
@@ -60,7 +61,7 @@ namespace Game.Tests.Things
             MoveTo(hero, 5, 0);
             EngineLoop.RunFor(1f);
             Assert.True(hint.Hint.activeSelf);
-            System.Console.WriteLine("ALPHA " + group.alpha);
+            Assert.Equal(1, group.alpha);
         }
 
         [Fact]

@@ -55,7 +55,7 @@ namespace Enemy.Patrol
             // behind reacts even without spotting the player.
             _health.Damaged += (sender, args) => decisionMaker.ChangeToAny();
 
-            _behavior = new PatrolBehavior(decisionMaker, gameObject)
+            _behavior = new PatrolBehavior(decisionMaker, gameObject, PatrolRadius)
             {
                 Children = new List<BehaviorTreeItem>(),
                 PatrolRadius = this.PatrolRadius,

@@ -43,9 +43,11 @@ namespace Assets.Scripts.Effects
     void OnTriggerExit2D(Collider2D triggered) {
         if (triggered.gameObject.CompareTag("Player")) {
           // The hint is deactivated only after the fade finishes, so it stays visible for the
-          // whole fade.
+          // whole fade; its alpha is then restored, since the next fade-in (after Reset) runs
+          // From 0 up to the group's current alpha.
           canvas.DOFade(0,duration).OnComplete(() => { 
             Hint.SetActive(false);
+            canvas.alpha = 1;
           });
         }
       }

@@ -32,8 +32,9 @@ namespace Assets.Scripts.Enemy.DecisionMaking
 
 		public PatrolBehavior(
 			IDecisionMaker<PatrolSpottedStates> decisionMaker,
-			GameObject gameObject)
+			GameObject gameObject, int patrolRadius = 10)
 		{
+			PatrolRadius = patrolRadius;
 			_decisionMaker = decisionMaker;
 			_gameObject = gameObject;
 			Children = new List<BehaviorTreeItem>();
