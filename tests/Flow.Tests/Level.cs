@@ -37,6 +37,12 @@ namespace Game.Tests.Flow
             EngineLoop.Frame();
             Assert.Single(Object.FindObjectsOfType<GameManager>());
             Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
+            Object.Destroy(GameManager.instance.gameObject); Object.Destroy(s.Hero);
+            EngineLoop.Frame();
+            s.GameManagerPrefab.GetComponent<LevelManager>().InitialWeapons.Reverse();
+            Add<Loader>("Loader3", l => l.gameManager = s.GameManagerPrefab);
+            var shotgun = s.Items.WeaponList[0].GetComponent<BaseWeapon>();
+            Assert.Equal((WeaponType.Shootgun, true, 300), (shotgun.CurrentType, shotgun.IsActive, shotgun.Charge));
         }
 
         static T Trigger<T>(string name, float x, float width = 1) where T : Component => Add<T>(name, c =>
