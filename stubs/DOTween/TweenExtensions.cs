@@ -15,6 +15,7 @@ namespace DG.Tweening
         public static T From<T>(this T t) where T : Tweener { t.MakeFrom(); return t; }
 
         public static Sequence Append(this Sequence s, Tween t) { s.Insert(s.duration, t); return s; }
+        public static Sequence AppendInterval(this Sequence s, float interval) { s.duration += interval; return s; }
     }
 
     public static class TweenExtensions

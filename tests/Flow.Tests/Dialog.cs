@@ -80,6 +80,7 @@ namespace Game.Tests.Flow
             Assert.False(_buttons.NextButton.gameObject.activeSelf);
             EngineLoop.RunFor(1.5f);
             Assert.Equal(-190f, _dialog.person1.GetComponent<RectTransform>().anchoredPosition.x);
+            Assert.Equal("Hi", _dialog.panelTxt.text);
             Assert.NotNull(GameObject.Find("TempAudio voice"));
             Click(_buttons.NextButton);
             EngineLoop.RunFor(0.5f);
