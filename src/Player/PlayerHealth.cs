@@ -166,13 +166,11 @@ namespace Player
         private void ReloadLevel()
         {
             // Statistics are frozen while the scene reloads and released when the tween ends.
+            Statistic.Statistic.FreezeStat = true;
+            SceneManager.LoadScene(SceneManager.GetActiveScene().name);
             DOTween.Sequence().
                 SetDelay(1).
-                OnPlay(() =>
-            {
-                Statistic.Statistic.FreezeStat = true;
-                SceneManager.LoadScene(SceneManager.GetActiveScene().name);
-            }).OnComplete(() =>
+                OnComplete(() =>
                 {
                     Statistic.Statistic.FreezeStat = false;
                 });

@@ -74,8 +74,10 @@ namespace Game.Tests.Hero
         {
             Level.Load("level-flying", false);
             var hero = Level.Hero;
+            Assets.Scripts.Statistic.StatisticInfo.EnemyKills = 4;
             Health.TakeDamage(100);
             EngineLoop.RunFor(4.1f);
+            Assert.Equal(4, Assets.Scripts.Statistic.StatisticInfo.EnemyKills);
             Assert.True(hero == null);
             Assert.Equal(100, Health.currentHealth);
             Assert.Equal("level-flying", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
