@@ -11,7 +11,7 @@ namespace Zenject
     {
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
         readonly List<BindInfo> _bindings = new List<BindInfo>();
-        readonly Dictionary<object, object> _cache = new Dictionary<object, object>();
+        readonly Dictionary<Type, object> _cache = new Dictionary<Type, object>();
 
         public BindInfo Bind<T>() => Bind(typeof(T));
 
@@ -22,13 +22,7 @@ namespace Zenject
             return info;
         }
 
-        public BindInfo BindInterfacesTo<T>() => Bind(typeof(T).GetInterfaces()).To<T>();
-
-        public BindInfo BindInterfacesAndSelfTo<T>() => Bind(typeof(T).GetInterfaces().Append(typeof(T)).ToArray()).To<T>();
-
         public T Resolve<T>() => (T)Resolve(typeof(T), null);
-
-        public object Resolve(Type type) => Resolve(type, null);
 
         public List<T> ResolveAll<T>() => _bindings.Where(b => b.Contracts.Contains(typeof(T))).Select(b => (T)Get(b, typeof(T), null)).ToList();
 
@@ -47,16 +41,9 @@ namespace Zenject
                 m.Invoke(target, m.GetParameters().Select(p => Resolve(p.ParameterType, target)).ToArray());
         }
 
-        internal void ResolveNonLazy()
-        {
-            foreach (var b in _bindings.Where(b => b.IsNonLazy)) Get(b, b.Contracts[0], null);
-        }
-
         object Resolve(Type type, object target)
         {
             var found = _bindings.Where(b => b.Contracts.Contains(type)).ToList();
-            if (found.Count == 0 && type.IsGenericType)
-                found = _bindings.Where(b => b.Contracts.Contains(type.GetGenericTypeDefinition())).ToList();
             if (found.Count != 1)
                 throw new ZenjectException((found.Count == 0 ? "Unable to resolve '" : "Found multiple matches for '") + type +
                                            "'" + (target == null ? "" : " while injecting " + target.GetType()));
@@ -66,10 +53,8 @@ namespace Zenject
         object Get(BindInfo b, Type requested, object target)
         {
             var concrete = b.Concrete ?? requested;
-            if (concrete.IsGenericTypeDefinition) concrete = concrete.MakeGenericType(requested.GetGenericArguments());
             if (b.Scope == BindInfo.Lifetime.Transient) return Create(b, concrete, target);
-            object key = b.Scope == BindInfo.Lifetime.Single ? concrete : (b, concrete);
-            if (!_cache.TryGetValue(key, out var value)) _cache[key] = value = Create(b, concrete, target);
+            if (!_cache.TryGetValue(concrete, out var value)) _cache[concrete] = value = Create(b, concrete, target);
             return value;
         }
 
@@ -91,13 +76,12 @@ namespace Zenject
 
     public class BindInfo
     {
-        internal enum Lifetime { Transient, Single, Cached }
+        internal enum Lifetime { Transient, Single }
 
         internal readonly Type[] Contracts;
         internal Type Concrete;
         internal Func<Type, object, object> Provider;
         internal Lifetime Scope;
-        internal bool IsNonLazy;
 
         internal BindInfo(Type[] contracts)
         {
@@ -112,19 +96,9 @@ namespace Zenject
             return this;
         }
 
-        public BindInfo ToSelf() => this;
-
-        public BindInfo FromNew() => this;
-
         public BindInfo FromInstance(object instance)
         {
             Provider = (type, target) => instance;
-            return this;
-        }
-
-        public BindInfo FromComponentInHierarchy()
-        {
-            Provider = (type, target) => UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().FirstOrDefault(type.IsInstanceOfType);
             return this;
         }
 
@@ -137,14 +111,6 @@ namespace Zenject
         public BindInfo AsSingle() => As(Lifetime.Single);
 
         public BindInfo AsTransient() => As(Lifetime.Transient);
-
-        public BindInfo AsCached() => As(Lifetime.Cached);
-
-        public BindInfo NonLazy()
-        {
-            IsNonLazy = true;
-            return this;
-        }
 
         BindInfo As(Lifetime scope)
         {

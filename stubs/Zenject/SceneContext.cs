@@ -27,7 +27,6 @@ namespace Zenject
                 Container.Inject(installer);
                 installer.InstallBindings();
             }
-            Container.ResolveNonLazy();
             foreach (var behaviour in FindObjectsOfType<MonoBehaviour>())
                 if (!(behaviour is MonoInstaller)) Container.Inject(behaviour);
             _tickables = Container.ResolveAll<ITickable>();

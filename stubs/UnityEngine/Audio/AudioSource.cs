@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine's AudioSource (plain engine stand-in): plays nothing; isPlaying holds from Play (or the
-// scheduled start of PlayDelayed) until the clip's length has passed in unscaled time, or until Stop; a loop holds on.
+// Stand-in for UnityEngine's AudioSource (plain engine stand-in): plays nothing; isPlaying holds from Play or PlayDelayed
+// until the clip's length has passed in unscaled time, or until Stop; a loop holds on.
 using System;
 
 namespace UnityEngine

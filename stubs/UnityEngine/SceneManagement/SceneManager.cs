@@ -69,7 +69,7 @@ namespace UnityEngine.SceneManagement
             sceneLoaded?.Invoke(GetActiveScene(), LoadSceneMode.Single);
         }
 
-        internal static void Reset() { active = 0; pending.Clear(); names = null; }
+        internal static void Reset() { active = 0; pending.Clear(); names = null; builders.Clear(); }
     }
 }
 
