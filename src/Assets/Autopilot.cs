@@ -8,7 +8,6 @@ namespace Assets
 {
     using UnityEngine;
 
-    public enum AttackType { Fist, Jump, Sofit }
     /// <summary>
     /// Picks a boss attack on a timer. Jump and Sofit become Fist when the player is closer than
     /// MIN_JUMP_DISTANCE.

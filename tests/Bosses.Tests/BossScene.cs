@@ -1,10 +1,11 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using Assets.Scripts;
 using Assets.Scripts.Camera;
 using Assets.Scripts.Enemy;
+using Assets.Scripts.Enemy.Bosses.hellboss;
+using Assets.Scripts.Enemy.Bosses.hellboss.AnimatorEvents;
 using Com.LuisPedroFonseca.ProCamera2D;
 using Enemy;
 using Player;
@@ -19,13 +20,11 @@ namespace Game.Tests.Bosses
     // A boss arena: camera, transitions, boss bar, the hidden level exit; heroes, bosses and prefabs are built here.
     public abstract class BossScene : EngineTest
     {
-        readonly StringWriter _errors = new StringWriter();
         protected readonly bosshealthbar Bar;
         protected readonly GoToLevel Exit;
 
         protected BossScene()
         {
-            Console.SetError(_errors);
             Dialogs.Controller.IsActive = false;
             Statistic.Statistic.Difficulty = Manager.DifficultyLevel.Normal;
             Make("Camera", typeof(Camera), typeof(ProCamera2D), typeof(ProCamera2DShake));
@@ -62,6 +61,14 @@ namespace Game.Tests.Bosses
             blast.ExploitedArea = b.GetComponent<Collider2D>();
             blast.ExplosionEffect = blast.WeakPointEffect = Prefab("Blast");
             return b;
+        }
+
+        // The weak point a boss has: its plugin (internal to the game), the area it opens and the skeleton's events.
+        protected static void WeakPoint(GameObject b, Animator anim)
+        {
+            Set(b.AddComponent(Internal("Assets.Scripts.Enemy.Bosses.hellboss.WeakpointPlugin")), "Animator", anim);
+            b.AddComponent<WeakPointActivity>().WeakpointArea = b.GetComponent<DestroyExplosion>();
+            anim.gameObject.AddComponent<WeakPointEvents>();
         }
 
         protected static GameObject Adds(GameObject go, params Type[] types)
@@ -129,11 +136,7 @@ namespace Game.Tests.Bosses
             return ctx;
         }
 
-        protected void Run(float seconds)
-        {
-            EngineLoop.RunFor(seconds);
-            Assert.Equal("", _errors.ToString());
-        }
+        protected static void Run(float seconds) => EngineLoop.RunFor(seconds);
 
         protected void Until(Func<bool> done, float max = 10)
         {
@@ -142,7 +145,6 @@ namespace Game.Tests.Bosses
                 Assert.True(t < max, "waited too long");
                 EngineLoop.Frame();
             }
-            Assert.Equal("", _errors.ToString());
         }
 
         protected static int Count(string prefab) =>

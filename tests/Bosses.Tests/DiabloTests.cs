@@ -2,14 +2,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Assets.Scripts.Enemy.Bosses.diablo.Events;
 using Assets.Scripts.Enemy.Bosses.diablo.Plugins;
-using Assets.Scripts.Enemy.Bosses.hellboss;
-using Assets.Scripts.Enemy.Bosses.hellboss.AnimatorEvents;
 using Assets.Scripts.Interfaces;
 using Enemy.Bosses;
 using Enemy.Bosses.diablo;
 using Enemy.Bosses.diablo.Plugins;
 using Enemy.Bosses.diablo.Things;
-using Things.Effects;
 using UnityEngine;
 using Xunit;
 
@@ -19,10 +16,8 @@ namespace Game.Tests.Bosses
     {
         GameObject Diablo(out GameObject skel, out Animator[] amps)
         {
-            var weakpoint = Internal("Assets.Scripts.Enemy.Bosses.hellboss.WeakpointPlugin");
-            var b = Boss("Diablo", 20, 5.89716f, out skel, typeof(DiabloBossAI), typeof(PlayGuitarPlugin), typeof(CreateEnemyPlugin), weakpoint,
-                typeof(WeakPointActivity));
-            var anim = Adds(skel, typeof(DiabloEvents), typeof(WeakPointEvents)).GetComponent<Animator>();
+            var b = Boss("Diablo", 20, 5.89716f, out skel, typeof(DiabloBossAI), typeof(PlayGuitarPlugin), typeof(CreateEnemyPlugin));
+            var anim = Adds(skel, typeof(DiabloEvents)).GetComponent<Animator>();
             b.GetComponent<Health>().Animator = anim;
             b.GetComponent<FightHeroPlugin>().Animator = anim;
             var jump = b.GetComponent<JumpToHeroPlugin>();
@@ -47,8 +42,7 @@ namespace Game.Tests.Bosses
             summon.Animator = anim;
             summon.EnemyPrefab = Prefab("Preborn");
             summon.Activator = Spawner(-5, 5);
-            b.GetComponent<WeakPointActivity>().WeakpointArea = b.GetComponent<DestroyExplosion>();
-            Set(b.GetComponent(weakpoint), "Animator", anim);
+            WeakPoint(b, anim);
             return b;
         }
 
@@ -101,6 +95,28 @@ namespace Game.Tests.Bosses
             skel.SendMessage("weakpoint_stop");
             Until(() => !jump.InAction, 6);
             Until(() => Count("Preborn") == 2, 8);
+        }
+
+        // Unused by the AI: Execute holds the action 3 s; ShootStart fires at both points at 0.5 s steps, then at both at once.
+        [Fact]
+        public void B5_sound_hero_plugin_holds_its_action_3s_and_fires_four_notes()
+        {
+            var p = Make("Diablo", typeof(SoundHeroPlugin)).GetComponent<SoundHeroPlugin>();
+            p.Bullet = Prefab("Note");
+            p.PointAttack = new[] { At("P1", 1, 0), At("P2", 2, 0) };
+            p.Execute();
+            Run(2.9f);
+            Assert.True(p.InAction);
+            Run(0.2f);
+            Assert.False(p.InAction);
+            p.ShootStart();
+            Run(0.25f);
+            foreach (var n in new[] { 0, 1, 2, 4 })
+            {
+                Assert.Equal(n, Count("Note"));
+                Run(0.5f);
+            }
+            Assert.Equal(new[] { 1f, 1, 2, 2 }, UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.name == "Note(Clone)").Select(t => t.position.x).OrderBy(x => x));
         }
     }
 }

@@ -3,7 +3,6 @@ using Assets.Scripts.Enemy.Bosses.hellboss.AnimatorEvents;
 using Assets.Scripts.Enemy.Bosses.hellboss.Fireball;
 using Assets.Scripts.Interfaces;
 using Enemy.Bosses;
-using Things.Effects;
 using UnityEngine;
 using Xunit;
 
@@ -13,11 +12,10 @@ namespace Game.Tests.Bosses
     {
         GameObject HellBoss(out GameObject skel, out GameObject dust)
         {
-            var weakpoint = Internal("Assets.Scripts.Enemy.Bosses.hellboss.WeakpointPlugin");
             var b = Boss("HellBoss", 10, 0, out skel, typeof(HellBossAI), typeof(Idle), typeof(PalmAttack), typeof(FistAttack),
-                typeof(CallingMinionsAttack), typeof(FireAttack), typeof(AttackActivator), weakpoint, typeof(WeakPointActivity));
+                typeof(CallingMinionsAttack), typeof(FireAttack), typeof(AttackActivator));
             var anim = Adds(skel, typeof(PalmAttackEvents), typeof(FistAttackEvents), typeof(CallingMinionsAttackEvents),
-                typeof(HellFireBallAttackEvents), typeof(WeakPointEvents)).GetComponent<Animator>();
+                typeof(HellFireBallAttackEvents)).GetComponent<Animator>();
             var hp = b.GetComponent<Health>();
             hp.Animator = anim;
             hp.GoToLevel = Exit;
@@ -49,8 +47,7 @@ namespace Game.Tests.Bosses
             fire.Trajectories = Lane(1);
             fire.Trajectories2 = Lane(2);
             fire.Trajectories3 = Lane(3);
-            b.GetComponent<WeakPointActivity>().WeakpointArea = b.GetComponent<DestroyExplosion>();
-            Set(b.GetComponent(weakpoint), "Animator", anim);
+            WeakPoint(b, anim);
             return b;
         }
 
@@ -102,6 +99,16 @@ namespace Game.Tests.Bosses
             Assert.False(Exit.gameObject.activeSelf);
             Run(0.3f);
             Assert.True(Exit.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void B2_boss_damage_follows_the_difficulty()
+        {
+            Statistic.Statistic.Difficulty = Manager.DifficultyLevel.Easy;
+            var hp = HellBoss(out _, out _).GetComponent<IHealth>();
+            Run(0.02f);
+            hp.TakeDamage(100);
+            Assert.Equal(498, hp.Left);
         }
     }
 }

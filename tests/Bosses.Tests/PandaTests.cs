@@ -1,13 +1,11 @@
 using System.Linq;
 using Assets.Scripts.Common.Shadow;
-using Assets.Scripts.Enemy.Bosses.hellboss;
-using Assets.Scripts.Enemy.Bosses.hellboss.AnimatorEvents;
 using Assets.Scripts.Enemy.Bosses.panda.AnimatorEvents;
 using Assets.Scripts.Enemy.Bosses.panda.Fireball;
 using Assets.Scripts.Enemy.Shoots;
 using Assets.Scripts.Interfaces;
+using Enemy.Bosses.panda.Plugins;
 using Enemy.Bosses;
-using Things.Effects;
 using UnityEngine;
 using Xunit;
 
@@ -17,10 +15,8 @@ namespace Game.Tests.Bosses
     {
         GameObject Panda(GameObject hero, out GameObject skel)
         {
-            var weakpoint = Internal("Assets.Scripts.Enemy.Bosses.hellboss.WeakpointPlugin");
-            var b = Boss("Panda", 10, 0, out skel, typeof(PandaAI), typeof(ShootingAttack), typeof(RocketAttack), weakpoint, typeof(WeakPointActivity));
-            var anim = Adds(skel, typeof(ShootStartEvents), typeof(RocketAttackEvents), typeof(FireBallAttackEvents), typeof(WeakPointEvents),
-                typeof(DustEffectEvents)).GetComponent<Animator>();
+            var b = Boss("Panda", 10, 0, out skel, typeof(PandaAI), typeof(ShootingAttack), typeof(RocketAttack));
+            var anim = Adds(skel, typeof(ShootStartEvents), typeof(RocketAttackEvents), typeof(FireBallAttackEvents), typeof(DustEffectEvents)).GetComponent<Animator>();
             b.GetComponent<Health>().Animator = anim;
             var shooting = b.GetComponent<ShootingAttack>();
             shooting.Animator = anim;
@@ -42,8 +38,7 @@ namespace Game.Tests.Bosses
             ball.Bullet = Prefab("Fireball", typeof(FireballDimension));
             ball.StartFirePoint = Child(b, "Mouth", -2, 0);
             ball.Target = hero;
-            b.GetComponent<WeakPointActivity>().WeakpointArea = b.GetComponent<DestroyExplosion>();
-            Set(b.GetComponent(weakpoint), "Animator", anim);
+            WeakPoint(b, anim);
             return b;
         }
 
@@ -93,6 +88,30 @@ namespace Game.Tests.Bosses
             Assert.Equal(298, hp.Left);
             Run(1.1f);
             Assert.False(boss.GetComponent<FireBallAttack>().InAction);
+        }
+
+        [Fact]
+        public void B3_panda_steps_forward_and_back_and_raises_dust()
+        {
+            var boss = Boss("Panda", 10, 0, out var skel, typeof(Health), typeof(Stepping));
+            var dust = Child(boss, "Dust");
+            dust.SetActive(false);
+            Adds(skel, typeof(DustEffectEvents)).GetComponent<DustEffectEvents>().DustEffect = dust;
+            var step = boss.GetComponent<Stepping>();
+            step.Animator = skel.GetComponent<Animator>();
+            step.ForwardPoint = At("Forward", 6, 0);
+            step.BackPoint = At("Back", 10, 0);
+            step.SPEED = 0.1f;
+            Run(0.2f);
+            Assert.Equal(10, boss.transform.position.x);
+            step.Execute();
+            Until(() => boss.transform.position.x < 6.01f, 1);
+            Until(() => !step.InAction, 1);
+            Assert.Equal(10, boss.transform.position.x, 2);
+            skel.SendMessage("dust_effect_activate");
+            Assert.True(dust.activeSelf);
+            skel.SendMessage("dust_effect_deactivate");
+            Assert.False(dust.activeSelf);
         }
     }
 }

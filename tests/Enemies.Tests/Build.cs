@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using Assets.Scripts;
 using Assets.Scripts.Enemy.Patrol;
@@ -8,30 +7,20 @@ using Enemy;
 using Enemy.Patrol;
 using Player;
 using UnityEngine;
-using Xunit;
 using Zenject;
 using Object = UnityEngine.Object;
 
 namespace Game.Tests.Enemies
 {
     // Scene parts shared by the enemy tests: the hero, enemies as their prefabs hold them, the camera, the injection.
-    public abstract class EnemyTest : EngineTest, IDisposable
+    public abstract class EnemyTest : EngineTest
     {
-        readonly StringWriter _errors = new StringWriter();
         protected readonly AudioClip Shout = new AudioClip("shout", 60);
 
         protected EnemyTest()
         {
-            Console.SetError(_errors);
             Statistic.Statistic.Difficulty = Manager.DifficultyLevel.Normal;
             Assets.Scripts.Statistic.TempStatisticInfo.EnemyKills = 0;
-        }
-
-        // A message that threw (the engine logs it and goes on) fails the test.
-        void IDisposable.Dispose()
-        {
-            Dispose();
-            Assert.False(_errors.ToString().Contains("Exception:"), _errors.ToString());
         }
 
         protected int Plays(AudioClip clip) => Object.FindObjectsOfType<AudioSource>().Count(s => s.clip == clip);
@@ -48,6 +37,16 @@ namespace Game.Tests.Enemies
             health.charObject = Child(hero, "Body", typeof(SpriteRenderer));
             health.DeathEffect = EngineLoop.MakePrefab(new GameObject("HeroDeath"));
             hero.SetActive(true);
+            return hero;
+        }
+
+        // The hero standing on the ground with his controller off: the test plays his part.
+        protected static GameObject StillHero(float x)
+        {
+            var hero = Hero(x);
+            var c = hero.AddComponent<HeroController>();
+            c.enabled = false;
+            c.grounded = true;
             return hero;
         }
 

@@ -3,7 +3,6 @@ using Assets.Scripts.Enemy.Flying;
 using Assets.Scripts.Statistic;
 using Enemy;
 using Enemy.Flying;
-using Player;
 using Spine.Unity;
 using UnityEngine;
 using Xunit;
@@ -12,15 +11,6 @@ namespace Game.Tests.Enemies
 {
     public class Fliers : EnemyTest
     {
-        static GameObject GroundedHero()
-        {
-            var hero = Hero(0);
-            var controller = hero.AddComponent<HeroController>();
-            controller.enabled = false;
-            controller.grounded = true;
-            return hero;
-        }
-
         static GameObject Flier(float x, float y, params System.Type[] types)
         {
             var e = Enemy(x, y, types.Append(typeof(EnemyHealth)).Append(typeof(Rigidbody2D)).ToArray());
@@ -36,7 +26,7 @@ namespace Game.Tests.Enemies
         [Fact]
         public void E9_flier_follows_the_hero_drops_its_bomb_once_above_him_and_flies_away()
         {
-            GroundedHero();
+            StillHero(0);
             var fish = Prefab("Fish");
             var (e, hit) = (Flier(-10, 13, typeof(EnemyFly), typeof(FlyingAttack)), Flier(10, 13, typeof(EnemyFly), typeof(FlyingAttack)));
             foreach (var f in new[] { e, hit })
@@ -60,11 +50,11 @@ namespace Game.Tests.Enemies
         [Fact]
         public void E9_kamikaze_balloon_takes_a_skin_falls_on_the_hero_and_dies_on_the_ground()
         {
-            var hero = GroundedHero();
+            var hero = StillHero(0);
             Wall(0, -2, 20, 1);
             var e = Flier(0.5f, 6, typeof(CamicazeEnemyFly), typeof(CamicazeFlyingAttack), typeof(CamicazeBomb), typeof(CamicazeSkinSelector));
             e.GetComponent<CamicazeEnemyFly>().MoveSpeed = 2;
-            e.GetComponent<CamicazeBomb>().enabled = false;
+            e.GetComponent<CamicazeBomb>().enabled = false; // as the prefab holds it: the drop switches it on
             e.GetComponent<CamicazeFlyingAttack>().attackAudioList = new AudioClip[0];
             var skeleton = Anim(e).gameObject.AddComponent<SkeletonAnimator>().Skeleton;
             e.SetActive(true);
@@ -74,7 +64,8 @@ namespace Game.Tests.Enemies
             Assert.Equal(100, Health(hero));
             EngineLoop.RunFor(3);
             Assert.True(Anim(e).GetBool("Hit"));
-            Assert.True(Health(hero) <= 85);
+            Assert.Equal(85, Health(hero));
+            Assert.True(hero.GetComponent<Animator>().GetBool("FallDown"));
             EngineLoop.RunFor(3);
             Assert.True(e == null);
         }

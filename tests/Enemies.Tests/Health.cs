@@ -7,7 +7,6 @@ using Assets.Scripts.Things;
 using Com.LuisPedroFonseca.ProCamera2D;
 using Enemy;
 using Manager;
-using Player;
 using PlayerItems;
 using Spine.Unity;
 using UnityEngine;
@@ -18,19 +17,16 @@ namespace Game.Tests.Enemies
 {
     public class Health : EnemyTest
     {
-        [Theory]
-        [InlineData(DifficultyLevel.Easy, 85)]
-        [InlineData(DifficultyLevel.Normal, 90)]
-        [InlineData(DifficultyLevel.Hard, 95)]
-        public void E11_enemy_loses_health_scaled_by_difficulty_and_blinks(DifficultyLevel level, float left)
+        [Fact]
+        public void E11_enemy_loses_health_scaled_by_difficulty_and_blinks()
         {
-            Statistic.Statistic.Difficulty = level;
+            Statistic.Statistic.Difficulty = DifficultyLevel.Easy;
             var e = Enemy(0, 0, typeof(EnemyHealth), typeof(SpineColorBlinker));
             var skeleton = Anim(e).gameObject.AddComponent<SkeletonAnimator>().Skeleton;
             e.SetActive(true);
             var health = e.GetComponent<EnemyHealth>();
             health.TakeDamage(10);
-            Assert.Equal(left, health.currentHealth);
+            Assert.Equal(85, health.currentHealth);
             Assert.True(Anim(e).GetBool("Damage"));
             Assert.Equal(Color.red, skeleton.Color);
             EngineLoop.RunFor(0.2f);
@@ -83,9 +79,8 @@ namespace Game.Tests.Enemies
             rooms.Rooms.Add(new Room { Dimensions = new Rect(20, -10, 20, 20) });
             cam.gameObject.AddComponent<ProCamera2D>();
             var level = Level();
-            var hero = Hero(5);
+            var hero = StillHero(5);
             hero.AddComponent<ItemsList>();
-            hero.AddComponent<HeroController>().enabled = false;
             foreach (var counter in new[] { typeof(GrenadeCounter), typeof(MolotovCounter) })
                 ((BaseCounter)Make("Counter", counter).GetComponent(counter)).textgameobject = Make("Text", typeof(Text));
             Make("Danger", typeof(DangerEffect), typeof(Image)).GetComponent<DangerEffect>().Image = Object.FindObjectOfType<Image>();

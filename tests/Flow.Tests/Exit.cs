@@ -26,8 +26,7 @@ namespace Game.Tests.Flow
         [InlineData("level-3", false, "level-3")]
         public void C13_level_exit_saves_and_loads_the_next_level(string next, bool records, string loaded)
         {
-            Camera();
-            global::Statistic.Statistic.InitLevel("level-1");
+            InLevel();
             StatisticInfo.EnemyKills = 10; TempStatisticInfo.EnemyKills = 4;
             Door(next, records);
             Walker("Player", 0);
@@ -43,8 +42,8 @@ namespace Game.Tests.Flow
         [Fact]
         public void C13_only_the_hero_leaves_and_an_empty_level_name_saves_nothing()
         {
-            Camera();
-            global::Statistic.Statistic.InitLevel("level-1");
+            ExpectedError = "CheckLevels: failed, Id == null";
+            InLevel();
             Door("", false, 4);
             var enemy = Walker("Enemy", 0);
             EngineLoop.RunFor(1f);

@@ -49,6 +49,8 @@ namespace Game.Tests.Flow
             return With<ProCamera2D>(cam);
         }
 
+        protected static void InLevel(string id = "level-1") { Camera(); global::Statistic.Statistic.InitLevel(id); }
+
         // The example's level scene (Loader -> GameManager -> LevelManager, StartPoint, camera, HUD), loaded as "level-1".
         // `extra` adds objects to that scene before its first Start, as parts of the scene.
         protected Example.LevelScene Level(Action extra = null)

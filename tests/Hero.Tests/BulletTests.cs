@@ -19,9 +19,9 @@ namespace Game.Tests.Hero
             Press(KeyCode.Z);
             EngineLoop.RunFor(0.3f);
             Assert.Equal(left, target.currentHealth);
-            Assert.Equal(tag == "Untagged" ? 1 : 0, Object.FindObjectsOfType<global::Shoot>().Length);
+            Assert.Equal(tag == "Untagged" ? 1 : 0, Level.Shots.Length);
             EngineLoop.RunFor(1);
-            Assert.Empty(Object.FindObjectsOfType<global::Shoot>());
+            Assert.Empty(Level.Shots);
         }
 
         [Fact]
@@ -35,6 +35,25 @@ namespace Game.Tests.Hero
             EngineLoop.RunFor(0.5f);
             Assert.True(first.IsDead);
             Assert.Equal(95, second.currentHealth);
+        }
+
+        // A boss that is not vulnerable takes 1/100 of the damage; a glassy one lets the bullet fly on.
+        [Theory]
+        [InlineData(true, 1)]
+        [InlineData(false, 0)]
+        public void P3_a_bullet_hits_a_boss_and_flies_through_it_while_glassy(bool glassy, int shots)
+        {
+            Level.Build();
+            var boss = Level.Go("Boss", new Vector3(10, 2), null, typeof(HellBossAI), typeof(Assets.Scripts.Enemy.Bosses.hellboss.WeakPointActivity));
+            boss.tag = "Boss";
+            boss.AddComponent<BoxCollider2D>().size = new Vector2(2, 4);
+            var health = boss.Get<Enemy.Bosses.Health>();
+            health.Animator = boss.AddComponent<Animator>();
+            health.IsGlassy = glassy;
+            Press(KeyCode.Z);
+            EngineLoop.RunFor(0.3f);
+            Assert.Equal(499, health.Left);
+            Assert.Equal(shots, Level.Shots.Length);
         }
 
         [Fact]

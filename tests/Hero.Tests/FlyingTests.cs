@@ -39,7 +39,7 @@ namespace Game.Tests.Hero
             Input.SetKey(KeyCode.Z, true);
             EngineLoop.RunFor(0.5f);
             Assert.True(hero.position.x > start.x + 2 && hero.position.y > start.y + 2);
-            Assert.NotEmpty(Object.FindObjectsOfType<global::Shoot>());
+            Assert.NotEmpty(Level.Shots);
             Assert.True(Level.Weapon<FlyAK>().Charge < 300);
 
             Object.FindObjectOfType<Manager.LevelManager>().RespawnPlayer();

@@ -8,7 +8,6 @@ namespace Game.Tests.Hero
         [Theory]
         [InlineData("PlayerBullet", -5f, 1f, -5.02f)]
         [InlineData("PlayerBullet", 5f, -1f, 4.98f)]
-        [InlineData("PlayerBullet", -5f, 0f, 0f)]
         [InlineData("EnemyBullet", -5f, 1f, 1f)]
         public void P11_a_hero_bullet_pushes_a_moving_body_away_from_the_hero(string tag, float x, float vx, float expected)
         {

@@ -25,6 +25,7 @@ namespace Game.Tests.Hero
         public static ItemsList Items => Hero.GetComponent<ItemsList>();
         public static Text Bullets => UnityEngine.Object.FindObjectOfType<weaponbar>().BulletsText;
         public static T Weapon<T>() where T : BaseWeapon => UnityEngine.Object.FindObjectOfType<T>();
+        public static global::Shoot[] Shots => UnityEngine.Object.FindObjectsOfType<global::Shoot>();
 
         public static GameObject Go(string name, Vector3 pos, Transform parent = null, params Type[] types)
         {

@@ -7,7 +7,7 @@ namespace Game.Tests.Hero
 {
     public class MinigunTests : EngineTest
     {
-        static int Bullets => Object.FindObjectsOfType<global::Shoot>().Length;
+        static int Bullets => Level.Shots.Length;
 
         [Fact]
         public void P6_minigun_spins_up_then_fires_and_ejects_shells_and_slows_the_hero()

@@ -21,11 +21,11 @@ namespace Game.Tests.Hero
             Level.Build(false, weapon);
             Input.SetKey(KeyCode.Z, true);
             EngineLoop.Frame();
-            var bullet = UnityEngine.Object.FindObjectOfType<global::Shoot>().transform.position;
+            var bullet = Level.Shots[0].transform.position;
             Assert.Equal(x, bullet.x, 3);
             Assert.Equal(y, bullet.y, 3);
             EngineLoop.Frames(14);
-            Assert.Equal(shots, UnityEngine.Object.FindObjectsOfType<global::Shoot>().Length);
+            Assert.Equal(shots, Level.Shots.Length);
         }
 
         [Fact]
@@ -34,10 +34,10 @@ namespace Game.Tests.Hero
             Level.Build();
             Press(KeyCode.Escape);
             Press(KeyCode.Z, 10);
-            Assert.Empty(UnityEngine.Object.FindObjectsOfType<global::Shoot>());
+            Assert.Empty(Level.Shots);
             Press(KeyCode.Escape);
             Press(KeyCode.Z);
-            Assert.Single(UnityEngine.Object.FindObjectsOfType<global::Shoot>());
+            Assert.Single(Level.Shots);
         }
     }
 }

@@ -27,7 +27,9 @@ namespace Game.Tests.Hero
             foreach (var t in new[] { typeof(CharacterController), typeof(PlayerMovement), typeof(InputController), typeof(GravityForCC) })
                 hero.AddComponent(t);
             hero.SetActive(true);
+            Random.InitState(1);
             var fire = Make("Fire", typeof(ParticleSystem), typeof(FireSpeed)).GetComponent<ParticleSystem>();
+            var fire2 = Make("Fire", typeof(ParticleSystem), typeof(FireSpeed)).GetComponent<ParticleSystem>();
             var coin = Coin(new Vector3(3, -0.5f, 0));
             var kept = Coin(new Vector3(-5, -0.5f, 0));
             Make("Npc", typeof(CharacterController)).transform.position = kept.transform.position;
@@ -38,6 +40,7 @@ namespace Game.Tests.Hero
             Assert.InRange(hero.transform.position.y, -0.2f, 0);
             Assert.Equal(cam.transform.rotation, animator.transform.rotation);
             Assert.InRange(fire.playbackSpeed, 0.8f, 1.2f);
+            Assert.NotEqual(fire.playbackSpeed, fire2.playbackSpeed);
             Input.SetKey(KeyCode.W, true);
             EngineLoop.RunFor(1.5f);
             Assert.True(hero.transform.position.x > 3);

@@ -3,30 +3,18 @@ using Com.LuisPedroFonseca.ProCamera2D;
 using Enemy;
 using Player;
 using UnityEngine;
-using Xunit;
 
 namespace Game.Tests.Things
 {
     // Minimal prefabs of a level: the hero, an enemy, a trigger/collider object, the camera.
-    public abstract class ThingsTest : EngineTest, IDisposable
+    public abstract class ThingsTest : EngineTest
     {
         protected const int Main = 8, PlayerLayer = 9, EnemyLayer = 10;
-        readonly System.IO.StringWriter _errors = new System.IO.StringWriter();
-        readonly System.IO.TextWriter _stderr = Console.Error;
 
         protected ThingsTest()
         {
-            Console.SetError(_errors);
             Statistic.Statistic.Difficulty = Manager.DifficultyLevel.Normal;
             Utils.Pause.ClearState();
-        }
-
-        // A script that threw inside a message (logged and swallowed by the engine) fails the test.
-        public new void Dispose()
-        {
-            base.Dispose();
-            Console.SetError(_stderr);
-            Assert.DoesNotMatch("Error|Exception", _errors.ToString());
         }
 
         protected static GameObject Prefab(string name, params Type[] types) => EngineLoop.MakePrefab(Make(name, types));
@@ -74,6 +62,22 @@ namespace Game.Tests.Things
             var e = go.AddComponent<EnemyHealth>();
             e.anim = go.GetComponent<Animator>();
             return e;
+        }
+
+        protected static EnemyHealth Crate(float x, float y)
+        {
+            var c = Foe(x, y, "Crate");
+            c.tag = "Untagged";
+            return c;
+        }
+
+        // Solid ground on the "main" layer.
+        protected static void Ground(float x, float y, float width)
+        {
+            var g = Make("Ground", typeof(BoxCollider2D));
+            g.layer = Main;
+            g.GetComponent<BoxCollider2D>().size = new Vector2(width, 1);
+            MoveTo(g.transform, x, y);
         }
 
         // A level object with a box collider (a trigger unless solid) and its script.

@@ -17,8 +17,7 @@ namespace Game.Tests.Things
             foe.gameObject.AddComponent<BoxCollider2D>();
             var boss = Make("Boss").AddComponent<Enemy.EnemyHealth>();
             Child(boss.gameObject, "bossBody", typeof(BoxCollider2D)).tag = "Boss";
-            var crate = Foe(0, 2, "Crate");
-            crate.tag = "Untagged";
+            var crate = Crate(0, 2);
             var far = Foe(9, 0, "Far");
             var blast = Make("Blast").AddComponent<Explosion>();
             blast.MaxDamage = 30;

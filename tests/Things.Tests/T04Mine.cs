@@ -15,8 +15,7 @@ namespace Game.Tests.Things
             fx.IgnoreHero = true;
             var mine = Thing<GroundBombScript>();
             mine.Explosion = fx;
-            var crate = Foe(0, 0, "Crate");
-            crate.tag = "Untagged";
+            var crate = Crate(0, 0);
             var hero = Hero(6, 0);
             var foe = Foe(-3, 0);
             EngineLoop.Frame();

@@ -12,8 +12,7 @@ namespace Game.Tests.Things
         {
             var fire = Thing<Fire>(0, 0, 1, false);
             var hero = Hero(1.5f, 0);
-            var crate = Foe(-1.5f, 0, "Crate");
-            crate.tag = "Untagged";
+            var crate = Crate(-1.5f, 0);
             var far = Foe(-4, 0, "Far");
             EngineLoop.RunFor(1.1f);
             Assert.Equal(80, hero.Left);

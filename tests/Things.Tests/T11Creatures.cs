@@ -20,10 +20,7 @@ namespace Game.Tests.Things
         public void T11_fish_knocks_the_hero_down_once_and_dies_on_main_ground_or_after_2s()
         {
             var hero = Hero();
-            var ground = Make("Ground", typeof(BoxCollider2D));
-            ground.layer = Main;
-            ground.GetComponent<BoxCollider2D>().size = new Vector2(4, 1);
-            MoveTo(ground.transform, 10, -3);
+            Ground(10, -3, 4);
             var dog = Foe(20, -1);
             dog.GetComponent<Rigidbody2D>().isKinematic = true;
             var onHero = Creature<FishScript>(0, 1.2f);

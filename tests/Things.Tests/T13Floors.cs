@@ -12,8 +12,7 @@ namespace Game.Tests.Things
         {
             Thing<Elevator>(0, 0, 20);
             var foe = Foe(-5, 0);
-            var crate = Foe(-8, 0, "Crate");
-            crate.tag = "Untagged";
+            var crate = Crate(-8, 0);
             var mover = Make("Escalator").AddComponent<EscalatorMover>();
             mover.pointStart = mover.pointFinish = mover.gameObject;
             EngineLoop.Frames(11);

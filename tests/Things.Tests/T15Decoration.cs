@@ -15,7 +15,8 @@ namespace Game.Tests.Things
             var crow = Make("Scarecrow", typeof(SpriteRenderer)).AddComponent<ScarecrowTrigger>();
             crow.Animator = Anim(crow.gameObject, "Active");
             var bush = Make("Bush", typeof(_2dxFX_ColorChange));
-            bush.transform.localScale = new Vector3(2, 1, 1);
+            bush.transform.localScale = new Vector3(2, 1, 3);
+            Random.InitState(1);
             var hue = bush.AddComponent<Coloring>();
             hue.Min = 40;
             hue.Max = 41;
@@ -28,6 +29,8 @@ namespace Game.Tests.Things
             var s = bush.transform.localScale;
             Assert.Equal(2 * s.y, s.x, 4);
             Assert.InRange(s.y, 0.5f, 2.2f);
+            Assert.NotEqual(1, s.y);
+            Assert.Equal(0, s.z);
 
             crow.Animator.ResetTrigger("Active");
             MoveTo(crow, 100, 0);

@@ -87,8 +87,15 @@ namespace Game.Tests.Things
             Assert.Equal(1, Time.timeScale);
             Assert.True(!panel.Inner.activeSelf && !panel.ShowPanOnStart.activeSelf && panel.HidePanOnStart.activeSelf);
             Assert.Equal(1, Playing(panel.pauseAudio));
+            Transitions.Self.PauseToggle();
             EngineLoop.RunFor(1.1f);
-            Utils.Pause.ClearState();
+            Assert.True(panel.Inner.activeSelf);
+            var level = Level(Hero());
+            Camera.main.gameObject.AddComponent<CameraScript>();
+            level.InitialWeapons = new System.Collections.Generic.List<GameObject>();
+            level.gameObject.AddComponent<GameManager>();
+            Assert.Equal(1, Time.timeScale);
+            Assert.True(!panel.Inner.activeSelf && panel.HidePanOnStart.activeSelf);
             Assert.Equal(0, Playing(panel.pauseAudio));
         }
     }

@@ -9,10 +9,7 @@ namespace Game.Tests.Things
         [Fact]
         public void T20_hb2d_shadow_stays_on_the_ground_under_a_jump_shrinking_and_hides_on_death()
         {
-            var ground = Make("Ground", typeof(BoxCollider2D));
-            ground.layer = Main;
-            ground.GetComponent<BoxCollider2D>().size = new Vector2(100, 1);
-            MoveTo(ground.transform, 0, -0.5f);
+            Ground(0, -0.5f, 100);
             var foe = Foe(0, 0.7f);
             var check = Child(foe.gameObject, "check");
             check.transform.localPosition = new Vector3(0, -0.6f);

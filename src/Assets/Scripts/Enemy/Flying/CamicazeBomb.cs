@@ -1,4 +1,5 @@
 using Utils;
+using Spine;
 using System.Linq;
 using UnityEngine;
 

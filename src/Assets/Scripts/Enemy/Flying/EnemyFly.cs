@@ -1,4 +1,5 @@
 using Player;
+using Spine;
 using UnityEngine;
 
 namespace Assets.Scripts.Enemy.Flying

@@ -1,0 +1,9 @@
+namespace Assets
+{
+    public enum AttackType
+    {
+        Fist,
+        Jump,
+        Sofit
+    }
+}
