@@ -166,11 +166,13 @@ namespace Player
         private void ReloadLevel()
         {
             // Statistics are frozen while the scene reloads and released when the tween ends.
-            Statistic.Statistic.FreezeStat = true;
-            SceneManager.LoadScene(SceneManager.GetActiveScene().name);
             DOTween.Sequence().
                 SetDelay(1).
-                OnComplete(() =>
+                OnPlay(() =>
+            {
+                Statistic.Statistic.FreezeStat = true;
+                SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+            }).OnComplete(() =>
                 {
                     Statistic.Statistic.FreezeStat = false;
                 });
@@ -273,8 +275,10 @@ namespace Player
             this.animator.SetInteger("AimType", 0);
             this.animator.SetTrigger("FallDown");
 			// All Transitions subscribers freeze for 0.3 seconds to play the fall animation.
-			Transitions.Self.Freeze();
 			DOTween.Sequence().SetAutoKill(true)
+				.OnPlay(
+					Transitions.Self.Freeze
+				)
 				.SetDelay(0.3f)
 				.OnComplete(
 					Transitions.Self.UnFreeze

@@ -149,6 +149,12 @@ namespace DG.Tweening
             duration = Math.Max(duration, at + t.FullDuration);
         }
 
+        internal void PrependInterval(float interval)
+        {
+            for (int i = 0; i < children.Count; i++) children[i] = (children[i].tween, children[i].at + interval);
+            duration += interval;
+        }
+
         internal override void Startup() { }
 
         internal override void Apply(float e)

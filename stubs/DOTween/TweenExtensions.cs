@@ -4,7 +4,12 @@ namespace DG.Tweening
     public static class TweenSettingsExtensions
     {
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion = true) where T : Tween { t.autoKill = autoKillOnCompletion; return t; }
-        public static T SetDelay<T>(this T t, float delay) where T : Tween { t.delay = delay; return t; }
+        // On a Sequence the delay is an interval prepended to its timeline (its callbacks keep their order); a Tweener waits.
+        public static T SetDelay<T>(this T t, float delay) where T : Tween
+        {
+            if (t is Sequence s) s.PrependInterval(delay); else t.delay = delay;
+            return t;
+        }
         public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween { t.loops = loops == 0 ? 1 : loops; t.loopType = loopType; return t; }
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { t.ease = ease; t.overshoot = ease == Ease.Flash ? 1f : 1.70158f; return t; }
         public static T OnPlay<T>(this T t, TweenCallback action) where T : Tween { t.onPlay = action; return t; }

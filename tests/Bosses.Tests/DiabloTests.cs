@@ -63,18 +63,22 @@ namespace Game.Tests.Bosses
             Dialogs.Controller.IsActive = false;
             Run(0.04f);
             Assert.True(guitar.InAction);
-            // The amplifiers sound while the boss jumps: up to 80% of the way to the hero, down 2 units short of him.
-            var seen = new List<Vector2>();
+            // The amplifiers sound while the boss plays, its Attack trigger held for the 2 s.
             foreach (var amp in amps)
             {
-                Until(() =>
-                {
-                    seen.Add(boss.transform.position);
-                    return amp.GetBool("Active");
-                }, 3);
+                Until(() => amp.GetBool("Active"), 3);
+                Assert.True(anim.GetBool("Attack"));
                 amp.gameObject.SendMessage("hit");
             }
             Assert.Equal(2, Count("Note"));
+            // Then it jumps: up to 80% of the way to the hero, down 2 units short of him.
+            var seen = new List<Vector2>();
+            foreach (var grounded in new[] { false, true })
+                Until(() =>
+                {
+                    seen.Add(boss.transform.position);
+                    return anim.GetBool("IsGrounded") == grounded;
+                }, 3);
             Assert.Contains(seen, p => Vector2.Distance(p, new Vector2(4, 13.89716f)) < 0.01f);
             Assert.True(anim.GetBool("IsGrounded"));
             Assert.Equal(2, boss.transform.position.x, 2);

@@ -73,7 +73,7 @@ namespace Game.Tests.Flow
             EngineLoop.RunFor(3f);
             Assert.True(_dialog.Loaded);
             Assert.Equal(0f, _dialog.DialogRect.anchoredPosition.x);
-            Assert.Equal(30f, _dialog.panel.GetComponent<RectTransform>().anchoredPosition.x);
+            Assert.Equal(new Vector2(30, 80), _dialog.panel.GetComponent<RectTransform>().anchoredPosition);
             Assert.Same(_face, _dialog.person2.GetComponent<Image>().sprite);
             Assert.Equal(-95f, _dialog.person1.GetComponent<RectTransform>().anchoredPosition.x);
             Press(KeyCode.Space);
@@ -90,8 +90,9 @@ namespace Game.Tests.Flow
             EngineLoop.RunFor(1f);
             Assert.Equal(new Vector2(0, 0), _dialog.Healthbar.GetComponent<RectTransform>().anchoredPosition);
             Assert.Equal(650f, _dialog.person2.GetComponent<RectTransform>().anchoredPosition.x);
-            EngineLoop.RunFor(2.6f);
             Assert.NotNull(GameObject.Find("TempAudio start"));
+            Assert.True(Talk.IsActive);
+            EngineLoop.RunFor(2.1f);
             Assert.False(Talk.IsActive);
             Assert.True(HeroX(s) > 1f);
         }

@@ -21,21 +21,22 @@ namespace Game.Tests.Things
             EngineLoop.RunFor(2f);
             Assert.Equal(0, Rockets());
 
+            // It fires as the hero arrives, then every Pause while he stays.
             MoveTo(hero, 0, 0);
             EngineLoop.RunFor(1.4f);
-            Assert.Equal(0, Rockets());
-            EngineLoop.RunFor(1.7f);
+            Assert.Equal(1, Rockets());
+            EngineLoop.RunFor(0.3f);
             Assert.Equal(2, Rockets());
             EngineLoop.RunFor(0.5f);
 
             level.RespawnPlayer();
             EngineLoop.Frame();
             MoveTo(hero, 0, 0);
-            EngineLoop.RunFor(1.6f);
+            EngineLoop.RunFor(0.2f);
             Assert.Equal(3, Rockets());
             MoveTo(hero, 20, 0);
             EngineLoop.RunFor(3f);
-            Assert.Equal(4, Rockets());
+            Assert.Equal(3, Rockets());
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Dialogs.Resources.Actions
             }).Pause();
 
             // в эту секвенцию отправятся текст и задержка
-            var result = DOTween.Sequence().SetAutoKill().Pause().AppendInterval((DelayText + 0.2f)).OnPlay(() =>
+            var result = DOTween.Sequence().SetAutoKill().Pause().SetDelay((DelayText + 0.2f)).OnPlay(() =>
             {
                 tweener.Play();
                 if (PrintingSound)
