@@ -14,6 +14,7 @@ using Enemy.Patrol;
 using Manager;
 using Player;
 using PlayerItems;
+using Things.Explosive;
 using UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -111,10 +112,14 @@ namespace Example
 
         static GameObject HeroObject(GameObject deathEffect)
         {
-            var hero = Root("Hero", 0, 0, "Player", PlayerLayer, components: new[] { typeof(Rigidbody2D), typeof(Animator),
+            var hero = Root("Hero", 0, 0, "Player", PlayerLayer, components: new[] { typeof(Rigidbody2D),
                 typeof(ItemsList), typeof(HeroController), typeof(PlayerShoot), typeof(PlayerHealth) });
             Body(hero, 2, 6);
-            var animator = hero.GetComponent<Animator>();
+            // The sprite child holds the Animator; its throw clips call their events on AnimatorEvents beside it.
+            var sprite = Child(hero, "Sprite", typeof(SpriteRenderer), typeof(Animator), typeof(AnimatorEvents));
+            Clip(sprite, "Grenade", "granade");
+            Clip(sprite, "Molotov", "molotov");
+            var animator = sprite.GetComponent<Animator>();
             var controller = hero.GetComponent<HeroController>();
             controller.groundCheck = Child(hero, "GroundCheck", y: -3).transform;
             controller.whatIsGround = 1 << Ground;
@@ -126,8 +131,38 @@ namespace Example
             var health = hero.GetComponent<PlayerHealth>();
             health.animator = animator;
             health.DeathEffect = deathEffect;
-            health.charObject = Child(hero, "Sprite", typeof(SpriteRenderer));
+            health.charObject = sprite;
+
+            var grenade = Thrown("Grenade", typeof(Grenade));
+            var g = grenade.GetComponent<Grenade>();
+            g.groundCheck = Child(grenade, "GroundCheck", y: -0.25f).transform;
+            g.whatIsGround = 1 << Ground;
+            g.IgnoreHero = true;
+            g.explosionPrefab = g.explosionGroundPrefab = Prefab(Root("Explosion", 0, 0, components: new[] { typeof(Explosion) }));
+            Explosive(hero, ExplosiveTypes.Grenade, Prefab(grenade), null);
+
+            var bottle = Thrown("Molotov", typeof(Molotov));
+            bottle.GetComponent<Molotov>().groundCheck = Child(bottle, "GroundCheck", y: -0.25f).transform;
+            var fire = Root("Fire", 0, 0, "Molotov", components: new[] { typeof(ParticleSystem), typeof(MolotovExplosion) });
+            Box(fire, 4, 2).isTrigger = true;
+            Explosive(hero, ExplosiveTypes.Molotov, Prefab(bottle), Prefab(fire).transform);
             return hero;
+        }
+
+        static void Explosive(GameObject hero, ExplosiveTypes type, GameObject thrown, Transform fire)
+        {
+            var explosive = hero.AddComponent<ExplosiveObject>();
+            explosive.explosiveType = type;
+            explosive.explosiveableObject = thrown;
+            explosive.whatIsGround = 1 << Ground;
+            explosive.firebalPrefab = fire;
+        }
+
+        static void Clip(GameObject go, string trigger, string animationEvent)
+        {
+            var clip = go.AddComponent<AttackClip>();
+            clip.Trigger = trigger;
+            clip.Event = animationEvent;
         }
 
         static GameObject EnemyObject(float x, float y, GameObject deathEffect)
@@ -150,6 +185,14 @@ namespace Example
             attack.sightStart = Child(enemy, "SightStart").transform;
             attack.attackEnd = Child(enemy, "AttackEnd", x: 3.5f).transform;
             return enemy;
+        }
+
+        static GameObject Thrown(string name, Type script)
+        {
+            var thrown = Root(name, 0, 0, components: new[] { typeof(Rigidbody2D), typeof(SpriteRenderer), script });
+            Box(thrown, 0.5f, 0.5f).isTrigger = true;
+            thrown.GetComponent<Rigidbody2D>().gravityScale = 3;
+            return thrown;
         }
 
         static GameObject Bullet(string name, Type script)
@@ -205,15 +248,17 @@ namespace Example
         }
     }
 
-    // The host's part of the enemy's attack clip: the clip started by the "Hit" trigger calls its "hit" event.
+    // The host's part of a clip: the clip started by its trigger calls its event (the enemy's attack: "Hit", "hit").
     public sealed class AttackClip : MonoBehaviour
     {
+        public string Trigger = "Hit", Event = "hit";
+
         void LateUpdate()
         {
             var animator = GetComponent<Animator>();
-            if (!animator.GetBool("Hit")) return;
-            animator.ResetTrigger("Hit");
-            SendMessage("hit", SendMessageOptions.DontRequireReceiver);
+            if (!animator.GetBool(Trigger)) return;
+            animator.ResetTrigger(Trigger);
+            SendMessage(Event, SendMessageOptions.DontRequireReceiver);
         }
     }
 }

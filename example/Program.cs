@@ -102,7 +102,7 @@ namespace Example
             var p = hero.transform.position;
             var weapon = scene.Items.CurrentWeapon;
             var enemies = Object.FindObjectsOfType<EnemyHealth>().Where(e => !e.IsDead).Select(e => FormattableString.Invariant($" (x {e.transform.position.x:0.0})"));
-            Console.WriteLine(FormattableString.Invariant($"[t={Time.time:0.00}s] hero ({p.x:0.0}, {p.y:0.0}){(scene.HeroController.grounded ? "" : " in the air")}, health {scene.HeroHealth.currentHealth:0}, weapon {weapon.Name} ({scene.WeaponBar.BulletsText.text}), enemies alive {scene.EnemiesAlive}{string.Concat(enemies)}"));
+            Console.WriteLine(FormattableString.Invariant($"[t={Time.time:0.00}s] hero ({p.x:0.0}, {p.y:0.0}){(scene.HeroController.grounded ? "" : " in the air")}, health {scene.HeroHealth.currentHealth:0}, weapon {weapon.Name} ({scene.WeaponBar.BulletsText.text}), grenades {scene.HeroController.GrenadesLeft}, molotovs {scene.HeroController.MolotovLeft}, enemies alive {scene.EnemiesAlive}{string.Concat(enemies)}"));
         }
     }
 }
