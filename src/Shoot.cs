@@ -150,6 +150,7 @@ public class Shoot : MonoBehaviour
             // and 5 damage carries on.
             var remainHealth = Damage - enemyHealth.Left;
             enemyHealth.TakeDamage(Damage);
+            ShowBlood(obj.gameObject);
             Damage = remainHealth > 0 ? remainHealth : 0;
 
             if (obj.gameObject.GetComponent<Rigidbody2D>())

@@ -94,7 +94,7 @@ namespace Statistic
 				Achievments.Achievment.Complete(Achievments.AchievmentType.FlyWithoutDead);
 			}
 
-			if (nextLevel == null)
+			if (string.IsNullOrEmpty(nextLevel))
 			{
 				// When no level is named, the next scene in the list order is saved. Calling this
 				// on the last scene indexes past the end of the list.

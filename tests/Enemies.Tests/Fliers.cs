@@ -73,6 +73,7 @@ namespace Game.Tests.Enemies
         [Fact]
         public void E10_gull_crosses_the_level_zigzags_and_dies_only_on_a_destroying_touch()
         {
+            Statistic.Statistic.Difficulty = Manager.DifficultyLevel.Hard;
             Hero(100);
             var killer = Wall(-3, 0, 1, 4);
             killer.tag = "enemydestroybytouch";

@@ -119,14 +119,14 @@ namespace Game.Tests.Enemies
             var thrown = Object.FindObjectsOfType<Rigidbody2D>().Single(b => b.name == "Bomb(Clone)");
             Assert.True(thrown.velocity.x > 0 && thrown.velocity.y > 0);
 
-            var p = Pitcher(26, -8);
+            var p = Pitcher(23, -8);
             var explosive = p.AddComponent<ExplosiveObject>();
             explosive.explosiveType = ExplosiveTypes.Grenade;
             explosive.explosiveableObject = Prefab("Grenade");
             p.SetActive(true);
             EngineLoop.RunFor(1);
             Assert.Equal(4, Object.FindObjectsOfType<Transform>().Single(t => t.name == "Grenade(Clone)").position.y);
-            Assert.Equal(26, p.transform.position.x);
+            Assert.InRange(p.transform.position.x, 24.9f, 25.2f);
         }
 
         static GameObject Pitcher(float x, float range)

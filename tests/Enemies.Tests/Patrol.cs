@@ -62,6 +62,7 @@ namespace Game.Tests.Enemies
         {
             var hero = Hero(19);
             var shooter = Patrol(BehaviourType.Shoot, 0);
+            shooter.CanTurnaround = false;
             var gun = shooter.gameObject.AddComponent<EnemyShoot>();
             gun.Bullet = Prefab("Bullet");
             var enemy = shooter.transform;
@@ -134,13 +135,13 @@ namespace Game.Tests.Enemies
             var sensors = new IDangerIndicator[] { Sensor<WallIndicator>(), Sensor<FireIndicator>(), Sensor<AbyssDangerIndicator>() };
             var raised = new int[3];
             for (var i = 0; i < 3; i++) { var n = i; sensors[i].OnDanger += (s, e) => raised[n]++; }
-            foreach (var (x, wall, fire, abyss) in new[] { (-50, 0, 0, 0), (-10, 0, 0, 0), (10, 1, 0, 0), (30, 1, 1, 1), (-50, 1, 1, 1) })
+            foreach (var (x, wall, fire, abyss) in new[] { (-50, 0, 0, 0), (-10, 0, 0, 0), (10, 1, 0, 0), (30, 1, 1, 1), (-50, 1, 1, 1), (30, 1, 2, 2), (-50, 1, 2, 2) })
             {
                 foreach (var s in sensors) ((Component)s).transform.position = new Vector3(x, 0);
                 EngineLoop.Frames(5);
                 Assert.Equal(new[] { wall, fire, abyss }, raised);
             }
-            Assert.False(sensors[2].IsInDanger);
+            Assert.False(sensors[1].IsInDanger || sensors[2].IsInDanger);
         }
     }
 }

@@ -40,9 +40,8 @@ namespace Game.Tests.Flow
         }
 
         [Fact]
-        public void C13_only_the_hero_leaves_and_an_empty_level_name_saves_nothing()
+        public void C13_only_the_hero_leaves_and_an_empty_level_name_saves_the_next_level_in_the_list()
         {
-            ExpectedError = "CheckLevels: failed, Id == null";
             InLevel();
             Door("", false, 4);
             var enemy = Walker("Enemy", 0);
@@ -54,7 +53,7 @@ namespace Game.Tests.Flow
             enemy.transform.position = Vector3.zero;
             EngineLoop.RunFor(1f);
             Assert.Equal(new[] { "level-2-cave" }, Loads);
-            Assert.False(PlayerPrefs.HasKey("Levels"));
+            Assert.Equal("level-2-cave", new SaveDataRepository().GetAll().Levels[0].Id);
         }
     }
 }

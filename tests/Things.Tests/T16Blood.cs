@@ -1,5 +1,7 @@
 using System.Linq;
+using Assets.Scripts.Enums;
 using Assets.Scripts.Things.Effects;
+using Player;
 using Things.Effects;
 using UnityEngine;
 using Xunit;
@@ -12,6 +14,11 @@ namespace Game.Tests.Things
         public void T16_blood_splashes_on_the_facing_side_stops_by_event_and_effects_remove_themselves()
         {
             var foe = Foe();
+            foe.gameObject.AddComponent<SpriteRenderer>();
+            foe.gameObject.AddComponent<Assets.Scripts.Enemy.Movement>();
+            var aim = Hero(-5).gameObject.AddComponent<HeroController>();
+            aim.enabled = false;
+            aim.AimDirection = AimDirection.Right;
             var blood = Child(foe.gameObject, "blood").AddComponent<Blood>();
             for (var i = 0; i < 6; i++)
             {
@@ -24,7 +31,8 @@ namespace Game.Tests.Things
             int[] Shown() => Enumerable.Range(0, 6).Where(i => blood.bloodTypes[i].gameObject.activeSelf).ToArray();
             Assert.Empty(Shown());
 
-            blood.ShowBlood(true);
+            Thing<Shoot>(-3, 0, 0.5f).gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
+            EngineLoop.Frames(5);
             var left = Assert.Single(Shown());
             Assert.InRange(left, 0, 1);
             Assert.False(blood.bloodTypes[left].GetBool("IsBleeding"));

@@ -34,8 +34,8 @@ namespace Enemy.DecisionMaking
 			
 		void OnTriggerExit2D (Collider2D obj)
 		{
-			// Leaving any tracked fire trigger keeps danger set only if it was already set.
-			var isInFire = _isInDanger && (obj.gameObject.CompareTag ("Projectile") || obj.gameObject.CompareTag ("colliderFireball"));
+			// Leaving a fire trigger clears danger; leaving anything else keeps the flag as it was.
+			var isInFire = _isInDanger && !(obj.gameObject.CompareTag ("Projectile") || obj.gameObject.CompareTag ("colliderFireball"));
 			_isInDanger = isInFire;
 		}
 	}

@@ -113,9 +113,9 @@ namespace Enemy.DecisionMaking
             if (Speed <= 0f)
                 return;
 
-            // Targets a point 10 units beyond the player in _direction, set by Turnaround; the y
-            // position is kept.
-            var position = new Vector2(player.transform.position.x + 10 * _direction, gameObject.transform.position.y);
+            // Targets a point 10 units beyond the player on the enemy's side, whether or not it
+            // turned; the y position is kept.
+            var position = new Vector2(player.transform.position.x + 10 * (player.transform.position.x > gameObject.transform.position.x ? -1 : 1), gameObject.transform.position.y);
             gameObject.transform.position = Vector2.MoveTowards(gameObject.transform.position, position, Speed * Time.deltaTime);
         }
         

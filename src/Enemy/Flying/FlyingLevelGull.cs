@@ -69,9 +69,9 @@ namespace Enemy.Flying
         {
             if (collision.collider.CompareTag("enemydestroybytouch"))
             {
-                // Touching "enemydestroybytouch" deals exactly the remaining health, which kills
-                // the gull.
-                GetComponent<IHealth>().TakeDamage(GetComponent<IHealth>().Left, DeathType.NotSet);
+                // Touching "enemydestroybytouch" deals more than any health left, even after the
+                // difficulty scaling, which kills the gull.
+                GetComponent<IHealth>().TakeDamage(float.MaxValue, DeathType.NotSet);
             }
 
             if (collision.collider.name == "gullSuicideCollider")

@@ -125,9 +125,9 @@ namespace Assets.Scripts.Enemy
                 transform.eulerAngles = new Vector2(0, 0);
             }
             int dir = GetDirection();
-            // The retreat target is 10 units past the player along the facing direction at the
-            // enemy's own height, e.g. player x 3 facing left gives x -7.
-            var newPoint = new Vector2(playerTransform.position.x + 10 * dir, this.transform.position.y);
+            // The retreat target is 10 units past the player against the facing direction at the
+            // enemy's own height, e.g. player x 3 facing left gives x 13.
+            var newPoint = new Vector2(playerTransform.position.x - 10 * dir, this.transform.position.y);
             transform.position = Vector2.MoveTowards(transform.position, newPoint, MoveSpeed * Time.deltaTime);
         }
 
