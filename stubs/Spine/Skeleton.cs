@@ -3,6 +3,8 @@ using UnityEngine;
 
 namespace Spine
 {
+    // Serializable in the stand-in only so that an Instantiate copies it: each instance has its own Skeleton, as in Unity.
+    [System.Serializable]
     public class Skeleton
     {
         // Stand-in only: the skin last set, and the skin whose attachments the slots show since the last SetSlotsToSetupPose.

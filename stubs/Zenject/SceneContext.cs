@@ -27,7 +27,8 @@ namespace Zenject
                 Container.Inject(installer);
                 installer.InstallBindings();
             }
-            foreach (var behaviour in FindObjectsOfType<MonoBehaviour>())
+            // Every MonoBehaviour of the scene, active or not; prefabs are not in the scene.
+            foreach (MonoBehaviour behaviour in Engine.FindObjects(typeof(MonoBehaviour), true))
                 if (!(behaviour is MonoInstaller)) Container.Inject(behaviour);
             _tickables = Container.ResolveAll<ITickable>();
         }

@@ -82,6 +82,10 @@ namespace Game.Tests.Bosses
             var body = boss.GetComponent<Rigidbody2D>();
             Until(() => anim.GetInteger("JumpState") == 1, 2);
             Until(() => body.velocity.y == 0, 2);
+            // The ground's friction stops the slide the leap leaves.
+            var landing = body.position.x;
+            Run(2);
+            Assert.InRange(body.position.x, landing - 6, landing);
             boss.SendMessage("butt_ground");
             Assert.Equal(4, anim.GetInteger("JumpState"));
             var kills = StatisticInfo.EnemyKills;

@@ -24,11 +24,13 @@ namespace Game.Tests.Enemies
             var e = Enemy(0, 0, typeof(EnemyHealth), typeof(SpineColorBlinker));
             var skeleton = Anim(e).gameObject.AddComponent<SkeletonAnimator>().Skeleton;
             e.SetActive(true);
+            var twin = Object.Instantiate(e).GetComponentInChildren<SkeletonAnimator>().Skeleton;
             var health = e.GetComponent<EnemyHealth>();
             health.TakeDamage(10);
             Assert.Equal(85, health.currentHealth);
             Assert.True(Anim(e).GetBool("Damage"));
             Assert.Equal(Color.red, skeleton.Color);
+            Assert.Equal(Color.white, twin.Color);
             EngineLoop.RunFor(0.2f);
             Assert.Equal(Color.white, skeleton.Color);
         }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's Rigidbody2D and its enums (plain engine stand-in): velocity, gravity and forces moved each physics step.
+// Stand-in for UnityEngine's Rigidbody2D and its enums (plain engine stand-in): velocity, gravity and forces moved each physics step, ground friction.
 using System.Collections.Generic;
 namespace UnityEngine
 {
@@ -46,12 +46,13 @@ namespace UnityEngine
             velocity = v;
             var prev = position;
             if (v != Vector2.zero) position = prev + v * dt;
-            if (Dynamic) Resolve(prev, cols);
+            if (Dynamic) Resolve(prev, cols, dt);
         }
 
-        void Resolve(Vector2 prev, List<Physics2D.Entry> cols)
+        void Resolve(Vector2 prev, List<Physics2D.Entry> cols, float dt)
         {
             const float C = 0.01f, Eps = 1e-4f;
+            bool resting = false;
             foreach (var m in cols)
             {
                 if (m.Body != this || m.Col.isTrigger) continue;
@@ -82,8 +83,12 @@ namespace UnityEngine
                     if (push.x * v.x < 0) v.x = 0;
                     if (push.y * v.y < 0) v.y = 0;
                     velocity = v;
+                    resting |= push.y > 0;
                 }
             }
+            // Resting on a collider: Unity's default friction (0.4) slows the sideways speed by 0.4 × the weight.
+            if (resting)
+                velocity = new Vector2(Mathf.MoveTowards(velocity.x, 0, Mathf.Max(0, 0.4f * -Physics2D.gravity.y * gravityScale * dt)), velocity.y);
         }
     }
 }
