@@ -24,8 +24,6 @@ namespace Zenject
 
         public T Resolve<T>() => (T)Resolve(typeof(T), null);
 
-        public List<T> ResolveAll<T>() => _bindings.Where(b => b.Contracts.Contains(typeof(T))).Select(b => (T)Get(b, typeof(T), null)).ToList();
-
         public void Inject(object target)
         {
             var types = new List<Type>();

@@ -1,4 +1,4 @@
-// Stand-in for Zenject's [Inject] attribute, ITickable and ZenjectException (working injection).
+// Stand-in for Zenject's [Inject] attribute, ITickable (the type src/ implements) and ZenjectException (working injection).
 using System;
 
 namespace Zenject

@@ -1,4 +1,4 @@
-// Stand-in for Zenject's MonoInstaller and SceneContext (working injection): installs, injects the scene, ticks ITickables.
+// Stand-in for Zenject's MonoInstaller and SceneContext (working injection): installs, injects the scene.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -14,7 +14,6 @@ namespace Zenject
     public class SceneContext : MonoBehaviour
     {
         public List<MonoInstaller> Installers = new List<MonoInstaller>();
-        List<ITickable> _tickables = new List<ITickable>();
 
         public DiContainer Container { get; private set; }
 
@@ -30,12 +29,6 @@ namespace Zenject
             // Every MonoBehaviour of the scene, active or not; prefabs are not in the scene.
             foreach (MonoBehaviour behaviour in Engine.FindObjects(typeof(MonoBehaviour), true))
                 if (!(behaviour is MonoInstaller)) Container.Inject(behaviour);
-            _tickables = Container.ResolveAll<ITickable>();
-        }
-
-        void Update()
-        {
-            foreach (var tickable in _tickables) tickable.Tick();
         }
     }
 }
