@@ -1,12 +1,11 @@
 // Stand-in for DOTween Pro's DOTweenAnimation component (working tween engine): builds its tween from its fields on Start; DOPlay plays it.
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace DG.Tweening
 {
     public class DOTweenAnimation : MonoBehaviour
     {
-        public enum AnimationType { None, Move, Scale, Fade }
+        public enum AnimationType { None, Move }
 
         public AnimationType animationType;
         public float duration = 1f;
@@ -18,7 +17,6 @@ namespace DG.Tweening
         public bool autoPlay = true;
         public bool autoKill = true;
         public bool isFrom;
-        public float endValueFloat;
         public Vector3 endValueV3;
 
         Tween _tween;
@@ -42,14 +40,6 @@ namespace DG.Tweening
                 case AnimationType.Move:
                     var rt = GetComponent<RectTransform>();
                     t = rt ? rt.DOAnchorPos(endValueV3, duration) : transform.DOMove(endValueV3, duration);
-                    break;
-                case AnimationType.Scale:
-                    t = transform.DOScale(endValueFloat, duration);
-                    break;
-                case AnimationType.Fade:
-                    var g = GetComponent<Graphic>();
-                    var cg = GetComponent<CanvasGroup>();
-                    t = g ? g.DOFade(endValueFloat, duration) : cg ? cg.DOFade(endValueFloat, duration) : null;
                     break;
             }
             if (t == null) return;

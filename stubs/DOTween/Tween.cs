@@ -23,7 +23,7 @@ namespace DG.Tweening
         internal float overshoot = 1.70158f;
         internal bool autoKill = true, isPlaying = true, active = true, playedOnce, delayDone, completed;
         internal Sequence parent;
-        internal TweenCallback onPlay, onStart, onComplete, onKill;
+        internal TweenCallback onPlay, onComplete, onKill;
 
         internal float FullDuration => loops < 0 ? float.PositiveInfinity : duration * loops;
         internal bool TargetDead => target is UnityEngine.Object o && o == null;
@@ -53,7 +53,6 @@ namespace DG.Tweening
         {
             playedOnce = true;
             Startup();
-            onStart?.Invoke();
             if (active) onPlay?.Invoke();
         }
 

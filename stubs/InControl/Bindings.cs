@@ -14,15 +14,9 @@ namespace InControl
 
     public abstract class BindingSource
     {
-        public abstract string Name { get; }
         internal abstract float Value { get; }
         internal abstract bool WasPressedBefore { get; }
         internal bool IsPressed => Value > 0.5f;
-        internal abstract string Save();
-
-        internal static BindingSource Load(string text) => text.StartsWith("D:")
-            ? new DeviceBindingSource(Enum.Parse<InputControlType>(text.Substring(2)))
-            : new KeyBindingSource(text.Substring(2).Split('+').Select(Enum.Parse<Key>).ToArray());
     }
 
     public class KeyBindingSource : BindingSource
@@ -34,11 +28,9 @@ namespace InControl
             _keys = keys;
         }
 
-        public override string Name => string.Join(" + ", _keys);
         internal override float Value => _keys.All(k => Codes(k).Any(Input.GetKey)) ? 1 : 0;
         internal override bool WasPressedBefore =>
             _keys.All(k => Codes(k).Any(c => Input.GetKeyUp(c) || Input.GetKey(c) && !Input.GetKeyDown(c)));
-        internal override string Save() => "K:" + string.Join("+", _keys);
 
         static KeyCode[] Codes(Key key) => key switch
         {
@@ -59,16 +51,14 @@ namespace InControl
             _control = control;
         }
 
-        public override string Name => _control.ToString();
         InputControl Control => InputManager.ActiveDevice.GetControl(_control);
         internal override float Value => Control.Value;
         internal override bool WasPressedBefore => Control.WasPressedBefore;
-        internal override string Save() => "D:" + _control;
     }
 
     public class BindingListenOptions
     {
-        // Called with a newly pressed key or control while an action listens; true adds it and ends listening.
+        // Called while an action listens for a new binding, which nothing here starts.
         public Func<PlayerAction, BindingSource, bool> OnBindingFound;
     }
 }

@@ -46,8 +46,6 @@ namespace InControl
 
         public float Value => _value;
         public bool IsPressed => _value > 0.5f;
-        public bool WasPressed => IsPressed && !WasPressedBefore;
-        public bool WasReleased => !IsPressed && WasPressedBefore;
 
         internal bool WasPressedBefore => (Time.frameCount == _changeFrame ? _before : _value) > 0.5f;
 

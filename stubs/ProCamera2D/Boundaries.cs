@@ -1,4 +1,4 @@
-// Stand-in for ProCamera2D's ProCamera2DNumericBoundaries and ProCamera2DGeometryBoundaries (working camera follow): keep the camera view inside limits / out of colliders.
+// Stand-in for ProCamera2D's ProCamera2DNumericBoundaries and ProCamera2DGeometryBoundaries (working camera follow): keep the camera view inside limits.
 using UnityEngine;
 
 namespace Com.LuisPedroFonseca.ProCamera2D
@@ -30,35 +30,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         }
     }
 
-    // Colliders on BoundariesLayerMask (none by default) that lie outside the view stop the camera's move towards them.
-    public class ProCamera2DGeometryBoundaries : MonoBehaviour
-    {
-        public LayerMask BoundariesLayerMask;
-
-        internal Vector3 Limit(Vector3 from, Vector3 to, float halfW, float halfH)
-        {
-            foreach (var c in FindObjectsOfType<Collider2D>())
-            {
-                if (!c.enabled || (BoundariesLayerMask.value & (1 << c.gameObject.layer)) == 0) continue;
-                var b = c.bounds;
-                to.x = Block(from.x, to.x, halfW, b.min.x, b.max.x, from.y, halfH, b.min.y, b.max.y);
-            }
-            foreach (var c in FindObjectsOfType<Collider2D>())
-            {
-                if (!c.enabled || (BoundariesLayerMask.value & (1 << c.gameObject.layer)) == 0) continue;
-                var b = c.bounds;
-                to.y = Block(from.y, to.y, halfH, b.min.y, b.max.y, to.x, halfW, b.min.x, b.max.x);
-            }
-            return to;
-        }
-
-        static float Block(float from, float to, float half, float min, float max, float other, float otherHalf, float otherMin, float otherMax)
-        {
-            const float eps = 1e-4f;
-            if (otherMax <= other - otherHalf || otherMin >= other + otherHalf) return to;
-            if (to > from && min >= from + half - eps && min < to + half) return min - half;
-            if (to < from && max <= from - half + eps && max > to - half) return max + half;
-            return to;
-        }
-    }
+    // Only switched on and off here: the real one stops the view at colliders on its BoundariesLayerMask, which nothing here sets.
+    public class ProCamera2DGeometryBoundaries : MonoBehaviour { }
 }

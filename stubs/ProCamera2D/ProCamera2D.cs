@@ -51,8 +51,6 @@ namespace Com.LuisPedroFonseca.ProCamera2D
             return t;
         }
 
-        public void RemoveCameraTarget(Transform targetTransform) => CameraTargets.RemoveAll(c => c.TargetTransform == targetTransform);
-
         public void RemoveAllCameraTargets() => CameraTargets.Clear();
 
         public void MoveCameraInstantlyToPosition(Vector2 cameraPos) =>
@@ -71,7 +69,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
             if (centerOnTargets && TargetsMid(out var mid))
             {
                 var p = new Vector3(mid.x, mid.y, transform.position.z);
-                transform.position = Limit(p, p) + _shakePos;
+                transform.position = Limit(p) + _shakePos;
             }
         }
 
@@ -92,10 +90,8 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         static float Follow(float from, float to, float smoothness, float dt) =>
             smoothness <= 0f ? to : from + (to - from) * (1f - Mathf.Exp(-dt / smoothness));
 
-        Vector3 Limit(Vector3 from, Vector3 to)
+        Vector3 Limit(Vector3 to)
         {
-            var geo = GetComponent<ProCamera2DGeometryBoundaries>();
-            if (geo && geo.enabled) to = geo.Limit(from, to, HalfW, HalfH);
             var num = GetComponent<ProCamera2DNumericBoundaries>();
             if (num && num.enabled) to = num.Limit(to, HalfW, HalfH);
             return to;
@@ -111,7 +107,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
                 goal.x = Follow(pos.x, mid.x, HorizontalFollowSmoothness, dt);
                 goal.y = Follow(pos.y, mid.y, VerticalFollowSmoothness, dt);
             }
-            goal = Limit(pos, goal);
+            goal = Limit(goal);
             var rot = transform.eulerAngles - _shakeRot;
             _shakePos = _shakeRot = Vector3.zero;
             var shake = GetComponent<ProCamera2DShake>();

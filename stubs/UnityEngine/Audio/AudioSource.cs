@@ -1,7 +1,5 @@
 // Stand-in for UnityEngine's AudioSource (plain engine stand-in): plays nothing; isPlaying holds from Play or PlayDelayed
 // until the clip's length has passed in unscaled time, or until Stop; a loop holds on.
-using System;
-
 namespace UnityEngine
 {
     public sealed class AudioSource : Behaviour
@@ -13,11 +11,11 @@ namespace UnityEngine
         public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 
         bool _playing;
-        double _end, _oneShotEnd;
+        double _end;
 
         static double Now => Time.unscaledD + 1e-6;
 
-        public bool isPlaying => (_playing && (loop || Now < _end)) || Now < _oneShotEnd;
+        public bool isPlaying => _playing && (loop || Now < _end);
 
         public void Play() => PlayDelayed(0f);
 
@@ -27,9 +25,7 @@ namespace UnityEngine
             _end = Time.unscaledD + delay + (clip != null ? clip.length : 0f);
         }
 
-        public void PlayOneShot(AudioClip clip) => _oneShotEnd = Math.Max(_oneShotEnd, Time.unscaledD + clip.length);
-
-        public void Stop() { _playing = false; _oneShotEnd = 0d; }
+        public void Stop() => _playing = false;
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
         {

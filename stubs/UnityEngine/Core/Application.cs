@@ -16,7 +16,6 @@ namespace UnityEngine
         }
         public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
         public static bool isPlaying => true;
-        public static void Quit() { foreach (var mb in Engine.live.ToArray()) if (!mb.destroyed) Engine.Send(mb, "OnApplicationQuit"); }
     }
 
     public class AsyncOperation : YieldInstruction
@@ -31,13 +30,6 @@ namespace UnityEngine
         // Stand-in only: make an asset loadable under a Resources path.
         public static void Register(string path, Object asset) => assets[path] = asset;
         public static Object Load(string path) => assets.TryGetValue(path, out var a) && a ? a : null;
-        public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
-        static Object Load(string path, Type systemTypeInstance)
-        {
-            var a = Load(path);
-            if (systemTypeInstance.IsInstanceOfType(a)) return a;
-            return a is GameObject g && typeof(Component).IsAssignableFrom(systemTypeInstance) ? g.GetComponent(systemTypeInstance) : null;
-        }
         public static T[] FindObjectsOfTypeAll<T>() where T : Object => FindObjectsOfTypeAll(typeof(T)).Cast<T>().ToArray();
         public static Object[] FindObjectsOfTypeAll(Type type) =>
             Engine.FindObjects(type, true, true).Concat(assets.Values.Where(a => a && type.IsInstanceOfType(a) && !(a is GameObject))).Distinct().ToArray();

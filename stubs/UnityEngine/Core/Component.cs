@@ -23,9 +23,6 @@ namespace UnityEngine
         public void SendMessage(string methodName) => go.SendMessage(methodName);
         public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, options);
         public void SendMessage(string methodName, object value) => go.SendMessage(methodName, value);
-        public void SendMessage(string methodName, object value, SendMessageOptions options) => go.SendMessage(methodName, value, options);
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => go.BroadcastMessage(methodName, options);
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(methodName, parameter, options);
 
         // Hooks for engine stand-in components, called where a MonoBehaviour gets Awake/OnEnable/OnDisable/OnDestroy.
         internal virtual void EngineAwake() { }
@@ -60,11 +57,8 @@ namespace UnityEngine
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.mb == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.mb == this && i.name == methodName);
         public bool IsInvoking() => Engine.invokes.Exists(i => i.mb == this);
-        public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.mb == this && i.name == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine);
-        public void StopCoroutine(Coroutine routine) => routine?.Stop();
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.coroutines.ToArray()) if (c.owner == this && c.root == routine) c.Stop(); }
         public void StopAllCoroutines() { foreach (var c in Engine.coroutines.ToArray()) if (c.owner == this) c.Stop(); }
     }
 

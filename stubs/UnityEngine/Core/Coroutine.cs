@@ -11,7 +11,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         enum Wait { Frame, Seconds, EndOfFrame, Routine, Async }
@@ -28,7 +27,7 @@ namespace UnityEngine
                 Debug.LogError($"Coroutine couldn't be started because the the game object '{mb.name}' is inactive!");
                 return null;
             }
-            var c = new Coroutine { owner = mb, root = routine };
+            var c = new Coroutine { owner = mb };
             c.stack.Push(routine);
             Engine.coroutines.Add(c);
             c.Step();

@@ -97,13 +97,6 @@ namespace UnityEngine
             if (!Deliver(methodName, value) && options == SendMessageOptions.RequireReceiver)
                 Debug.LogError($"SendMessage {methodName} has no receiver!");
         }
-        public void BroadcastMessage(string methodName, SendMessageOptions options) => BroadcastMessage(methodName, null, options);
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            var any = false;
-            foreach (var go in Engine.Tree(this).ToArray()) any |= go.Deliver(methodName, parameter);
-            if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError($"BroadcastMessage {methodName} has no receiver!");
-        }
         internal bool Deliver(string methodName, object value)
         {
             if (!Effective) return false;

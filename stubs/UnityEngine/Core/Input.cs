@@ -8,11 +8,9 @@ namespace UnityEngine
     {
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static readonly Dictionary<KeyCode, int> downFrame = new Dictionary<KeyCode, int>(), upFrame = new Dictionary<KeyCode, int>();
-        static readonly Dictionary<string, KeyCode> names = Enum.GetValues(typeof(KeyCode)).Cast<KeyCode>().GroupBy(Name).ToDictionary(g => g.Key, g => g.First());
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static string typed = "";
         static int typedFrame;
-        public static Vector3 mousePosition { get; set; }
 
         // Stand-in only: press (down) or release a key; GetKeyDown/GetKeyUp hold during the next frame.
         public static void SetKey(KeyCode key, bool down)
@@ -31,9 +29,6 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => downFrame.TryGetValue(key, out var f) && f == Time.frameCount;
         public static bool GetKeyUp(KeyCode key) => upFrame.TryGetValue(key, out var f) && f == Time.frameCount;
-        public static bool GetKey(string name) => GetKey(Code(name));
-        public static bool GetKeyDown(string name) => GetKeyDown(Code(name));
-        public static bool GetKeyUp(string name) => GetKeyUp(Code(name));
         public static bool anyKey => held.Count > 0;
         public static bool anyKeyDown => downFrame.Values.Contains(Time.frameCount);
         public static string inputString => typedFrame == Time.frameCount ? typed : "";
@@ -61,27 +56,9 @@ namespace UnityEngine
         internal static void Reset()
         {
             held.Clear(); downFrame.Clear(); upFrame.Clear(); axes.Clear();
-            typed = ""; typedFrame = 0; mousePosition = Vector3.zero;
+            typed = ""; typedFrame = 0;
         }
 
-        static KeyCode Code(string name) => names.TryGetValue(name, out var k) ? k : throw new ArgumentException($"Input Key named: {name} is unknown");
-        static string Name(KeyCode k)
-        {
-            if (k >= KeyCode.A && k <= KeyCode.Z || k >= KeyCode.Alpha0 && k <= KeyCode.Alpha9) return ((char)k).ToString();
-            if (k >= KeyCode.Keypad0 && k <= KeyCode.Keypad9) return $"[{k - KeyCode.Keypad0}]";
-            if (k >= KeyCode.F1 && k <= KeyCode.F12) return "f" + (k - KeyCode.F1 + 1);
-            if (k >= KeyCode.Mouse0 && k <= KeyCode.Mouse2) return "mouse " + (k - KeyCode.Mouse0);
-            return k switch
-            {
-                KeyCode.UpArrow => "up", KeyCode.DownArrow => "down", KeyCode.LeftArrow => "left", KeyCode.RightArrow => "right",
-                KeyCode.KeypadPlus => "[+]", KeyCode.KeypadMinus => "[-]", KeyCode.KeypadEnter => "enter",
-                KeyCode.LeftShift => "left shift", KeyCode.RightShift => "right shift", KeyCode.LeftControl => "left ctrl",
-                KeyCode.RightControl => "right ctrl", KeyCode.LeftAlt => "left alt", KeyCode.RightAlt => "right alt",
-                KeyCode.LeftCommand => "left cmd", KeyCode.RightCommand => "right cmd",
-                KeyCode.Minus => "-", KeyCode.Equals => "=", KeyCode.Comma => ",", KeyCode.Period => ".", KeyCode.Slash => "/",
-                _ => k.ToString().ToLowerInvariant()
-            };
-        }
         static string Typed(KeyCode k)
         {
             if (k >= KeyCode.Space && k <= KeyCode.Z) return ((char)k).ToString();

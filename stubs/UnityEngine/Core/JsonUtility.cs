@@ -13,12 +13,11 @@ namespace UnityEngine
     {
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
-        public static string ToJson(object obj) => ToJson(obj, false);
-        public static string ToJson(object obj, bool prettyPrint)
+        public static string ToJson(object obj)
         {
             if (obj == null) return "";
             var sb = new StringBuilder();
-            WriteObject(sb, obj, obj.GetType(), prettyPrint, 0);
+            WriteObject(sb, obj, obj.GetType(), 0);
             return sb.ToString();
         }
 
@@ -30,12 +29,6 @@ namespace UnityEngine
             var o = Engine.Create(type);
             Overwrite(json, o);
             return o;
-        }
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            if (string.IsNullOrEmpty(json)) return;
-            if (objectToOverwrite == null) throw new ArgumentNullException(nameof(objectToOverwrite));
-            Overwrite(json, objectToOverwrite);
         }
 
         static void Overwrite(string json, object target)
@@ -104,7 +97,7 @@ namespace UnityEngine
             return r;
         }
 
-        static void WriteObject(StringBuilder sb, object o, Type t, bool pretty, int depth)
+        static void WriteObject(StringBuilder sb, object o, Type t, int depth)
         {
             if (o == null && depth <= 10 && !t.IsAbstract) o = Engine.Create(t);
             sb.Append('{');
@@ -114,16 +107,14 @@ namespace UnityEngine
                 {
                     if (!first) sb.Append(',');
                     first = false;
-                    if (pretty) Indent(sb, depth + 1);
                     Str(sb, f.Name);
-                    sb.Append(pretty ? ": " : ":");
-                    WriteValue(sb, f.GetValue(o), f.FieldType, pretty, depth + 1);
+                    sb.Append(':');
+                    WriteValue(sb, f.GetValue(o), f.FieldType, depth + 1);
                 }
-            if (pretty && !first) Indent(sb, depth);
             sb.Append('}');
         }
 
-        static void WriteValue(StringBuilder sb, object v, Type t, bool pretty, int depth)
+        static void WriteValue(StringBuilder sb, object v, Type t, int depth)
         {
             if (t == typeof(string)) Str(sb, (string)v ?? "");
             else if (t == typeof(bool)) sb.Append((bool)v ? "true" : "false");
@@ -131,7 +122,6 @@ namespace UnityEngine
             else if (t == typeof(float)) sb.Append(((float)v).ToString("R", Inv));
             else if (t == typeof(double)) sb.Append(((double)v).ToString("R", Inv));
             else if (t.IsPrimitive) sb.Append(Convert.ToString(v, Inv));
-            else if (typeof(Object).IsAssignableFrom(t)) sb.Append("{\"instanceID\":").Append(Object.Alive((Object)v) ? ((Object)v).GetInstanceID() : 0).Append('}');
             else if (t.IsArray || t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
             {
                 var et = t.IsArray ? t.GetElementType() : t.GetGenericArguments()[0];
@@ -142,16 +132,12 @@ namespace UnityEngine
                     {
                         if (!first) sb.Append(',');
                         first = false;
-                        if (pretty) Indent(sb, depth + 1);
-                        WriteValue(sb, item, et, pretty, depth + 1);
+                        WriteValue(sb, item, et, depth + 1);
                     }
-                if (pretty && !first) Indent(sb, depth);
                 sb.Append(']');
             }
-            else WriteObject(sb, v, t, pretty, depth);
+            else WriteObject(sb, v, t, depth);
         }
-
-        static void Indent(StringBuilder sb, int depth) => sb.Append('\n').Append(' ', depth * 4);
 
         static void Str(StringBuilder sb, string s)
         {

@@ -28,7 +28,6 @@ namespace UnityEngine
         public static implicit operator int(LayerMask m) => m.mask;
         public static implicit operator LayerMask(int i) => new LayerMask { mask = i };
         public static int NameToLayer(string layerName) => Array.IndexOf(Layers, layerName);
-        public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? Layers[layer] ?? "" : "";
         public static int GetMask(params string[] layerNames)
         {
             var m = 0;

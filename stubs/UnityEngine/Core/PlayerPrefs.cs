@@ -37,7 +37,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue = 0) => V.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => V.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static bool HasKey(string key) => V.ContainsKey(key);
-        public static void DeleteKey(string key) => V.Remove(key);
         public static void DeleteAll() => V.Clear();
         public static void Save()
         {

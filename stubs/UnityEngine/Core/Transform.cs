@@ -1,10 +1,9 @@
 // Stand-in for UnityEngine's Transform and RectTransform (plain engine stand-in): hierarchy and local/world TRS.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTr;
         internal List<Transform> children;
@@ -44,7 +43,6 @@ namespace UnityEngine
             var x = Math.Abs(a.x) < Math.Abs(a.y) ? (Math.Abs(a.x) < Math.Abs(a.z) ? Vector3.right : Vector3.forward) : (Math.Abs(a.y) < Math.Abs(a.z) ? Vector3.up : Vector3.forward);
             return Quaternion.AngleAxis(180, Vector3.Cross(x, a));
         }
-        public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p)
@@ -71,10 +69,7 @@ namespace UnityEngine
 
         public Transform parent { get => parentTr; set => SetParent(value, true); }
         public Transform root { get { var t = this; while (t.parentTr != null) t = t.parentTr; return t; } }
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentTr) if (t == p) return true; return false; }
-        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
         public Transform Find(string n)
         {
             var t = this;
@@ -110,7 +105,6 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public Vector2 sizeDelta { get; set; }
         public Vector2 anchoredPosition { get => localPosition; set => localPosition = new Vector3(value.x, value.y, localPosition.z); }
     }
 }

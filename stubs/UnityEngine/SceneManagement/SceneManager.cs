@@ -8,11 +8,8 @@ namespace UnityEngine.SceneManagement
     {
         internal int index;
         public string name => index >= 0 && index < SceneManager.Names.Count ? SceneManager.Names[index] : null;
-        public int buildIndex => index;
         public override bool Equals(object o) => o is Scene s && s.index == index;
         public override int GetHashCode() => index;
-        public static bool operator ==(Scene a, Scene b) => a.index == b.index;
-        public static bool operator !=(Scene a, Scene b) => a.index != b.index;
     }
 
     public enum LoadSceneMode { Single = 0, Additive = 1 }
@@ -33,7 +30,6 @@ namespace UnityEngine.SceneManagement
         public static void RegisterSceneBuilder(string name, Action build) => builders[name] = build;
 
         public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
-        public static void LoadScene(int sceneBuildIndex) => LoadSceneAsync(sceneBuildIndex);
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             var i = Names.IndexOf(sceneName);

@@ -11,8 +11,6 @@ namespace UnityEngine.Events
     {
         readonly List<TAction> _listeners = new List<TAction>();
         public void AddListener(TAction call) => _listeners.Add(call);
-        public void RemoveListener(TAction call) => _listeners.Remove(call);
-        public void RemoveAllListeners() => _listeners.Clear();
         protected TAction[] Listeners => _listeners.ToArray();
     }
 
