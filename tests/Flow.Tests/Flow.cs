@@ -14,16 +14,14 @@ namespace Game.Tests.Flow
 
         protected FlowTest() => SceneManager.sceneLoaded += OnLoaded;
         void OnLoaded(Scene s, LoadSceneMode m) => Loads.Add(s.name);
-        readonly List<string> _built = new List<string>();
         void IDisposable.Dispose()
         {
             SceneManager.sceneLoaded -= OnLoaded;
-            foreach (var name in _built) SceneManager.RegisterSceneBuilder(name, () => { });
             Dispose();
         }
 
         // What the scene of that name holds, for this test only.
-        protected void OnLoad(string scene, Action build) { _built.Add(scene); SceneManager.RegisterSceneBuilder(scene, build); }
+        protected void OnLoad(string scene, Action build) => SceneManager.RegisterSceneBuilder(scene, build);
 
         protected static string Scene => SceneManager.GetActiveScene().name;
 
@@ -55,7 +53,6 @@ namespace Game.Tests.Flow
         // `extra` adds objects to that scene before its first Start, as parts of the scene.
         protected Example.LevelScene Level(Action extra = null)
         {
-            _built.Add("level-1");
             Action<Scene, LoadSceneMode> add = (s, m) => extra?.Invoke();
             SceneManager.sceneLoaded += add;
             try { return Example.LevelScene.Build(); }

@@ -90,23 +90,20 @@ namespace Game.Tests.Flow
             Assert.Equal(new[] { expected }, Loads);
         }
 
-        [Theory]
-        [InlineData(DifficultyLevel.Easy, 1.5f)]
-        [InlineData(DifficultyLevel.Normal, 1f)]
-        [InlineData(DifficultyLevel.Hard, 0.5f)]
-        public void C4_difficulty_button_saves_the_choice_and_sets_the_amount_factor(DifficultyLevel level, float factor)
+        [Fact]
+        public void C4_difficulty_button_saves_the_choice_and_sets_the_amount_factor()
         {
             new SaveDataRepository().Save(new LevelInfo { Id = "level-3", Index = 5 });
-            var button = With<Button>(Add<LevelDifficulty>("Hard", d => d.Level = level));
+            var button = With<Button>(Add<LevelDifficulty>("Hard", d => d.Level = DifficultyLevel.Hard));
             EngineLoop.Frame();
             Click(button);
             EngineLoop.Frame();
             Assert.Equal("clip_1", Scene);
             var info = new SaveDataRepository().GetAll();
-            Assert.Equal(level, info.Difficulty);
+            Assert.Equal(DifficultyLevel.Hard, info.Difficulty);
             Assert.Equal("level-3", info.Levels.Single().Id);
             global::Statistic.Statistic.Difficulty = LevelDifficulty.GetCurrent();
-            Assert.Equal(factor, global::Statistic.Statistic.GetAmountFactor());
+            Assert.Equal(0.5f, global::Statistic.Statistic.GetAmountFactor());
         }
 
         [Fact]

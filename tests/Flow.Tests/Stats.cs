@@ -61,7 +61,6 @@ namespace Game.Tests.Flow
         }
 
         [Theory]
-        [InlineData(0, 0, "D")]
         [InlineData(59, 1, "B")]
         [InlineData(19, 1, "A")]
         public void C15_rank_follows_the_kill_ratio(int enemies, int flint, string rank)

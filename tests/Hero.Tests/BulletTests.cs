@@ -15,7 +15,7 @@ namespace Game.Tests.Hero
         public void P3_bullet_damages_enemies_and_destroyables_ricochets_off_walls_and_dies_off_screen(string tag, int left)
         {
             Level.Build();
-            var target = Level.Target(tag, new Vector3(10, 2)).Get<EnemyHealth>();
+            var target = Level.Target(tag, new Vector3(10, 4)).Get<EnemyHealth>();
             Press(KeyCode.Z);
             EngineLoop.RunFor(0.3f);
             Assert.Equal(left, target.currentHealth);
@@ -27,10 +27,9 @@ namespace Game.Tests.Hero
         [Fact]
         public void P3_a_piercing_bullet_carries_the_damage_left_after_a_kill()
         {
-            Level.Build();
-            Level.Weapon<Assets.Scripts.PlayerItems.HandGun>().Bullet.Get<global::Shoot>().DestroyOnHit = false;
-            var first = Level.Target("Enemy", new Vector3(8, 2), 15).Get<EnemyHealth>();
-            var second = Level.Target("Enemy", new Vector3(14, 2)).Get<EnemyHealth>();
+            Level.Build().BulletPrefab.Get<global::Shoot>().DestroyOnHit = false;
+            var first = Level.Target("Enemy", new Vector3(8, 4), 15).Get<EnemyHealth>();
+            var second = Level.Target("Enemy", new Vector3(14, 4)).Get<EnemyHealth>();
             Press(KeyCode.Z);
             EngineLoop.RunFor(0.5f);
             Assert.True(first.IsDead);
@@ -44,7 +43,7 @@ namespace Game.Tests.Hero
         public void P3_a_bullet_hits_a_boss_and_flies_through_it_while_glassy(bool glassy, int shots)
         {
             Level.Build();
-            var boss = Level.Go("Boss", new Vector3(10, 2), null, typeof(HellBossAI), typeof(Assets.Scripts.Enemy.Bosses.hellboss.WeakPointActivity));
+            var boss = Level.Go("Boss", new Vector3(10, 4), null, typeof(HellBossAI), typeof(Assets.Scripts.Enemy.Bosses.hellboss.WeakPointActivity));
             boss.tag = "Boss";
             boss.AddComponent<BoxCollider2D>().size = new Vector2(2, 4);
             var health = boss.Get<Enemy.Bosses.Health>();
@@ -59,11 +58,11 @@ namespace Game.Tests.Hero
         [Fact]
         public void P3_a_punch_pushes_and_vanishes_near_the_hero_and_a_hypnoshit_ray_turns_an_enemy_to_dung()
         {
-            Level.Build(false, typeof(Fist), typeof(Hypnoshit));
+            var s = Level.Armed(typeof(Fist), typeof(Hypnoshit));
             Level.Weapon<Fist>().Bullet = Level.BulletPrefab(typeof(ShootFist));
             var ray = Level.Weapon<Hypnoshit>().Bullet = Level.BulletPrefab(typeof(HypnoshitShoot));
             ray.GetComponent<HypnoshitShoot>().ShitDeath = EngineLoop.MakePrefab(new GameObject("Dung"));
-            var enemy = Level.Target("Enemy", new Vector3(5, 2));
+            var enemy = Level.Target("Enemy", new Vector3(5, 4));
             var body = enemy.Get<Rigidbody2D>();
             body.isKinematic = false;
             body.gravityScale = 0;
@@ -75,8 +74,8 @@ namespace Game.Tests.Hero
             EngineLoop.RunFor(0.1f);
             Assert.Null(Object.FindObjectOfType<ShootFist>());
 
-            enemy = Level.Target("Enemy", new Vector3(10, 2));
-            Level.Items.Add(PlayerItems.WeaponType.Hypnoshit, 5);
+            enemy = Level.Target("Enemy", new Vector3(10, 4));
+            s.Items.Add(PlayerItems.WeaponType.Hypnoshit, 5);
             EngineLoop.RunFor(0.4f);
             Press(KeyCode.Z);
             EngineLoop.RunFor(0.3f);

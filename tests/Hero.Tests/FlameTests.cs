@@ -7,13 +7,22 @@ namespace Game.Tests.Hero
 {
     public class FlameTests : EngineTest
     {
+        // The hero's flame emitters and the flame's polygon beside the example's flame area.
+        static void Flamethrower(Example.LevelScene s)
+        {
+            var hero = s.HeroPrefab.transform;
+            Level.Go("FlameRight", Vector3.zero, hero, typeof(ParticleSystem)).tag = "flameParticle";
+            Level.Go("FlameLeft", Vector3.zero, hero, typeof(ParticleSystem)).tag = "flameParticleLeft";
+            hero.GetComponent<PlayerShoot>().FlamegunArea.AddComponent<PolygonCollider2D>().isTrigger = true;
+        }
+
         [Fact]
         public void P5_flamethrower_burns_what_its_growing_flame_reaches_and_spends_a_charge_a_second()
         {
-            Level.Build(false, typeof(FireGun));
-            var near = Level.Target("Enemy", new Vector3(6, 2)).Get<EnemyHealth>();
-            var far = Level.Target("Enemy", new Vector3(15, 2)).Get<EnemyHealth>();
-            var prop = Level.Target("Untagged", new Vector3(5, 2)).Get<EnemyHealth>();
+            var s = Level.Armed(Flamethrower, "level-1", typeof(FireGun));
+            var near = Level.Target("Enemy", new Vector3(6, 4)).Get<EnemyHealth>();
+            var far = Level.Target("Enemy", new Vector3(15, 4)).Get<EnemyHealth>();
+            var prop = Level.Target("Untagged", new Vector3(5, 4)).Get<EnemyHealth>();
             var fireDeath = near.FireDeathEffect = EngineLoop.MakePrefab(new GameObject("FireDeath"));
             var right = GameObject.FindGameObjectWithTag("flameParticle").GetComponent<ParticleSystem>();
             Input.SetKey(KeyCode.Z, true);
@@ -27,11 +36,11 @@ namespace Game.Tests.Hero
             Assert.Equal(100, prop.currentHealth);
             EngineLoop.RunFor(0.56f);
             Assert.Equal(299, Level.Weapon<FireGun>().Charge);
-            Assert.Equal("299", Level.Bullets.text);
+            Assert.Equal("299", s.WeaponBar.BulletsText.text);
             Input.SetKey(KeyCode.Z, false);
             EngineLoop.Frame();
             Assert.False(right.isPlaying);
-            Assert.False(Level.Hero.GetComponent<PlayerShoot>().FlamegunArea.activeSelf);
+            Assert.False(s.Hero.GetComponent<PlayerShoot>().FlamegunArea.activeSelf);
         }
     }
 }

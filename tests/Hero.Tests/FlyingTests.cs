@@ -8,10 +8,24 @@ namespace Game.Tests.Hero
 {
     public class FlyingTests : EngineTest
     {
+        // The flying level's parts: a GameManager that scrolls two bounds, the camera's bounds, a hero that flies
+        // and shoots by HeroFlyController in place of PlayerShoot.
+        static void Flying(Example.LevelScene s)
+        {
+            var level = s.GameManagerPrefab.AddComponent<FlyingLevel>();
+            level.Boundaries = new[] { Level.Go("LeftBound", new Vector3(-16, 0)), Level.Go("RightBound", new Vector3(16, 0)) };
+            level.ScrollSpeed = 5;
+            s.Camera.AddComponent<ProCamera2DNumericBoundaries>();
+            s.Camera.AddComponent<ProCamera2DGeometryBoundaries>().enabled = false;
+            Object.Destroy(s.HeroPrefab.GetComponent<PlayerShoot>());
+            s.HeroPrefab.AddComponent<HeroFlyController>().animator = s.HeroPrefab.GetComponentInChildren<Animator>();
+            s.HeroPrefab.GetComponent<Player.HeroController>().IsFly = true;
+        }
+
         [Fact]
         public void P10_flying_level_scrolls_its_bounds_and_camera_while_the_hero_flies_and_shoots()
         {
-            Level.Load("level-flying", false, typeof(FlyAK));
+            var s = Level.Armed(Flying, "level-flying", typeof(FlyAK));
             var left = GameObject.Find("LeftBound").transform;
             var camera = Camera.main;
             var bounds = camera.GetComponent<ProCamera2DNumericBoundaries>();
@@ -32,7 +46,7 @@ namespace Game.Tests.Hero
             Assert.Equal(x, left.position.x);
 
             Transitions.Self.UnFreeze();
-            var hero = Level.Hero.transform;
+            var hero = s.Hero.transform;
             var start = hero.position;
             Input.SetKey(KeyCode.W, true);
             Input.SetKey(KeyCode.D, true);
@@ -42,7 +56,7 @@ namespace Game.Tests.Hero
             Assert.NotEmpty(Level.Shots);
             Assert.True(Level.Weapon<FlyAK>().Charge < 300);
 
-            Object.FindObjectOfType<Manager.LevelManager>().RespawnPlayer();
+            s.LevelManager.RespawnPlayer();
             Assert.Equal(-16, left.position.x);
         }
     }

@@ -12,8 +12,8 @@ namespace Game.Tests.Hero
         [Fact]
         public void P6_minigun_spins_up_then_fires_and_ejects_shells_and_slows_the_hero()
         {
-            Level.Build(false, typeof(MachineGun));
-            var animator = Level.Hero.GetComponentInChildren<Animator>();
+            var s = Level.Armed(typeof(MachineGun));
+            var animator = s.Hero.GetComponentInChildren<Animator>();
             Input.SetKey(KeyCode.Z, true);
             EngineLoop.RunFor(0.46f);
             Assert.Equal(0, Bullets);
@@ -22,22 +22,22 @@ namespace Game.Tests.Hero
             Assert.Equal(1, animator.GetInteger("MinigunState"));
             EngineLoop.RunFor(0.4f);
             Assert.True(Bullets >= 3);
-            Assert.Equal(2, animator.GetInteger("MinigunState"));
             Assert.Equal(300 - Bullets, Level.Weapon<MachineGun>().Charge);
             Assert.NotNull(Object.FindObjectOfType<Sleeve>());
+            EngineLoop.RunFor(0.2f);
+            Assert.Equal(2, animator.GetInteger("MinigunState"));
             Input.SetKey(KeyCode.Z, false);
             Input.SetKey(KeyCode.D, true);
             EngineLoop.RunFor(0.5f);
             Assert.Equal(0, animator.GetInteger("MinigunState"));
-            Assert.Equal(4f, Level.Controller.heroSpeed);
-            Assert.Equal(4f, Level.Hero.GetComponent<Rigidbody2D>().velocity.x, 1);
+            Assert.Equal(4f, s.HeroController.heroSpeed);
+            Assert.Equal(4f, s.Hero.GetComponent<Rigidbody2D>().velocity.x, 1);
         }
 
         [Fact]
         public void P6_an_empty_minigun_does_not_even_spin_up()
         {
-            Level.Build(false, typeof(HandGun), typeof(MachineGun));
-            Level.Items.Add(PlayerItems.WeaponType.Machinegun, 0);
+            Level.Armed(typeof(HandGun), typeof(MachineGun)).Items.Add(PlayerItems.WeaponType.Machinegun, 0);
             Input.SetKey(KeyCode.Z, true);
             EngineLoop.RunFor(1);
             Assert.Equal(0, Bullets);
@@ -49,8 +49,7 @@ namespace Game.Tests.Hero
         [InlineData(typeof(FlyAK))]
         public void P6_rifle_fires_the_twenty_first_and_twenty_second_shots_back_to_back(System.Type rifle)
         {
-            Level.Build(false, rifle);
-            var gun = Level.Items.CurrentWeapon;
+            var gun = Level.Armed(rifle).Items.CurrentWeapon;
             var shotFrames = new System.Collections.Generic.List<int>();
             Input.SetKey(KeyCode.Z, true);
             for (int frame = 0; shotFrames.Count < 23; frame++)

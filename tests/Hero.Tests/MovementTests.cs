@@ -10,9 +10,14 @@ namespace Game.Tests.Hero
         [Fact]
         public void P1_hero_waits_frozen_then_runs_jumps_crouches_and_aims()
         {
-            Level.Build(dialog: true);
-            var hero = Level.Hero.transform;
-            var hc = Level.Controller;
+            var s = Level.Build(() =>
+            {
+                var dialog = new GameObject("Dialog");
+                dialog.SetActive(false);
+                Transitions.Self.DialogController = dialog.AddComponent<Dialogs.Controller>();
+            });
+            var hero = s.Hero.transform;
+            var hc = s.HeroController;
             Input.SetKey(KeyCode.RightArrow, true);
             EngineLoop.RunFor(0.5f);
             Assert.True(hc.grounded);
@@ -27,13 +32,13 @@ namespace Game.Tests.Hero
 
             Input.SetKey(KeyCode.Space, true);
             EngineLoop.RunFor(0.4f);
-            Assert.Equal(1f, hero.position.y, 1);
+            Assert.Equal(3f, hero.position.y, 1);
             EngineLoop.RunFor(0.4f);
-            Assert.True(hero.position.y > 3);
+            Assert.True(hero.position.y > 5);
             Input.SetKey(KeyCode.Space, false);
             EngineLoop.RunFor(2);
             Assert.True(hc.grounded);
-            Assert.Equal(1f, hero.position.y, 1);
+            Assert.Equal(3f, hero.position.y, 1);
 
             var x = hero.position.x;
             Input.SetKey(KeyCode.DownArrow, true);
@@ -49,20 +54,20 @@ namespace Game.Tests.Hero
         }
 
         [Theory]
-        [InlineData("oneway", 1f)]
-        [InlineData("Untagged", 6f)]
+        [InlineData("oneway", 3f)]
+        [InlineData("Untagged", 8f)]
         public void P1_down_and_jump_drop_through_a_one_way_platform_only(string tag, float y)
         {
-            Level.Build();
+            var s = Level.Build();
             var platform = Level.Ground(0, 5, 10, tag);
             var effector = platform.AddComponent<PlatformEffector2D>();
             effector.colliderMask = LayerMask.GetMask("ememy", "player");
-            Level.Hero.transform.position = new Vector3(0, 6);
+            s.Hero.transform.position = new Vector3(0, 8);
             EngineLoop.RunFor(0.5f);
             Input.SetKey(KeyCode.DownArrow, true);
             Input.SetKey(KeyCode.Space, true);
             EngineLoop.RunFor(1);
-            Assert.Equal(y, Level.Hero.transform.position.y, 1);
+            Assert.Equal(y, s.Hero.transform.position.y, 1);
             Assert.Equal(LayerMask.GetMask("ememy", "player"), effector.colliderMask);
         }
     }

@@ -10,9 +10,10 @@ namespace Game.Tests.Hero
     {
         static void Shows(WeaponType type, string bullets)
         {
-            Assert.Equal(type, Level.Items.CurrentWeapon.CurrentType);
-            Assert.Equal(type.ToString(), Object.FindObjectOfType<UI.weaponbar>().CurrentWeaponImage.sprite.name);
-            Assert.Equal(bullets, Level.Bullets.text);
+            var bar = Object.FindObjectOfType<UI.weaponbar>();
+            Assert.Equal(type, GameObject.FindGameObjectWithTag("Player").GetComponent<ItemsList>().CurrentWeapon.CurrentType);
+            Assert.Equal(type.ToString(), bar.CurrentWeaponImage.sprite.name);
+            Assert.Equal(bullets, bar.BulletsText.text);
         }
 
         static void Key(KeyCode key)
@@ -26,7 +27,7 @@ namespace Game.Tests.Hero
         [Fact]
         public void P4_pick_up_ammo_switch_weapons_and_fall_back_when_empty()
         {
-            Level.Build(false, typeof(HandGun), typeof(Submachinegun), typeof(ShootGun));
+            Level.Armed(typeof(HandGun), typeof(Submachinegun), typeof(ShootGun));
             Shows(WeaponType.Handgun, "\u221E");
             var bonus = Level.Go("Bonus", new Vector3(4, 1), null, typeof(BoxCollider2D), typeof(BonusScript)).Get<BonusScript>();
             bonus.GetComponent<BoxCollider2D>().isTrigger = true;
