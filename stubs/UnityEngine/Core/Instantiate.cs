@@ -7,11 +7,11 @@ namespace UnityEngine
 {
     public partial class Object
     {
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, false, default, default);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, false, true, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, false, true, position, rotation);
+        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, false, default, default);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, null, true, position, rotation);
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Clone(original, parent, true, position, rotation);
 
-        static Object Clone(Object original, Transform parent, bool worldStays, bool hasPose, Vector3 pos, Quaternion rot)
+        static Object Clone(Object original, Transform parent, bool hasPose, Vector3 pos, Quaternion rot)
         {
             if (!Alive(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -35,7 +35,7 @@ namespace UnityEngine
             var rt = root.tr;
             if (parent != null) { rt.parentTr = parent; parent.children.Add(rt); }
             if (hasPose) { rt.position = pos; rt.rotation = rot; }
-            else if (parent == null || worldStays) { rt.position = srcGo.tr.position; rt.rotation = srcGo.tr.rotation; }
+            else { rt.position = srcGo.tr.position; rt.rotation = srcGo.tr.rotation; }
             root.name = srcGo.name + "(Clone)";
             if (root.Effective) Engine.Propagate(root, true);
             return (Object)map[original];
