@@ -45,8 +45,9 @@ namespace Things
             {
                 _sound.mute = true;
             }
-            // This deals exactly the remaining health, so the hit is always lethal.
-            health.TakeDamage(health.Left);
+            // This deals more than any health left, even after the difficulty scaling, so the hit
+            // is always lethal.
+            health.TakeDamage(float.MaxValue);
 
             _created = true;
         }

@@ -9,6 +9,7 @@ namespace Game.Tests.Things
         [Fact]
         public void T8_pit_kills_who_falls_through_then_waits_for_the_respawn_to_rearm()
         {
+            Statistic.Statistic.Difficulty = Manager.DifficultyLevel.Hard;
             var hero = Hero();
             Level(hero);
             var pit = Thing<HoleColliderScript>(10, 0, 2);
