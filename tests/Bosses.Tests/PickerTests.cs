@@ -12,12 +12,15 @@ namespace Game.Tests.Bosses
         [Fact]
         public void B6_pickers_vary_and_cycle_and_the_distance_is_horizontal_to_the_current_hero()
         {
+            UnityEngine.Random.InitState(25);
             var picked = new List<int>();
             var actions = Enumerable.Range(0, 3).ToDictionary(i => i, i => (Action<int>)picked.Add);
             var next = new BossNextAction<int>(actions);
             for (var i = 0; i < 60; i++) next.ExecuteNextAction();
             Assert.Equal(new[] { 0, 1, 2 }, picked.Distinct().OrderBy(i => i));
             Assert.DoesNotContain(Enumerable.Range(2, 58), i => picked[i] == picked[i - 1] && picked[i] == picked[i - 2]);
+            // The last action is drawn too, not only stepped to from the one before it.
+            Assert.Contains(Enumerable.Range(1, 59), i => picked[i] == 2 && picked[i - 1] != 1);
             picked.Clear();
             var sequence = new BossSequenceAction<int>(actions, new List<int> { 2, 0, 0 });
             for (var i = 0; i < 7; i++) sequence.ExecuteNextAction();

@@ -23,9 +23,9 @@ namespace Assets.Scripts.Enemy.Bosses
 
     public void ExecuteNextAction()
     {
-      // The int overload of Random.Range excludes the upper bound, so the last key is never drawn
-      // directly; it is reached only by the step forward below. With 3 actions the draw is 0 or 1.
-      var random = UnityEngine.Random.Range(0, _actions.Count - 1);
+      // The int overload of Random.Range excludes the upper bound, so every key, the last
+      // included, can be drawn. With 3 actions the draw is 0, 1 or 2.
+      var random = UnityEngine.Random.Range(0, _actions.Count);
       if (random == _lastTrigger)
       {
         _counter++;
