@@ -2,6 +2,7 @@ using Assets.Scripts.Enemy.Bosses.hellboss;
 using Assets.Scripts.Enemy.Bosses.hellboss.AnimatorEvents;
 using Assets.Scripts.Enemy.Bosses.hellboss.Fireball;
 using Assets.Scripts.Interfaces;
+using Assets.Scripts.Statistic;
 using Enemy.Bosses;
 using UnityEngine;
 using Xunit;
@@ -90,9 +91,13 @@ namespace Game.Tests.Bosses
             Assert.Equal(499, hp.Left);
             Until(() => anim.GetBool("Weakpoint"), 15);
             skel.SendMessage("weakpoint_start");
+            var kills = StatisticInfo.EnemyKills;
             hp.TakeDamage(499);
             Assert.True(hp.IsDead);
             Assert.Equal(0, Bar.fillAmmount);
+            // A hit during the death animation counts no second kill.
+            hp.TakeDamage(10);
+            Assert.Equal(kills + 100, StatisticInfo.EnemyKills);
             Run(1.3f);
             Assert.True(Count("Blast") > 0);
             Run(1.5f);

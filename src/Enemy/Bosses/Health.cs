@@ -59,8 +59,8 @@ namespace Enemy.Bosses
             // Scaled before the death check, so every hit is scaled, even ones ignored after
             // death.
             damage *= Statistic.Statistic.GetAmountFactor();
-            // _death is set only in DownToDeath, 1 s after Death; hits in that window still run
-            // the code below, and reaching zero again calls Death again.
+            // _death is set in Death, so once health has reached zero later hits are ignored and
+            // Death runs only once.
             if (_death)
             {
                 return;
@@ -104,8 +104,8 @@ namespace Enemy.Bosses
                 
             }
 
-            // Throws if there is no IBossAI component.
-            bossAI.SetDefaultAnimatorValue();
+            // Skipped if there is no IBossAI component.
+            bossAI?.SetDefaultAnimatorValue();
 
             SpineColorBlinker spineColorBlinker = GetComponent<SpineColorBlinker>();
             if (spineColorBlinker && !isGlassy)
@@ -122,6 +122,8 @@ namespace Enemy.Bosses
 
         private void Death()
         {
+            // Set from here on, so later hits are ignored.
+            _death = true;
             Animator.SetInteger("DamageType", 3);
             Animator.SetTrigger("Damage");
             if (DeadAudio)
@@ -135,8 +137,6 @@ namespace Enemy.Bosses
 
         private void DownToDeath()
         {
-            // Set from here on, so later hits are ignored.
-            _death = true;
             // The explosion is taken from the boss itself or else from a child.
             if (GetComponent<Things.Effects.DestroyExplosion>() == null)
             {
