@@ -13,17 +13,23 @@ public class CheckPlayerHit : StateMachineBehaviour
     // OnStateEnter is called when a transition starts and the state machine starts to evaluate this state
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        _boss = animator.gameObject;
+        _hasCollidedWithPlayer = false;
         // Found by object name on every state entry; renaming that object breaks the lookup.
         _bossButt = GameObject.Find("[BoundingBox]hit_butt").GetComponent<PolygonCollider2D>();
     }
 
     public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        // The butt collider turns on for the last fifth of the state.
+        // The butt collider turns on for the last fifth of the state; touching the player then
+        // counts as a hit.
         if (stateInfo.normalizedTime >= 0.8f)
         {
             if (_bossButt != null)
+            {
                 _bossButt.enabled = true;
+                _hasCollidedWithPlayer |= _bossButt.IsTouchingLayers(1 << LayerMask.NameToLayer("player"));
+            }
         }
     }
 

@@ -93,8 +93,9 @@ namespace Game.Tests.Enemies
 
             var butt = Make("[BoundingBox]hit_butt", typeof(PolygonCollider2D)).GetComponent<PolygonCollider2D>();
             butt.enabled = false;
+            butt.isTrigger = true;
             var anim = Make("Boss", typeof(Animator)).GetComponent<Animator>();
-            anim.AddState("kick", 1, new CheckPlayerHit());
+            anim.AddState("kick", 1, new CheckPlayerHit { WhenPlayerGotAssKicked = Shout });
             anim.AddState("idle", 1);
             EngineLoop.RunFor(0.5f);
             Assert.False(butt.enabled);
@@ -102,6 +103,13 @@ namespace Game.Tests.Enemies
             Assert.True(butt.enabled);
             anim.Play("idle");
             Assert.False(butt.enabled);
+            // The kick sounds only when the butt reached the hero.
+            Assert.Equal(0, Plays(Shout));
+            At(butt.gameObject, 20);
+            anim.Play("kick");
+            EngineLoop.RunFor(0.9f);
+            anim.Play("idle");
+            Assert.Equal(1, Plays(Shout));
         }
 
         [Fact]

@@ -11,6 +11,9 @@ namespace UnityEngine
             get { Aabb(out var a, out var b); return new Bounds(new Vector3((a.x + b.x) / 2, (a.y + b.y) / 2, transform.position.z), new Vector3(b.x - a.x, b.y - a.y, 0)); }
         }
 
+        // Touching as of the last physics step, as in Unity.
+        public bool IsTouchingLayers(int layerMask = -1) => Physics2D.InContact(this, layerMask);
+
         protected abstract IEnumerable<Vector2> LocalPoints();
         internal override void EngineDisable() => Physics2D.Drop(this);
 

@@ -84,6 +84,13 @@ namespace UnityEngine
                 if ((ReferenceEquals(kv.Value.A.Col, c) || ReferenceEquals(kv.Value.B.Col, c)) && _contacts.Remove(kv.Key)) Send(kv.Value, "Exit");
         }
 
+        internal static bool InContact(Collider2D c, int mask)
+        {
+            foreach (var k in _contacts.Values)
+                if (ReferenceEquals(k.A.Col, c) && InMask(k.B.Col, mask) || ReferenceEquals(k.B.Col, c) && InMask(k.A.Col, mask)) return true;
+            return false;
+        }
+
         static bool Touching(Entry a, Entry b, bool trig)
         {
             const float C = 0.01f;
