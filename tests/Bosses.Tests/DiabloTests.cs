@@ -63,7 +63,8 @@ namespace Game.Tests.Bosses
             Dialogs.Controller.IsActive = false;
             Run(0.04f);
             Assert.True(guitar.InAction);
-            // The amplifiers sound while the boss plays, its Attack trigger held for the 2 s.
+            var start = Time.time;
+            // The amplifiers sound while the boss plays, its Attack trigger held for the 3 s.
             foreach (var amp in amps)
             {
                 Until(() => amp.GetBool("Active"), 3);
@@ -71,6 +72,9 @@ namespace Game.Tests.Bosses
                 amp.gameObject.SendMessage("hit");
             }
             Assert.Equal(2, Count("Note"));
+            // The action lasts past the second volley's last pulse (1.4 s + 3 x 0.5 s).
+            Until(() => !guitar.InAction, 3);
+            Assert.True(Time.time - start > 2.9f);
             // Then it jumps: up to 80% of the way to the hero, down 2 units short of him.
             var seen = new List<Vector2>();
             foreach (var grounded in new[] { false, true })
@@ -99,6 +103,22 @@ namespace Game.Tests.Bosses
             skel.SendMessage("weakpoint_stop");
             Until(() => !jump.InAction, 6);
             Until(() => Count("Preborn") == 2, 8);
+        }
+
+        // Unused by the AI: one axe blow goes back to idle after 2 s and frees the boss 1 s later; a new blow then runs whole.
+        [Fact]
+        public void B5_fight_hero_plugin_returns_to_idle_once_per_blow()
+        {
+            var p = Make("Diablo", typeof(Animator), typeof(FightHeroPlugin)).GetComponent<FightHeroPlugin>();
+            p.Animator = p.GetComponent<Animator>();
+            p.randomPhraseAudio = new AudioClip[0];
+            p.Execute();
+            Run(3.1f);
+            Assert.False(p.InAction);
+            p.Execute();
+            Run(1);
+            Assert.True(p.InAction);
+            Assert.Equal(2, p.Animator.GetInteger("AttackType"));
         }
 
         // Unused by the AI: Execute holds the action 3 s; ShootStart fires at both points at 0.5 s steps, then at both at once.

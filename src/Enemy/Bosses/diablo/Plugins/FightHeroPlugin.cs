@@ -47,18 +47,17 @@ namespace Enemy.Bosses.diablo.Plugins
                     _state = FightState.Fight;
                     break;
                 case FightState.Fight:
-                    // The state advances before the trigger, so the attack is set only once per
-                    // Execute.
+                    // The state advances before the trigger, so the attack is set and GoIdle
+                    // queued only once per Execute.
                     _state = FightState.AxIsStuck;
                     
                     Animator.SetInteger("AttackType", 2);
                     Animator.SetTrigger("Attack"); 
+                    Invoke("GoIdle", 2);
                     
                     break;
                 case FightState.AxIsStuck:
-                    // Stays in AxIsStuck and runs every frame until InAction clears, so Invoke
-                    // queues a GoIdle call on each of those frames.
-                    Invoke("GoIdle", 2);
+                    // Stays in AxIsStuck until GoIdle, queued in Fight, ends the action.
                     break;
             }
         }

@@ -38,14 +38,15 @@ namespace Enemy.Bosses.diablo.Plugins
                 {
                     Animator.SetInteger("AttackType", 3);
                     Animator.SetTrigger("Attack");
-                    // These sequences start when the outer one plays, after its 2 s delay; the
-                    // whole action ends only when that outer one completes.
+                    // These sequences start when the outer one plays; the whole action ends only
+                    // when that outer one completes, 3 s later, after the second volley's last
+                    // pulse (1.4 s + 3 x 0.5 s).
                     DOTween.Sequence().SetDelay(0.3f)
                         .OnComplete(ShootStart);
                     DOTween.Sequence().SetDelay(1.4f)
                         .OnComplete(ShootStart);
                 })
-                .SetDelay(2)
+                .SetDelay(3)
                 .OnComplete(() =>
                 {
                     // The Animator may be destroyed before the sequence finishes; InAction is
