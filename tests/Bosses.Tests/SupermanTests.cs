@@ -66,6 +66,7 @@ namespace Game.Tests.Bosses
             var hp = boss.GetComponent<IHealth>();
             var lazer = boss.GetComponent<LazerPlugin>();
             var stay = boss.GetComponent<StayAndShootPlugin>();
+            boss.GetComponent<KamikazePlugin>().fallSound = new AudioClip("fall", 60);
             Until(() => boss.GetComponent<JustGoPlugin>().InAction, 3);
             hp.TakeDamage(100);
             Assert.Equal(500, hp.Left);
@@ -78,6 +79,8 @@ namespace Game.Tests.Bosses
             Until(() => cross.GetState() == PointStates.Danger, 3);
             Until(() => hero.currentHealth < 100, 6);
             Until(() => !boss.GetComponent<KamikazePlugin>().InAction, 5);
+            // The fall sounds once per dive.
+            Assert.Single(Object.FindObjectsOfType<AudioSource>());
             Assert.Equal(20, boss.transform.position.y, 2);
             Until(() => platform.transform.position.y >= 9.99f, 1);
 
@@ -90,9 +93,12 @@ namespace Game.Tests.Bosses
             hp.TakeDamage(100);
             Assert.Equal(400, hp.Left);
             boss.SendMessage("ChangeAnimation");
-            Run(0.2f);
-            Assert.False(stay.InAction);
+            Until(() => !stay.InAction, 0.2f);
             Assert.Equal(0, anim.GetInteger("AttackType"));
+            // Attacking again at once is not cut short by the stop that ended the last attack.
+            stay.Execute();
+            Run(0.1f);
+            Assert.True(stay.InAction);
             var shots = Count("Shot");
             boss.SendMessage("superman_shoot_staying_start");
             Run(0.9f);

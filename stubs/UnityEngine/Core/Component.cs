@@ -57,6 +57,7 @@ namespace UnityEngine
         public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.mb == this);
         public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.mb == this && i.name == methodName);
         public bool IsInvoking() => Engine.invokes.Exists(i => i.mb == this);
+        public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.mb == this && i.name == methodName);
 
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutine.Start(this, routine);
         public void StopAllCoroutines() { foreach (var c in Engine.coroutines.ToArray()) if (c.owner == this) c.Stop(); }

@@ -217,8 +217,9 @@ namespace Enemy.Bosses.superman.Plugins
                     break;
                 case KamikazeStates.Falling:
                     Debug.Log("Execute Kamikaze plugin activated: Falling");
-                    // The fall sound starts again on every frame of the Falling state.
-                    if (fallSound)
+                    // The fall sound starts once, on the first frame of the fall, while the body
+                    // is still kinematic (the branch below turns it dynamic).
+                    if (fallSound && myRigidBody.isKinematic)
                     {
                         Sound.PlayClipAt(fallSound, transform.position);
                     }

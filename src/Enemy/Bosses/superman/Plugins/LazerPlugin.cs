@@ -64,14 +64,14 @@ namespace Enemy.Bosses.superman.Plugins
             var destination = new Vector2(_nextPoint.GetPosition().x, transform.position.y);
             transform.position = Vector2.MoveTowards(transform.position, destination, MOVE_SPEED);
 
-            // On arrival the laser is switched off, but the rest of this frame can still fire one
-            // last shot.
+            // On arrival the laser is switched off and fires no more.
             if (Vector2.Distance(destination, transform.position) <= 1f)
             {
                 LaserLeft.SetActive(false);
                 BlinkObject.SetActive(false);
     
                 InAction = false;
+                return;
             }
 
             _timer += Time.deltaTime;

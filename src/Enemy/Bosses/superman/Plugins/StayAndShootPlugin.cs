@@ -101,9 +101,12 @@ namespace Enemy.Bosses.superman.Plugins
                     break;
 
                 case LazerShootStage.AnimationStop:
-                    // This runs on every frame while the state is AnimationStop, so several
-                    // StopShoot calls are queued.
-                    Invoke(nameof(StopShoot), 0.1f);
+                    // This runs on every frame while the state is AnimationStop; StopShoot is
+                    // queued only once.
+                    if (!IsInvoking(nameof(StopShoot)))
+                    {
+                        Invoke(nameof(StopShoot), 0.1f);
+                    }
                     break;
             }
         }
