@@ -30,6 +30,7 @@ public class FireAttack : BasePlugin, IHasWeakPoint
 
     private State _state;
     private const float speed = 30;
+    private Sequence _volley;
 
     private readonly System.Collections.Generic.List<Assets.Scripts.Enemy.Bosses.hellboss.Fireball.Trajectory[]>
         _trajectories = new System.Collections.Generic.List<Trajectory[]>();
@@ -47,7 +48,7 @@ public class FireAttack : BasePlugin, IHasWeakPoint
     /// </summary>
     internal void ShootStart(int shootNumber)
     {
-        DOTween.Sequence()
+        _volley = DOTween.Sequence()
             .SetAutoKill(true)
             .SetDelay(2)
             .OnComplete(() =>
@@ -88,6 +89,8 @@ public class FireAttack : BasePlugin, IHasWeakPoint
 
     public void WeakPointStop()
     {
+        // The pending volleys stop with the attack.
+        _volley?.Kill();
         StopAll();
     }
 

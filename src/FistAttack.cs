@@ -1,4 +1,5 @@
 using Assets.Scripts.Enemy;
+using DG.Tweening;
 using UnityEngine;
 using Com.LuisPedroFonseca.ProCamera2D;
 
@@ -83,14 +84,16 @@ public class FistAttack : BasePlugin
         {
             Utils.Sound.PlayClipAt(hitSound, transform.position);
         }
-        // StopDust reads _number when it runs, so a second punch within DustLifetime makes the
-        // earlier dust effect stay on.
-        Invoke(nameof(StopDust), DustLifetime);
+        // Each punch turns off its own dust effect, even if another punch lands within
+        // DustLifetime.
+        DOTween.Sequence().SetAutoKill(true)
+            .SetDelay(DustLifetime)
+            .OnComplete(() => StopDust(shotNumber));
     }
 
-    private void StopDust()
+    private void StopDust(int shotNumber)
     {
-        if (_number == 1)
+        if (shotNumber == 1)
         {
             DustEffect1.SetActive(false);
         }

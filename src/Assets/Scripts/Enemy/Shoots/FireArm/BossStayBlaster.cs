@@ -69,8 +69,8 @@ namespace Assets.Scripts.Enemy.Shoots.FireArm
 		{
 			_state = State.Play;
 			// The aim is a copy of PointStart, so moving it leaves the original start point in
-			// place.
-			_aim = Instantiate (PointStart.transform);
+			// place; the copy is destroyed when its sweep ends.
+			var aim = _aim = Instantiate (PointStart.transform);
 
 			Vector3 currentPoint = PointEnd.transform.position;
 
@@ -78,6 +78,7 @@ namespace Assets.Scripts.Enemy.Shoots.FireArm
 			_aim.DOMove (currentPoint, 0.8f).OnComplete(() =>
 			{
 				_state = State.Stop;
+				Destroy(aim.gameObject);
 				if (weakStatePhrase)
 				{
 					Sound.PlayClipAt (weakStatePhrase, transform.position);

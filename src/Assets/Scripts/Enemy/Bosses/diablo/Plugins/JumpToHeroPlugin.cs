@@ -115,6 +115,7 @@ namespace Assets.Scripts.Enemy.Bosses.diablo.Plugins
                         Animator.SetInteger("AttackType", 0);
                         Animator.ResetTrigger("Attack");
                         InAction = false;
+                        _inJump = false;
                     });
                 return;
             }
