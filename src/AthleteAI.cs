@@ -64,7 +64,7 @@ public class AthleteAI : MonoBehaviour, IMovement
             }
             else
             {
-                gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+                gameObject.transform.rotation = Quaternion.identity;
             }
         }
     }

@@ -74,7 +74,7 @@ namespace Enemy.Bosses.diablo.Plugins
             var targetHero = GameObject.FindGameObjectWithTag("Player");
 
             transform.rotation = targetHero.transform.position.x < gameObject.transform.position.x
-                ? new Quaternion(0, 0, 0, 0)
+                ? Quaternion.identity
                 : new Quaternion(0, 180, 0, 0);
         }
 

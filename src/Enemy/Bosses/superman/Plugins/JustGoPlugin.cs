@@ -50,7 +50,7 @@ namespace Enemy.Bosses.superman.Plugins
             }
             else
             {
-                transform.rotation = new Quaternion(0, 0, 0, 0);
+                transform.rotation = Quaternion.identity;
             }
         }
 
@@ -143,7 +143,7 @@ namespace Enemy.Bosses.superman.Plugins
                 
             else
             {
-                transform.rotation = new Quaternion(0, 0, 0, 0);
+                transform.rotation = Quaternion.identity;
             }
 
             var myRigidBody = GetComponent<Rigidbody2D>();

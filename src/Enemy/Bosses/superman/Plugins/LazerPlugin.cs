@@ -39,7 +39,7 @@ namespace Enemy.Bosses.superman.Plugins
             }
             else
             {
-                transform.rotation = new Quaternion(0, 0, 0, 0);
+                transform.rotation = Quaternion.identity;
             }
 
             LaserLeft.SetActive(true);

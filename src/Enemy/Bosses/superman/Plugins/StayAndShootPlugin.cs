@@ -58,7 +58,7 @@ namespace Enemy.Bosses.superman.Plugins
             }
             else
             {
-                transform.rotation = new Quaternion(0, 0, 0, 0);
+                transform.rotation = Quaternion.identity;
             }
 
             _currentStage = LazerShootStage.FindThePlace;
@@ -156,7 +156,7 @@ namespace Enemy.Bosses.superman.Plugins
         {
             if (point.x < transform.position.x)
             {
-                transform.rotation = new Quaternion(0, 0, 0, 0);
+                transform.rotation = Quaternion.identity;
             }
             else
             {

@@ -49,8 +49,7 @@ namespace Assets.Scripts.Enemy.Bosses.athlete
         }
         void CreateExplosion()
         {
-            // An all-zero quaternion is not a valid rotation.
-            GameObject obj = Instantiate(explosion, gameObject.transform.position, new Quaternion(0, 0, 0, 0));
+            GameObject obj = Instantiate(explosion, gameObject.transform.position, Quaternion.identity);
             Destroy(obj, ExplosionLifeTime);
             GetComponent<ExplosionNew>().Activate();
         }

@@ -221,7 +221,7 @@ namespace Assets.Scripts.Enemy.Bosses.diablo.Plugins
 
 
         /// <summary>
-        /// The facing rule matches TurnToHero: a zero quaternion reads as left, and the y=180 one
+        /// The facing rule matches TurnToHero: the identity reads as left, and the y=180 one
         /// reads as right.
         /// </summary>
         private bool IsLeftFacing()
@@ -234,7 +234,7 @@ namespace Assets.Scripts.Enemy.Bosses.diablo.Plugins
             var targetHero = GameObject.FindGameObjectWithTag("Player");
 
             transform.rotation = targetHero.transform.position.x < gameObject.transform.position.x
-                ? new Quaternion(0, 0, 0, 0)
+                ? Quaternion.identity
                 : new Quaternion(0, 180, 0, 0);
         }
 
