@@ -88,8 +88,8 @@ namespace Enemy
                 nearbyObject.Where(
                     c => c.CompareTag("Enemy") && c.isActiveAndEnabled && c.gameObject.transform.position.x > minX && c.gameObject.transform.position.x < maxX  && c.gameObject.transform.position.y > minY && c.gameObject.transform.position.y < maxY);
             // True when every EnemyRespawnPoint among the bound points is completed; other
-            // activating objects are ignored.
-            bool activePoints = BindedPoints.Count(c => c.GetComponent<EnemyRespawnPoint>() && !c.Completed) == 0;
+            // activating objects and destroyed points are ignored.
+            bool activePoints = BindedPoints.Count(c => c != null && c.GetComponent<EnemyRespawnPoint>() && !c.Completed) == 0;
                 if (_checked&& activePoints && !enemies.Any() && !_completed)
                 {
                     Debug.Log(name+": Wave complete");
@@ -99,7 +99,7 @@ namespace Enemy
 
         public void Activite()
         {
-            foreach (Assets.Scripts.Enemy.ActivatingObject obj in BindedPoints)
+            foreach (Assets.Scripts.Enemy.ActivatingObject obj in BindedPoints.Where(c => c != null))
             {
                obj.gameObject.GetComponents<Assets.Scripts.Enemy.ActivatingObject>().ToList().ForEach(c=>c.Activate());
             }
@@ -109,7 +109,7 @@ namespace Enemy
         {
             if (ActiviteOnPlace)
             {
-                foreach (Assets.Scripts.Enemy.ActivatingObject obj in BindedPoints)
+                foreach (Assets.Scripts.Enemy.ActivatingObject obj in BindedPoints.Where(c => c != null))
                 {
                     GameObject go = UnityEngine.Object.Instantiate(prefab, obj.gameObject.transform.position,
                                                                    Quaternion.identity) as GameObject;
@@ -161,8 +161,7 @@ namespace Enemy
                 }
 
             _completed = true;
-            // This filter has no null check, so a destroyed bound point here throws.
-            var binded = BindedPoints.Where(c => c.GetComponent<WaveBound>()).ToList();
+            var binded = BindedPoints.Where(c => c != null && c.GetComponent<WaveBound>()).ToList();
             if (binded.Count == 2)
             {
                 binded[0].gameObject.SetActive(false);
@@ -179,7 +178,7 @@ namespace Enemy
         {
             foreach (var obj in BindedPoints)
             {
-                var point = obj.GetComponent<EnemyRespawnPoint>();
+                var point = obj ? obj.GetComponent<EnemyRespawnPoint>() : null;
                 if (obj && point)
                 {
                     // Points flagged WaitForAllDying don't block the check; only enemy presence

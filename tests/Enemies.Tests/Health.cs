@@ -93,11 +93,12 @@ namespace Game.Tests.Enemies
 
             var spawner = Point(35, 2);
             var bounds = new[] { 20, 40 }.Select(x => At(Make("Bound", typeof(ActivatingObject), typeof(WaveBound)), x)).ToArray();
+            var marker = Make("Marker", typeof(ActivatingObject)).GetComponent<ActivatingObject>();
             var activator = At(Make("Activator", typeof(BoxCollider2D), typeof(RespawnPointsActivator)), 30);
             activator.GetComponent<BoxCollider2D>().isTrigger = true;
             activator.GetComponent<RespawnPointsActivator>().RoomIndex = 0;
             activator.GetComponent<RespawnPointsActivator>().BindedPoints =
-                new[] { spawner, bounds[0].GetComponent<ActivatingObject>(), bounds[1].GetComponent<ActivatingObject>() };
+                new[] { spawner, bounds[0].GetComponent<ActivatingObject>(), bounds[1].GetComponent<ActivatingObject>(), marker };
             EngineLoop.RunFor(1);
             Assert.Equal(0, Count("Enemy"));
 
@@ -110,6 +111,7 @@ namespace Game.Tests.Enemies
                 Assert.Equal(0, rooms.CurrentRoomIndex);
                 Assert.False(go.Image.enabled);
                 foreach (var e in enemies) Object.Destroy(e.gameObject);
+                if (marker) Object.Destroy(marker.gameObject);
                 EngineLoop.Frames(3);
                 Assert.Equal(-1, rooms.CurrentRoomIndex);
                 Assert.True(go.Image.enabled);
