@@ -35,6 +35,20 @@ namespace Game.Tests.Enemies
         }
 
         [Fact]
+        public void E1_patrol_turns_once_at_a_lasting_danger_and_walks_back_out_of_it()
+        {
+            var sensor = (Component)Sensor<FireIndicator>();
+            var enemy = Patrol(BehaviourType.Patrol, 0, sensor.gameObject).transform;
+            sensor.transform.SetParent(enemy, false);
+            var fire = At(new GameObject("Fire") { tag = "Projectile" }, 4).AddComponent<BoxCollider2D>();
+            fire.isTrigger = true;
+            fire.size = new Vector2(4, 4);
+            Inject();
+            EngineLoop.RunFor(3);
+            Assert.InRange(enemy.position.x, -5f, -2f);
+        }
+
+        [Fact]
         public void E2_melee_enemy_chases_the_hero_holds_near_him_and_stops_while_hit()
         {
             var hero = Hero(10);

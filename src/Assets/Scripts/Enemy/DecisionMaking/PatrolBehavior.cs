@@ -25,6 +25,7 @@ namespace Assets.Scripts.Enemy.DecisionMaking
 		private Vector2 _currentTarget;
 		private readonly List<Vector2> _wayPoints = new List<Vector2> ();
 		bool _faceLeft;
+		bool _inDanger;
 
 		private PatrolBehavior()
 		{
@@ -70,12 +71,15 @@ namespace Assets.Scripts.Enemy.DecisionMaking
 		public override void InteractWithGameObject(GameObject gameObject)
 		{
 			var state = _decisionMaker.Make();
-			// At danger the patrol turns back and skips moving this frame.
-			if (state == PatrolSpottedStates.StopAndChangeDirection)
+			// At danger the patrol turns back once and skips moving this frame; while the danger
+			// lasts it walks on away from it.
+			if (state == PatrolSpottedStates.StopAndChangeDirection && !_inDanger)
 			{
+				_inDanger = true;
 				SetPersonageFacing();
 				return;
 			}
+			_inDanger = state == PatrolSpottedStates.StopAndChangeDirection;
 
 			gameObject.transform.position = Vector2.MoveTowards (gameObject.transform.position,
 				_currentTarget,
