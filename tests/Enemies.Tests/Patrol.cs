@@ -156,6 +156,11 @@ namespace Game.Tests.Enemies
                 Assert.Equal(new[] { wall, fire, abyss }, raised);
             }
             Assert.False(sensors[1].IsInDanger || sensors[2].IsInDanger);
+            ((Component)sensors[1]).transform.position = new Vector3(30, 0);
+            EngineLoop.Frames(5);
+            At(Make("Leaf", typeof(BoxCollider2D)), 30).GetComponent<BoxCollider2D>().isTrigger = true;
+            EngineLoop.Frames(5);
+            Assert.True(sensors[1].IsInDanger);
         }
     }
 }

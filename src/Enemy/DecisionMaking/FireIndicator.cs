@@ -28,8 +28,8 @@ namespace Enemy.DecisionMaking
 				if(OnDanger != null)
 					OnDanger(this, EventArgs.Empty);
 			}
-			// Any non-fire trigger entering clears the flag even if fire still overlaps.
-			_isInDanger = isInFire;
+			// A non-fire trigger entering keeps the flag as it was.
+			_isInDanger = _isInDanger || isInFire;
 		}
 			
 		void OnTriggerExit2D (Collider2D obj)
