@@ -26,9 +26,9 @@ namespace Game.Tests.Enemies
         [Fact]
         public void E9_flier_follows_the_hero_drops_its_bomb_once_above_him_and_flies_away()
         {
-            StillHero(0);
+            StillHero(100);
             var fish = Prefab("Fish");
-            var (e, hit) = (Flier(-10, 13, typeof(EnemyFly), typeof(FlyingAttack)), Flier(10, 13, typeof(EnemyFly), typeof(FlyingAttack)));
+            var (e, hit) = (Flier(90, 13, typeof(EnemyFly), typeof(FlyingAttack)), Flier(110, 13, typeof(EnemyFly), typeof(FlyingAttack)));
             foreach (var f in new[] { e, hit })
             {
                 f.GetComponent<FlyingAttack>().bomb = fish;
@@ -42,6 +42,7 @@ namespace Game.Tests.Enemies
             EngineLoop.RunFor(1.5f);
             Assert.Equal(13 - 3.7f, Object.FindObjectsOfType<Transform>().Single(t => t.name == "Fish(Clone)").position.y, 1);
             Assert.True(Anim(e).GetBool("NoBomb"));
+            Assert.True(e.transform.position.x > 99 && hit.transform.position.x > 110);
             EngineLoop.RunFor(5);
             Assert.True(e == null && hit == null);
             Assert.Equal(1, Count("Fish"));

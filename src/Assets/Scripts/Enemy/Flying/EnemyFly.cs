@@ -97,7 +97,7 @@ namespace Assets.Scripts.Enemy.Flying
             speed.Normalize();
             var distanceVector = new Vector2
             {
-                x = speed.x * 100,
+                x = transform.position.x + speed.x * 100,
                 y = transform.position.y + 100
             };
 
