@@ -57,6 +57,7 @@ namespace Game.Tests.Enemies
             e.GetComponent<CamicazeEnemyFly>().MoveSpeed = 2;
             e.GetComponent<CamicazeBomb>().enabled = false; // as the prefab holds it: the drop switches it on
             e.GetComponent<CamicazeFlyingAttack>().attackAudioList = new AudioClip[0];
+            e.GetComponent<CamicazeBomb>().fallAudio = Shout;
             var skeleton = Anim(e).gameObject.AddComponent<SkeletonAnimator>().Skeleton;
             e.SetActive(true);
             EngineLoop.RunFor(0.5f);
@@ -66,6 +67,7 @@ namespace Game.Tests.Enemies
             EngineLoop.RunFor(3);
             Assert.True(Anim(e).GetBool("Hit"));
             Assert.Equal(85, Health(hero));
+            Assert.Equal(2, Plays(Shout));
             Assert.True(hero.GetComponent<Animator>().GetBool("FallDown"));
             EngineLoop.RunFor(3);
             Assert.True(e == null);

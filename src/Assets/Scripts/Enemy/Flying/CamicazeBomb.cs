@@ -14,6 +14,7 @@ namespace Assets.Scripts.Enemy.Flying
         public float TimeToDead = 1f;
 
         private bool _isChecked = false;
+        private bool _playerHit = false;
         private GameObject _player;
         private global::Player.PlayerHealth _playerHealth;
         private Animator _animator;
@@ -41,10 +42,11 @@ namespace Assets.Scripts.Enemy.Flying
                 return;
             }
 
-            // A player hit does not set _isChecked, so Falling and the sound repeat on every frame
-            // while they overlap.
-            if (hitColliders.Any(hit => hit.CompareTag("Player")))
+            // A player hit does not set _isChecked, so the bomb still dies on the ground; it brings
+            // the hero down once.
+            if (!_playerHit && hitColliders.Any(hit => hit.CompareTag("Player")))
             {
+                _playerHit = true;
                 _player = GameObject.FindGameObjectWithTag("Player");
                 _playerHealth = _player.GetComponent<global::Player.PlayerHealth>();
                 _playerHealth.Falling();
