@@ -29,8 +29,9 @@ public class GoBear : MonoBehaviour, IDecisionMaker<PatrolSpottedStates>
 
 	public PatrolSpottedStates Make()
 	{
-		// One indicator in danger is enough to stop.
-		if (_indicators.Any(c => c.IsInDanger)) return PatrolSpottedStates.Stop;
+		// One indicator in danger is enough to stop; a GoBear added as a component has no list and
+		// always patrols.
+		if (_indicators != null && _indicators.Any(c => c.IsInDanger)) return PatrolSpottedStates.Stop;
 		return PatrolSpottedStates.Patrol;
 	}
 

@@ -67,6 +67,7 @@ namespace Game.Tests.Enemies
             ((Component)sensor).transform.position = new Vector3(30, 0);
             EngineLoop.Frames(2);
             Assert.Equal(PatrolSpottedStates.Stop, bear.Make());
+            Assert.Equal(PatrolSpottedStates.Patrol, Make("Bear", typeof(GoBear)).GetComponent<GoBear>().Make());
         }
 
         [Fact]
