@@ -66,9 +66,8 @@ namespace Enemy
 
             var val = Vector2.Distance(gameObject.transform.position, player.transform.position) < 25f;
 
-            // Precedence gives (IsEveryTimeAttack && within 25 units) || (in range && alive): the
-            // first branch attacks even with no health left.
-            if ((IsEveryTimeAttack && val) || _playerInRange && _enemyHealth.currentHealth > 0f)
+            // Attacks while alive, either every time within 25 units or when the hero is in range.
+            if (((IsEveryTimeAttack && val) || _playerInRange) && _enemyHealth.currentHealth > 0f)
             {
                 ExecuteWithTimeout(Attack, timeBetweenAttacks + _timer);
             }
