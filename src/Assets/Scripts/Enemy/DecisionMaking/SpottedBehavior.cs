@@ -64,6 +64,7 @@ namespace Assets.Scripts.Enemy.DecisionMaking
             // Facing is updated before the Stopped check, so a paused enemy still turns toward the
             // player.
             GameObject player = GameObject.FindGameObjectWithTag("Player");
+            _faceLeft = player.transform.position.x <= gameObject.transform.position.x;
             if (player.transform.position.x > gameObject.transform.position.x)
                 gameObject.transform.eulerAngles = new Vector2(0, 0);
             else

@@ -101,7 +101,7 @@ namespace Assets.Scripts.Enemy.Patrol
 
 		public override int GetDirection()
 		{
-			return Direction == Directions.Left ? -1 : 1;
+			return _faceLeft ? -1 : 1;
 		}
 	}
 }
