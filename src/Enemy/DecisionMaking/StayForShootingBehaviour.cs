@@ -184,11 +184,13 @@ namespace Enemy.DecisionMaking
                 return;
             }
 
-            // Walking backwards without turning plays the walk animation in reverse, but only on
-            // animators that have this parameter.
+            // Walking backwards without turning plays the walk animation in reverse, otherwise
+            // forward, but only on animators that have this parameter.
             if (_currentState == Assets.Scripts.Enemy.DecisionMaking.SpottedStates.MovingOut && !CanTurnaround &&
                 AnimatorHelper.ContainsParam(animator, "Multiplicator"))
                 animator.SetFloat("Multiplicator", -1);
+            else if (AnimatorHelper.ContainsParam(animator, "Multiplicator"))
+                animator.SetFloat("Multiplicator", 1);
 
             animator.SetFloat("Speed", Speed);
         }

@@ -90,9 +90,12 @@ namespace Assets.Scripts.Enemy.DecisionMaking
 
 		internal void StopAttack ()
 		{
-			// Only a running charge is cut short into the retreat.
+			// Only a running charge is cut short into the retreat, which runs its full time.
 			if (_state == HotDogBehaviourState.Attack)
+			{
 				_state = HotDogBehaviourState.GoBack;
+				_timer = 0;
+			}
 		}
 
 		public virtual HotDogBehaviourState Make()
