@@ -8,15 +8,17 @@ using Player;
 public class ActivateDamage : MonoBehaviour
 {
     private bool _active;
+    private Sequence _window;
 
     /// <summary>
     /// Damage stays on for a window of about 0.1 seconds after the call; calling again during that
-    /// window starts a fresh sequence.
+    /// window starts a fresh sequence and kills the earlier one.
     /// </summary>
     internal void Shot()
     {
         _active = true;
-        DOTween.Sequence()
+        if (_window != null) _window.Kill();
+        _window = DOTween.Sequence()
             .SetAutoKill(true)
             .OnPlay(() =>
             {

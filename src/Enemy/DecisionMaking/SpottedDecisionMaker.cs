@@ -16,6 +16,7 @@ namespace Enemy.DecisionMaking
     {
         private List<IDangerIndicator> _indicators;
         private bool _stopped;
+        private Sequence _pause;
 
         public void Initialize(InitialConstants<BehaviourType> initialValues)
         {
@@ -34,14 +35,15 @@ namespace Enemy.DecisionMaking
         }
         
         /// <summary>
-        /// Each call starts its own tween; an earlier tween that finishes first clears the flag
-        /// before a later, longer pause ends.
+        /// Each call starts its own tween and kills the earlier one, so the flag clears when the
+        /// latest pause ends.
         /// </summary>
         public void Stop(float pause = 1f)
         {
             _stopped = true;
 
-            DOTween.Sequence().SetAutoKill(true).SetDelay(pause).OnComplete(() => _stopped = false);
+            if (_pause != null) _pause.Kill();
+            _pause = DOTween.Sequence().SetAutoKill(true).SetDelay(pause).OnComplete(() => _stopped = false);
         }        
 
         public float ChaseSpeed { get; private set; }
