@@ -89,7 +89,7 @@ namespace Enemy
             float range = Mathf.Abs(SightStart.position.x - AttackEnd.position.x);
             // Casts a box twice the sight length in each side and as far as that length, then
             // needs a clear line to the player through the "main" layer.
-            return Physics2D.BoxCast(SightStart.position,new Vector2(range*2,range*2), 0f, Vector2.left * _direction, range, 1 << LayerMask.NameToLayer("player"))
+            return Physics2D.BoxCast(SightStart.position,new Vector2(range*2,range*2), 0f, Vector2.left * -_direction, range, 1 << LayerMask.NameToLayer("player"))
                    && !Physics2D.Linecast(SightStart.position, _player.transform.position, 1 << LayerMask.NameToLayer("main"));
         }
 

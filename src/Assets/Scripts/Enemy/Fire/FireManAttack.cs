@@ -47,7 +47,8 @@ namespace Assets.Scripts.Enemy.Fire
                     0.2f);
             }
 
-            Sound.PlayClipAt(AttackAudio, player.transform.position, true);
+            if (_visible)
+                Sound.PlayClipAt(AttackAudio, player.transform.position, true);
         }
 
         void CheckCanHear()
