@@ -35,6 +35,20 @@ namespace Game.Tests.Enemies
         }
 
         [Fact]
+        public void E1_patrol_turns_once_at_a_lasting_danger_and_walks_back_out_of_it()
+        {
+            var sensor = (Component)Sensor<FireIndicator>();
+            var enemy = Patrol(BehaviourType.Patrol, 0, sensor.gameObject).transform;
+            sensor.transform.SetParent(enemy, false);
+            var fire = At(new GameObject("Fire") { tag = "Projectile" }, 4).AddComponent<BoxCollider2D>();
+            fire.isTrigger = true;
+            fire.size = new Vector2(4, 4);
+            Inject();
+            EngineLoop.RunFor(3);
+            Assert.InRange(enemy.position.x, -5f, -2f);
+        }
+
+        [Fact]
         public void E2_melee_enemy_chases_the_hero_holds_near_him_and_stops_while_hit()
         {
             var hero = Hero(10);
@@ -142,6 +156,11 @@ namespace Game.Tests.Enemies
                 Assert.Equal(new[] { wall, fire, abyss }, raised);
             }
             Assert.False(sensors[1].IsInDanger || sensors[2].IsInDanger);
+            ((Component)sensors[1]).transform.position = new Vector3(30, 0);
+            EngineLoop.Frames(5);
+            At(Make("Leaf", typeof(BoxCollider2D)), 30).GetComponent<BoxCollider2D>().isTrigger = true;
+            EngineLoop.Frames(5);
+            Assert.True(sensors[1].IsInDanger);
         }
     }
 }
