@@ -35,6 +35,21 @@ namespace Game.Tests.Hero
         }
 
         [Fact]
+        public void P6_a_trigger_released_during_spin_up_spins_up_again_next_time()
+        {
+            Level.Armed(typeof(MachineGun));
+            Input.SetKey(KeyCode.Z, true);
+            EngineLoop.RunFor(0.2f);
+            Input.SetKey(KeyCode.Z, false);
+            EngineLoop.RunFor(0.1f);
+            Input.SetKey(KeyCode.Z, true);
+            EngineLoop.RunFor(0.4f);
+            Assert.Equal(0, Bullets);
+            EngineLoop.RunFor(0.4f);
+            Assert.NotEqual(0, Bullets);
+        }
+
+        [Fact]
         public void P6_an_empty_minigun_does_not_even_spin_up()
         {
             Level.Armed(typeof(HandGun), typeof(MachineGun)).Items.Add(PlayerItems.WeaponType.Machinegun, 0);

@@ -93,11 +93,12 @@ namespace Assets.Scripts.PlayerItems
         }
 
         /// <summary>
-        /// Returns to Paused, so the next StartShooting spins up again.
+        /// Returns to Paused and drops a pending spin-up, so the next StartShooting spins up again.
         /// </summary>
         public override void StopShooting()
         {
             _state = ShootState.Paused;
+            CancelInvoke("SetStateShooting");
             GameObject hero = GameObject.FindGameObjectWithTag("Player");
             hero.GetComponentInChildren<Animator>().SetInteger("MinigunState", 0);
             Debug.Log("Paused");
