@@ -39,12 +39,21 @@ public class MolotovExplosion : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D other)
 	{
-		// Only the last object to enter is remembered, so the repeated damage goes to that one
-		// alone.
-		health = other.GetComponent<IHealth>();
-		if (health != null)
+		// Only the last damageable object to enter is remembered, so the repeated damage goes to
+		// that one alone, until it leaves.
+		var entered = other.GetComponent<IHealth>();
+		if (entered != null)
 		{
+			health = entered;
 			health.TakeDamage(demage, DeathType.NotSet);
+		}
+	}
+
+	private void OnTriggerExit2D(Collider2D other)
+	{
+		if (other.GetComponent<IHealth>() == health)
+		{
+			health = null;
 		}
 	}
 

@@ -57,7 +57,15 @@ namespace Game.Tests.Hero
             Assert.Equal(99, enemy.currentHealth);
             EngineLoop.RunFor(2.1f);
             Assert.Equal(98, enemy.currentHealth);
-            EngineLoop.RunFor(8);
+            // A crate coming in leaves the enemy burning; once the enemy steps out, the crate staying in burns it no more.
+            Level.Go("Crate", fire.transform.position, null, typeof(Rigidbody2D), typeof(BoxCollider2D)).Get<Rigidbody2D>().isKinematic = true;
+            EngineLoop.RunFor(2.1f);
+            Assert.True(enemy.currentHealth < 98);
+            var left = enemy.currentHealth;
+            enemy.transform.position += new Vector3(20, 0);
+            EngineLoop.RunFor(2.1f);
+            Assert.Equal(left, enemy.currentHealth);
+            EngineLoop.RunFor(4);
             Assert.Null(Object.FindObjectOfType<MolotovExplosion>());
         }
     }
