@@ -42,5 +42,22 @@ namespace Game.Tests.Hero
             Assert.False(right.isPlaying);
             Assert.False(s.Hero.GetComponent<PlayerShoot>().FlamegunArea.activeSelf);
         }
+
+        [Fact]
+        public void P5_a_flame_lit_again_at_once_keeps_its_full_reach_while_held()
+        {
+            var s = Level.Armed(Flamethrower, "level-1", typeof(FireGun));
+            var flame = s.Hero.GetComponent<PlayerShoot>().FlamegunArea.GetComponent<PolygonCollider2D>();
+            Input.SetKey(KeyCode.Z, true);
+            EngineLoop.RunFor(0.4f);
+            Input.SetKey(KeyCode.Z, false);
+            EngineLoop.RunFor(0.1f);
+            Input.SetKey(KeyCode.Z, true);
+            for (var frame = 0; frame < 20; frame++)
+            {
+                EngineLoop.Frame();
+                Assert.Equal(19.5f, flame.bounds.size.x);
+            }
+        }
     }
 }

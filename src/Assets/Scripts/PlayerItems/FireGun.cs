@@ -126,11 +126,12 @@ namespace Assets.Scripts.PlayerItems
                 leftFlame.transform.position = leftflamePosition;
             }
 
+            var lighting = !heroShoot.FlamegunArea.activeSelf;
             heroShoot.FlamegunArea.SetActive(true);
 
-            // The short MIN_SIZE path is applied first, and the full length only after 0.3 s, so
-            // the reach grows after the trigger is pressed.
-            heroShoot.FlamegunArea.GetComponent<PolygonCollider2D>().SetPath(0, new Vector2[]
+            // The short MIN_SIZE path is applied when the flame lights (the area was off), and the
+            // full length only after 0.3 s, so the reach grows after the trigger is pressed.
+            if (lighting) heroShoot.FlamegunArea.GetComponent<PolygonCollider2D>().SetPath(0, new Vector2[]
             {
                 new Vector2(0.0f, 1.0f),
                 new Vector2(0.9f, 0.3f),
