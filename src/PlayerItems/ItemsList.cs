@@ -111,7 +111,7 @@ namespace PlayerItems
             for (int i = 0; i < weaponList.Count; i++)
             {
                 // Matching uses names. If the current weapon is not in the list, the loop falls
-                // through and wraps to the start. An empty list throws.
+                // through and wraps to the start. With an empty list the current weapon stays.
                 if (weaponList[i].name == _current.name)
                 {
                     found = true;
@@ -127,7 +127,7 @@ namespace PlayerItems
             }
             Debug.Log(_current.name);
             // The current weapon was last, or was filtered out, so cycling wraps to the first one.
-            Current = weaponList[0];
+            if (weaponList.Count > 0) Current = weaponList[0];
         }
 
         //Переход к предущему оружию
@@ -151,8 +151,8 @@ namespace PlayerItems
                 }
             }
             Debug.Log(_current.name);
-            // Cycling back wraps to the last loaded weapon.
-            Current = weaponList[weaponList.Count - 1];
+            // Cycling back wraps to the last loaded weapon, if there is one.
+            if (weaponList.Count > 0) Current = weaponList[weaponList.Count - 1];
         }
 
         public void Add(WeaponType weaponType, int ammoCount)

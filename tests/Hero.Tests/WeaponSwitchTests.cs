@@ -57,5 +57,15 @@ namespace Game.Tests.Hero
             Assert.Equal(0, Level.Weapon<ShootGun>().Charge);
             Shows(WeaponType.Handgun, "\u221E");
         }
+
+        [Fact]
+        public void P4_the_only_weapon_run_dry_stays_current_through_switch_keys()
+        {
+            Level.Armed(typeof(ShootGun)).Items.CurrentWeapon.Charge = 1;
+            Key(KeyCode.Z);
+            Key(KeyCode.Minus);
+            Key(KeyCode.Equals);
+            Shows(WeaponType.Shootgun, "0");
+        }
     }
 }
