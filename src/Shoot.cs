@@ -155,13 +155,13 @@ public class Shoot : MonoBehaviour
 
             if (obj.gameObject.GetComponent<Rigidbody2D>())
             {
-                var component = obj.transform.position;
+                var component = new Vector3(Impulse, 0);
 
                 var movement = obj.gameObject.GetComponent<IMovement>();
                 if (movement != null)
                 {
-                    // This pushes with the enemy's world position rather than a fixed force, with
-                    // X flipped against its facing.
+                    // This pushes with the bullet's Impulse as a fixed force, with X flipped
+                    // against its facing.
                     component.x = component.x * (movement.FacingLeft ? 1 : -1);
                     obj.gameObject.GetComponent<Rigidbody2D>().AddForce(component);
                 }

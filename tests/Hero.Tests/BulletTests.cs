@@ -24,6 +24,25 @@ namespace Game.Tests.Hero
             Assert.Empty(Level.Shots);
         }
 
+        // The push goes away from the hero with the bullet's Impulse, wherever the enemy stands.
+        [Theory]
+        [InlineData(8)]
+        [InlineData(16)]
+        public void P3_a_bullet_pushes_a_moving_enemy_back_alike_anywhere(float x)
+        {
+            Level.Build();
+            var enemy = Level.Target("Enemy", new Vector3(x, 4));
+            enemy.AddComponent<Animator>();
+            enemy.AddComponent<SpriteRenderer>();
+            enemy.AddComponent<Assets.Scripts.Enemy.Movement>();
+            var body = enemy.Get<Rigidbody2D>();
+            body.isKinematic = false;
+            body.gravityScale = 0;
+            Press(KeyCode.Z);
+            EngineLoop.RunFor(0.3f);
+            Assert.Equal(new Vector2(45 * Time.fixedDeltaTime, 0), body.velocity);
+        }
+
         [Fact]
         public void P3_a_piercing_bullet_carries_the_damage_left_after_a_kill()
         {
