@@ -202,9 +202,8 @@ namespace Player
 
 			_isDead = false;
 
-            // Health goes back to a fixed 100, not startingHealth, so a different startingHealth
-            // breaks the bar ratio.
-            this.currentHealth = 100;
+            // Health goes back to startingHealth, so the bar is full again.
+            this.currentHealth = startingHealth;
             if (this.healthBar)
             {
                 this.healthBar.fillAmmount = 1;
@@ -270,6 +269,8 @@ namespace Player
 			if (this.currentHealth <= 0 && !_isDead)
 			{
                 this.Death();
+                // The dead hero stays frozen: the fall's unfreeze below must not run.
+                return;
 			}
 
             this.animator.SetInteger("AimType", 0);
