@@ -38,6 +38,7 @@ public class Grenade : MonoBehaviour, IExplosiveObject
 		this.forward = forward;
 		this.up = up;
 		this.direction = direction;
+		this.explosionPrefab = explosionPrefab;
 		if (!explosionGroundPrefab)
 		{
 			explosionGroundPrefab = explosionPrefab;
@@ -112,7 +113,7 @@ public class Grenade : MonoBehaviour, IExplosiveObject
 		// Explosion radius field.
 		explosion.Execute(gameObject, gameObject.transform.position, 8f);
 		explosion.transform.position = transform.position;
-		explosion.transform.rotation = new Quaternion(0, 0, 0, 0);
+		explosion.transform.rotation = Quaternion.identity;
 		Destroy(gameObject);
 	}
 }

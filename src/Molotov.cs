@@ -92,7 +92,7 @@ public class Molotov : MonoBehaviour, IExplosiveObject
 			pos = new Vector3(pos.x, pos.y - bound.size.y + 3, pos.z);
 		}
 
-		var fire = Instantiate(fireExplosionPrefab, pos, new Quaternion(0, 0, 0, 0));
+		var fire = Instantiate(fireExplosionPrefab, pos, Quaternion.identity);
 		var particle = fire.GetComponent<ParticleSystem>();
 		// Plays the particles only if the prefab does not already play on spawn.
 		if (!particle.isPlaying)
