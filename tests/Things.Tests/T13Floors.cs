@@ -8,7 +8,7 @@ namespace Game.Tests.Things
     public class T13Floors : ThingsTest
     {
         [Fact]
-        public void T13_elevator_pushes_bodies_sideways_and_a_stair_step_carries_the_standing_hero()
+        public void T13_elevator_pushes_bodies_sideways_and_a_stair_step_carries_the_standing_hero_while_others_step_off()
         {
             Thing<Elevator>(0, 0, 20);
             var foe = Foe(-5, 0);
@@ -22,6 +22,7 @@ namespace Game.Tests.Things
             var hero = Hero(50.3f, 0.5f);
             hero.gameObject.AddComponent<HeroController>().enabled = false;
             var step = Thing<StairStage>(50, 0);
+            Foe(49.65f, -0.8f); // under the step, left behind as it moves
             var rider = Foe(60.2f, 0.5f);
             var empty = Thing<StairStage>(60, 0);
             EngineLoop.Frame();

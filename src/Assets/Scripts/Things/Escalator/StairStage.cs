@@ -20,8 +20,10 @@ namespace Assets.Scripts.Things.Escalator
 
 		private void OnTriggerExit2D(Collider2D collision)
 		{
-			_delta = 0;
-
+			if (collision.gameObject.CompareTag("Player"))
+			{
+				_delta = 0;
+			}
 		}
 
 		/// <summary>
