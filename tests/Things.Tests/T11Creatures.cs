@@ -44,16 +44,19 @@ namespace Game.Tests.Things
         }
 
         [Fact]
-        public void T11_panda_hurts_and_fells_the_hero_once_or_dies_a_second_after_missing()
+        public void T11_panda_hurts_and_fells_the_hero_once_or_dies_a_second_after_landing()
         {
             var hero = Hero();
             var onHero = Creature<PandaDeath>(0, 1.2f);
             onHero.GetComponent<Rigidbody2D>().gravityScale = 0;
             var missed = Creature<PandaDeath>(30, 0);
             missed.TimeToDead = 0.5f;
+            Ground(30, -3.5f, 4);
             EngineLoop.RunFor(0.5f);
             Assert.Equal(80, hero.Left);
             Assert.True(hero.animator.GetBool("FallDown"));
+            Assert.False(missed.GetComponent<Animator>().GetBool("Grounded")); // still falling
+            EngineLoop.RunFor(0.6f);
             Assert.True(missed.GetComponent<Animator>().GetBool("Grounded"));
             Assert.False(Dead(onHero) || Dead(missed));
             EngineLoop.RunFor(0.6f);

@@ -59,14 +59,14 @@ namespace Assets.Scripts.Things
             else if (hits.Any(c => c.gameObject.layer == LayerMask.NameToLayer("main")))
             {
                 Debug.Log("Missed fish");
+
+                // This runs every frame on the ground until the player is hit, so Grounded is
+                // re-triggered and Dead is scheduled each time.
+                _animator.SetTrigger("Grounded");
+
+                // Dead ignores repeat calls, so only the first scheduled one takes effect.
+                Invoke("Dead", 1);
             }
-
-            // This runs every frame until the player is hit, including frames with no ground
-            // contact, so Grounded is re-triggered and Dead is scheduled each time.
-            _animator.SetTrigger("Grounded");
-
-            // Dead ignores repeat calls, so only the first scheduled one takes effect.
-            Invoke("Dead", 1);
         }
 
         private void Dead()
