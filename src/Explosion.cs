@@ -48,16 +48,11 @@ public class Explosion : MonoBehaviour
 			c.CompareTag("Boss")
 		);
 		
-		var names = new List<string>();
-		// Names already hit are skipped, so one object is damaged only once, as are different
-		// objects that share its name.
+		var damaged = new List<IHealth>();
+		// Health owners already hit are skipped, so each is damaged only once, however many
+		// colliders of it or its children are in range.
 		foreach (var c in objectsToCheck)
 		{
-			if (names.Contains(c.gameObject.name))
-			{
-				continue;
-			}
-			names.Add(c.gameObject.name);
 			// Falls back to the parent's IHealth for colliders on child objects.
 			var hit = c.GetComponent<IHealth>();
 			if (hit == null)
@@ -65,8 +60,9 @@ public class Explosion : MonoBehaviour
 				hit = c.GetComponentInParent<IHealth>();
 			}
 
-			if (hit != null)
+			if (hit != null && !damaged.Contains(hit))
 			{
+				damaged.Add(hit);
 				if (!hit.IsDead)
 				{
 					hit.TakeDamage(MaxDamage, DeathType.NotSet);
@@ -74,9 +70,9 @@ public class Explosion : MonoBehaviour
 			}
 		}
 
-		foreach (var c in names)
+		foreach (var c in damaged)
 		{
-			Debug.Log($"Distincted {c}");
+			Debug.Log($"Distincted {((Component) c).name}");
 		}
 	}
 }

@@ -27,12 +27,12 @@ namespace Things.Effects
 			Debug.DrawLine(point, new Vector2(point.x + radius, point.y + radius));
 			Shake.Do();
 			var all = Physics2D.OverlapCircleAll(point, radius);
-			// Objects with several colliders are counted once by grouping on name, so separate
-			// objects that share a name also get hit only once.
+			// Objects with several colliders are counted once by grouping on the object, so separate
+			// objects that share a name are each hit.
 			var objects = all
 				.Where(c => c.CompareTag("Enemy") || c.CompareTag("Player") || c.CompareTag("Destroyable") ||
 				            c.CompareTag("Boss"))
-				.GroupBy(c => c.gameObject.name)
+				.GroupBy(c => c.gameObject)
 				.Select(group => group.FirstOrDefault());
 			
 			foreach (var obj in objects)
