@@ -18,6 +18,7 @@ public class Hb2DShadow : MonoBehaviour
 	bool _onceGrounded;
 	bool _isGround;
 	bool _isGroundFall;
+	bool _isProbing;
     Vector3 _calculatedMaxLocation;
 	Vector3 _originalScale;
 	GameObject _parent;
@@ -66,12 +67,14 @@ public class Hb2DShadow : MonoBehaviour
 		_calculatedMaxLocation = _parent.transform.position - new Vector3(0, maxShadowDistance, 0);
 		//Вышел из зоны коллайдера
 		
-		if (!_isGround && !_isGroundFall)
+		if (!_isGround && !_isGroundFall && !_isProbing)
 		{
-		    // This branch runs every frame while no ground is found, so a new 0.5 s coroutine
-		    // starts each frame. Each callback that fires moves the probe down by 1 unit.
+		    // While no ground is found, one 0.5 s coroutine at a time runs; each callback that
+		    // fires moves the probe down by 1 unit.
+		    _isProbing = true;
 		    StartCoroutine(DoSomethingInAWhile(0.5f, delegate(float value)
 		    {
+		        _isProbing = false;
 		        isOnTheGround = false;
                 groundCheckOnFly.transform.Translate(Vector3.down*1f);
 		    }));
@@ -84,8 +87,8 @@ public class Hb2DShadow : MonoBehaviour
                 StartCoroutine(DoSomethingInAWhile(0.5f, delegate(float value)
                 {
                     _newYLocation = groundCheckOnFly.position.y;
-                    // The z value is set from position.y.
-                    groundCheckOnFly.position = new Vector3(groundCheckOnFly.position.x, -0.2f, groundCheckOnFly.position.y);
+                    // The probe goes back under the parent, as on the ground below.
+                    groundCheckOnFly.localPosition = new Vector3(groundCheck.localPosition.x, -0.2f, groundCheck.localPosition.y);
                     isOnTheGround = true;
                 }));
             }

@@ -7,7 +7,7 @@ namespace Game.Tests.Things
     public class T20Shadows : ThingsTest
     {
         [Fact]
-        public void T20_hb2d_shadow_stays_on_the_ground_under_a_jump_shrinking_and_hides_on_death()
+        public void T20_hb2d_shadow_stays_on_the_ground_under_a_jump_or_flight_shrinking_and_hides_on_death()
         {
             Ground(0, -0.5f, 100);
             var foe = Foe(0, 0.7f);
@@ -28,6 +28,12 @@ namespace Game.Tests.Things
             MoveTo(foe, 3, 0.7f);
             EngineLoop.RunFor(1f);
             Assert.Equal(0.99f, shadow.transform.localScale.x, 3);
+            MoveTo(foe, 3, 5.2f); // a long flight: the probe steps down to the ground
+            EngineLoop.RunFor(3.5f);
+            Assert.Equal(0, shadow.transform.position.y, 3);
+            MoveTo(foe, 3, 0.7f);
+            EngineLoop.Frame();
+            Assert.Equal(0.5f, shadow.transform.position.y, 3);
             foe.TakeDamage(100);
             Assert.False(shadow.gameObject.activeSelf);
         }
