@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// <summary>
 /// Tints the sprite by ambient light plus reachable scene lights, checking one light per frame.
 /// </summary>
-[RequireComponent (typeof(Sprite))]
+[RequireComponent (typeof(SpriteRenderer))]
 public class SpriteLighting : MonoBehaviour {
 
 	public Transform testPosition;
@@ -29,8 +29,8 @@ public class SpriteLighting : MonoBehaviour {
 			lightList = new List<Light>(FindObjectsOfType<Light>());	
 		}
 		
-		// workCount counts down through lightList. When it equals Count, the next step restarts
-		// from ambient.
+		// workCount counts down through lightList. When it reaches Count (or lies above it, after
+		// another instance removed a destroyed light), the next step restarts from ambient.
 		workCount = lightList.Count;
 
 		if (testPosition == null){
@@ -92,7 +92,7 @@ public class SpriteLighting : MonoBehaviour {
 	}
 
 	void CollectLightColor(){
-		if (workCount == lightList.Count){
+		if (workCount >= lightList.Count){
 			baseCollection = RenderSettings.ambientLight;
 			return;
 		}
