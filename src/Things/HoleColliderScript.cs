@@ -1,5 +1,6 @@
 using Assets.Scripts.Interfaces;
 using Manager;
+using Player;
 using DG.Tweening;
 using UnityEngine;
 
@@ -20,7 +21,7 @@ namespace Things
 
         void OnTriggerEnter2D(Collider2D col)
         { 
-            // Once the pit has killed, it ignores everything until Respawn clears _created.
+            // Once the pit has killed the player, it ignores everything until Respawn clears _created.
             if (_created)
                 return;
 
@@ -49,7 +50,8 @@ namespace Things
             // is always lethal.
             health.TakeDamage(float.MaxValue);
 
-            _created = true;
+            // Only the player's death disarms the pit; after an enemy's it stays armed.
+            _created = health is PlayerHealth;
         }
 
         void OnTriggerExit2D(Collider2D col)

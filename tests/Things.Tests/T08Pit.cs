@@ -41,6 +41,12 @@ namespace Game.Tests.Things
             MoveTo(foe, 10, -5);
             EngineLoop.Frame();
             Assert.True(foe.IsDead);
+            MoveTo(hero, 10, 0);
+            EngineLoop.Frame();
+            MoveTo(hero, 10, -5);
+            EngineLoop.Frame();
+            Assert.True(hero.IsDead); // an enemy's fall leaves the pit armed
+            EngineLoop.RunFor(3f);
 
             MoveTo(hero, 20, 0);
             EngineLoop.Frame();
