@@ -7,7 +7,7 @@ namespace Game.Tests.Things
     public class T09TouchMine : ThingsTest
     {
         [Fact]
-        public void T9_touch_mine_blasts_once_disarms_its_twin_and_rearms_on_respawn()
+        public void T9_touch_mine_blasts_once_disarms_its_twin_and_rearms_whole_on_respawn()
         {
             var hero = Hero();
             var level = Level(hero);
@@ -48,6 +48,8 @@ namespace Game.Tests.Things
             Assert.Equal(40, hero.Left);
             Assert.False(b.DestroyablePart.activeSelf);
             Assert.True(b.gameObject.activeSelf);
+            level.RespawnPlayer();
+            Assert.True(b.DestroyablePart.activeSelf);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Things.BlastedObjects
                 Animator.SetTrigger("Blast");
             }
 			GameObject flash = Instantiate(Fire, FlashPosition.position, Quaternion.identity);
-            // With no DestroyablePart set, the whole object is hidden. Respawn re-enables it.
+            // With no DestroyablePart set, the whole object is hidden. Respawn shows either again.
             if (DestroyablePart)
             {
                 DestroyablePart.SetActive(false);
@@ -82,6 +82,10 @@ namespace Things.BlastedObjects
 		public void Respawn()
 		{
 			gameObject.SetActive(true);
+			if (DestroyablePart)
+			{
+				DestroyablePart.SetActive(true);
+			}
 			Enabled = true;
 		}
 	}
