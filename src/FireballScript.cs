@@ -8,16 +8,16 @@ public class FireballScript : MonoBehaviour {
 
     /// <summary>
     /// Called per animation frame. The first call for a frame adds a trigger collider for it; later
-    /// calls enable it and disable lower frame numbers.
+    /// calls enable it. The colliders of all other frames are disabled.
     /// </summary>
     public void AddCollider(int frame)
     {
+        foreach (var frameCollider in this.spriteColliders.Values)
+        {
+            frameCollider.enabled = false;
+        }
         if (this.spriteColliders.ContainsKey(frame))
         {
-            for (int i = 0; i < frame; i++)
-            {
-                this.spriteColliders[i].enabled = false;
-            }
             this.spriteColliders[frame].enabled = true;
         }
         else
