@@ -56,7 +56,7 @@ namespace Assets.Scripts.Things.Blaster
 				// The ricochet is detached so it outlives this bullet, which is destroyed in the
 				// same frame.
 				reticka.gameObject.transform.parent = null;
-				reticka.gameObject.transform.rotation = new Quaternion(0, 0, 0, 0);
+				reticka.gameObject.transform.rotation = Quaternion.identity;
                 // This destroys the Riсoсhet component only, not its GameObject.
                 Destroy(reticka, 0.5f);
             }
