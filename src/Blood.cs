@@ -45,9 +45,9 @@ public class Blood : MonoBehaviour {
         int indexOfBlood = 0;
         if (facingLeft)
         {
-            // The int max is exclusive, so the left side uses indices 0 up to middle − 2 only.
-            // With 6 entries that is 0 or 1.
-            indexOfBlood = UnityEngine.Random.Range(0, middleBloodTypesCount - 1);
+            // The int max is exclusive, so the left side uses indices 0 up to middle − 1. With 6
+            // entries that is 0, 1 or 2.
+            indexOfBlood = UnityEngine.Random.Range(0, middleBloodTypesCount);
         }
         else
         {

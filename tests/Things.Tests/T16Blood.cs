@@ -34,7 +34,7 @@ namespace Game.Tests.Things
             Thing<Shoot>(-3, 0, 0.5f).gameObject.AddComponent<Rigidbody2D>().gravityScale = 0;
             EngineLoop.Frames(5);
             var left = Assert.Single(Shown());
-            Assert.InRange(left, 0, 1);
+            Assert.InRange(left, 0, 2);
             Assert.False(blood.bloodTypes[left].GetBool("IsBleeding"));
             blood.ShowBlood(false);
             Assert.InRange(Shown().Last(), 3, 5);

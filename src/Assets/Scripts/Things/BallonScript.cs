@@ -38,6 +38,8 @@ namespace Assets.Scripts.Things
 
         public override void Reset()
         {
+            // A blast still pending from the last death is dropped with it.
+            CancelInvoke("ExecuteExplosion");
             var collides = gameObject.GetComponentsInChildren<Collider2D>(true);
             // Each child name must occur exactly once, or Single throws.
             var active = collides.Single(c => c.name == "gasBalloonCollider").gameObject;

@@ -138,8 +138,9 @@ namespace Assets.Scripts.Things {
         public void Respawn()
         {
             Debug.Log("Respawn car");
-            // Damage levels and particles are reset too. A pending ExecuteExplosion is not
+            // Damage levels and particles are reset too, and a pending ExecuteExplosion is
             // cancelled.
+            CancelInvoke("ExecuteExplosion");
             _state = CarState.Idle;
             _currentHealth = StartingHealth;
 
