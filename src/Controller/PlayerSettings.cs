@@ -30,9 +30,11 @@ namespace Controller
 
         private System.Collections.Generic.List<Resolution> GetResolutions()
         {
-            // Keeps resolutions wider than 800, removes duplicates and sorts them from largest to
-            // smallest area. First() in Start fails if the list is empty.
-            return Screen.resolutions.Where(c => c.width > 800).Distinct().OrderByDescending(c => c.height * c.width).ToList();
+            // Keeps resolutions wider than 800, one per size (the monitor lists a size once for each
+            // refresh rate), and sorts them from largest to smallest area. First() in Start fails if
+            // the list is empty.
+            return Screen.resolutions.Where(c => c.width > 800).GroupBy(c => new { c.width, c.height }).Select(c => c.First())
+                .OrderByDescending(c => c.height * c.width).ToList();
         }
 
         void Start()

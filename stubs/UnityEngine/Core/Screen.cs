@@ -10,8 +10,9 @@ namespace UnityEngine
 
     public static class Screen
     {
-        static readonly Resolution[] all = Array.ConvertAll(new[] { (800, 600), (1024, 768), (1280, 720), (1366, 768), (1600, 900), (1920, 1080) },
-            r => new Resolution { width = r.Item1, height = r.Item2, refreshRate = 60 });
+        // As Unity lists each size once for every refresh rate the monitor offers, this monitor's largest size comes twice.
+        static readonly Resolution[] all = Array.ConvertAll(new[] { (800, 600, 60), (1024, 768, 60), (1280, 720, 60), (1366, 768, 60), (1600, 900, 60), (1920, 1080, 60), (1920, 1080, 144) },
+            r => new Resolution { width = r.Item1, height = r.Item2, refreshRate = r.Item3 });
         static Resolution current = all[all.Length - 1];
         public static Resolution[] resolutions => (Resolution[])all.Clone();
         public static Resolution currentResolution => current;
