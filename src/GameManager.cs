@@ -2,7 +2,7 @@ using UnityEngine;
 using Manager;
 
 /// <summary>
-/// Keeps the first instance as the singleton and starts level setup on every Awake.
+/// Keeps the first instance as the singleton and starts level setup; a second instance is destroyed.
 /// </summary>
 public class GameManager : MonoBehaviour
 {
@@ -17,8 +17,9 @@ public class GameManager : MonoBehaviour
         }
         else if (instance != this)
         {
-            // Only a second instance is marked persistent; the first is not.
-            DontDestroyOnLoad(gameObject);
+            // A second instance is destroyed and does not set the level up again.
+            Destroy(gameObject);
+            return;
         }
         boardScript = GetComponent<LevelManager>();
         // Runs in Awake so the board and player exist before other Start methods.

@@ -34,6 +34,7 @@ namespace Game.Tests.Flow
             Assert.Equal(0.5f, Stat.GetAmountFactor());
             Assert.True(HeroX(s) > 1f);
             Add<Loader>("Loader2", l => l.gameManager = s.GameManagerPrefab);
+            Make("GameManager2", typeof(LevelManager), typeof(GameManager));
             EngineLoop.Frame();
             Assert.Single(Object.FindObjectsOfType<GameManager>());
             Assert.Single(GameObject.FindGameObjectsWithTag("Player"));
