@@ -28,6 +28,14 @@ namespace Game.Tests.Flow
         }
 
         [Fact]
+        public void C17_toggle_language_moves_to_the_next_language_after_three_seconds()
+        {
+            Add<ToggleLanguage>("Toggle");
+            EngineLoop.RunFor(3.1f);
+            Assert.Equal("Russian", LocalizationManager.CurrentLanguage);
+        }
+
+        [Fact]
         public void C17_event_callback_sends_its_method_only_when_named()
         {
             var go = Add<GoStart>("Go", g => { g.Image = With<Image>(g); g.Image.enabled = false; g.Duration = 1; });
