@@ -35,6 +35,7 @@ namespace Statistic
         private bool _statisticCounted;
         private AsyncOperation _sceneAsync;
         private bool _activated;
+        private bool _leaving;
         private int _currentAction = -1;
 
         void Start()
@@ -190,9 +191,11 @@ namespace Statistic
         void OnMyButtonClick()
         {
             // The first press skips to the final values after a 1 s delay; a second press after
-            // that leaves the screen.
+            // that leaves the screen, once.
             if (_statisticCounted)
             {
+                if (_leaving) return;
+                _leaving = true;
                 ProCamera2DTransitionsFX.Instance.TransitionExit();
                 Invoke("LoadNextLevel", 1.0f);
             }

@@ -38,7 +38,9 @@ namespace Game.Tests.Flow
             EngineLoop.RunFor(1f);
             Assert.Equal(new[] { "3", "1", "00:00:03", "D" }, Shown(d));
             Assert.True(d.Rank.GetComponent<Animator>().GetBool("Active"));
-            Press(KeyCode.Return);
+            Input.SetKey(KeyCode.Return, true);
+            EngineLoop.Frame();
+            Click(d.ExitButton);
             EngineLoop.RunFor(0.9f);
             Assert.Empty(Loads);
             EngineLoop.RunFor(0.2f);
