@@ -54,7 +54,7 @@ namespace Statistic
 				new PointInterval(){Litera = "A", Maximum = 990000, Minimum = 50},
 				new PointInterval(){Litera = "B", Maximum = 49, Minimum = 29},
 				new PointInterval(){Litera = "C", Maximum = 28, Minimum = 14},
-				new PointInterval(){Litera = "D", Maximum = 4, Minimum = 0}
+				new PointInterval(){Litera = "D", Maximum = 13, Minimum = 0}
 			};
 
 			// At least one enemy kill with no Flint kills ranks S, whatever the ratio.
@@ -65,9 +65,8 @@ namespace Statistic
 
 			foreach (var interval in intervals)
 			{
-				// Minimum is inclusive and Maximum exclusive, so marks 5 to 13 and the edge values
-				// 28, 49 and 990000 fall through every interval.
-				if (interval.Minimum <= mark && interval.Maximum > mark)
+				// Minimum and Maximum are both inclusive, so the intervals meet with no gap.
+				if (interval.Minimum <= mark && interval.Maximum >= mark)
 				{
 					return interval.Litera;
 				}

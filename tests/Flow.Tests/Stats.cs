@@ -64,7 +64,8 @@ namespace Game.Tests.Flow
 
         [Theory]
         [InlineData(59, 1, "B")]
-        [InlineData(19, 1, "A")]
+        [InlineData(19, 1, "D")]
+        [InlineData(55, 1, "C")]
         public void C15_rank_follows_the_kill_ratio(int enemies, int flint, string rank)
         {
             var d = Screen("level-1", enemies, flint, 0);
