@@ -181,26 +181,36 @@ public class ClipPanel
 
     /// <summary>
     /// Uses the components cached by the last fade-in, so it may run only after doFadeInTransition.
+    /// Like the fade-in, it skips a component the panel does not have.
     /// </summary>
     void doFadeOutTransition()
     {
-        panelImg.color = GetAlphaColor(panelImg.color, 1);
-        panelImg.DOFade(0, duration).OnComplete(() =>
+        if (panelImg)
         {
-            txt.enabled = false;
-        });
+            panelImg.color = GetAlphaColor(panelImg.color, 1);
+            panelImg.DOFade(0, duration).OnComplete(() =>
+            {
+                panelImg.enabled = false;
+            });
+        }
 
-        txt.color = GetAlphaColor(txt.color, 1);
-        txt.DOFade(0, duration).OnComplete(() =>
+        if (txt)
         {
-            txt.enabled = false;
-        });
+            txt.color = GetAlphaColor(txt.color, 1);
+            txt.DOFade(0, duration).OnComplete(() =>
+            {
+                txt.enabled = false;
+            });
+        }
 
-        frame.color = GetAlphaColor(frame.color, 1);
-        frame.DOFade(0, duration).OnComplete(() =>
+        if (frame)
         {
-            frame.enabled = false;
-        });
+            frame.color = GetAlphaColor(frame.color, 1);
+            frame.DOFade(0, duration).OnComplete(() =>
+            {
+                frame.enabled = false;
+            });
+        }
     }
 
     Color GetAlphaColor(Color color, float alpha)

@@ -66,7 +66,10 @@ namespace Game.Tests.Flow
         [Fact]
         public void C2_a_key_does_not_skip_an_unskippable_clip_which_loads_once_at_its_end()
         {
-            Clip(false, out _, out _);
+            var clip = Clip(false, out _, out _);
+            var bare = new GameObject("Bare");
+            Add<Image>("Frame", null, bare.transform);
+            clip.PanelsToShow.Add(new ClipPanel { panel = bare, showTimeInSeconds = 0.5, hideTimeInSeconds = 1.5 });
             Input.SetKey(KeyCode.Space, true);
             EngineLoop.RunFor(2f);
             Assert.Empty(Loads);
