@@ -56,8 +56,8 @@ namespace Levels
             }
 
 
-            // "Last" follows the array order from FindObjectsOfTypeAll, not LevelNo order.
-            GameObject obj = levels.Last(c => c.IsActive).gameObject;
+            // The furthest unlocked level by LevelNo, whatever order FindObjectsOfTypeAll returns.
+            GameObject obj = levels.OrderBy(c => c.LevelNo).Last(c => c.IsActive).gameObject;
             EventSystem.current.SetSelectedGameObject(obj);
             obj.GetComponent<LevelButton>().TaskOnClick();
         }

@@ -130,14 +130,14 @@ namespace Game.Tests.Flow
             var events = Add<EventSystem>("EventSystem");
             var place = Add<Image>("Preview");
             var start = Add<LevelStart>("Go", s => s.CurrentButton = With<Button>(s));
-            var buttons = new[] { "level-1", "level-2-cave", "level-3" }.Select(l => LevelBtn(l, place)).ToArray();
+            var buttons = new[] { "level-3", "level-2-cave", "level-1" }.Select(l => LevelBtn(l, place)).ToArray();
             Add<StatisticSetter>("Setter");
             EngineLoop.Frame();
-            Assert.Equal(new[] { true, true, false }, buttons.Select(b => b.IsActive));
+            Assert.Equal(new[] { false, true, true }, buttons.Select(b => b.IsActive));
             Assert.Same(buttons[1].gameObject, events.currentSelectedGameObject);
             Assert.Same(buttons[1].SourceImage, place.sprite);
-            Click(buttons[2].CurrentButton);
-            Assert.True(buttons[2].LockImage.activeSelf);
+            Click(buttons[0].CurrentButton);
+            Assert.True(buttons[0].LockImage.activeSelf);
             Assert.False(start.gameObject.activeSelf);
             Click(buttons[1].CurrentButton);
             Assert.False(buttons[1].LockImage.activeSelf);
