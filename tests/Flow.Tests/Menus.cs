@@ -66,7 +66,10 @@ namespace Game.Tests.Flow
         [Fact]
         public void C2_a_key_does_not_skip_an_unskippable_clip_which_loads_once_at_its_end()
         {
-            Clip(false, out _, out _);
+            var clip = Clip(false, out _, out _);
+            var bare = new GameObject("Bare");
+            Add<Image>("Frame", null, bare.transform);
+            clip.PanelsToShow.Add(new ClipPanel { panel = bare, showTimeInSeconds = 0.5, hideTimeInSeconds = 1.5 });
             Input.SetKey(KeyCode.Space, true);
             EngineLoop.RunFor(2f);
             Assert.Empty(Loads);
@@ -127,14 +130,14 @@ namespace Game.Tests.Flow
             var events = Add<EventSystem>("EventSystem");
             var place = Add<Image>("Preview");
             var start = Add<LevelStart>("Go", s => s.CurrentButton = With<Button>(s));
-            var buttons = new[] { "level-1", "level-2-cave", "level-3" }.Select(l => LevelBtn(l, place)).ToArray();
+            var buttons = new[] { "level-3", "level-2-cave", "level-1" }.Select(l => LevelBtn(l, place)).ToArray();
             Add<StatisticSetter>("Setter");
             EngineLoop.Frame();
-            Assert.Equal(new[] { true, true, false }, buttons.Select(b => b.IsActive));
+            Assert.Equal(new[] { false, true, true }, buttons.Select(b => b.IsActive));
             Assert.Same(buttons[1].gameObject, events.currentSelectedGameObject);
             Assert.Same(buttons[1].SourceImage, place.sprite);
-            Click(buttons[2].CurrentButton);
-            Assert.True(buttons[2].LockImage.activeSelf);
+            Click(buttons[0].CurrentButton);
+            Assert.True(buttons[0].LockImage.activeSelf);
             Assert.False(start.gameObject.activeSelf);
             Click(buttons[1].CurrentButton);
             Assert.False(buttons[1].LockImage.activeSelf);

@@ -38,7 +38,9 @@ namespace Game.Tests.Flow
             EngineLoop.RunFor(1f);
             Assert.Equal(new[] { "3", "1", "00:00:03", "D" }, Shown(d));
             Assert.True(d.Rank.GetComponent<Animator>().GetBool("Active"));
-            Press(KeyCode.Return);
+            Input.SetKey(KeyCode.Return, true);
+            EngineLoop.Frame();
+            Click(d.ExitButton);
             EngineLoop.RunFor(0.9f);
             Assert.Empty(Loads);
             EngineLoop.RunFor(0.2f);
@@ -62,7 +64,8 @@ namespace Game.Tests.Flow
 
         [Theory]
         [InlineData(59, 1, "B")]
-        [InlineData(19, 1, "A")]
+        [InlineData(19, 1, "D")]
+        [InlineData(55, 1, "C")]
         public void C15_rank_follows_the_kill_ratio(int enemies, int flint, string rank)
         {
             var d = Screen("level-1", enemies, flint, 0);
