@@ -44,7 +44,7 @@ namespace Assets.Scripts.Enemy.Bosses.diablo.Plugins
         private bool _lastJump = false;
         private bool _stucked;
         private float _easeTimer;
-        private Vector2 _getLangingPoint;
+        private Vector2 _getLandingPoint;
         private bool _inJump;
 
         public override void Execute()
@@ -128,7 +128,7 @@ namespace Assets.Scripts.Enemy.Bosses.diablo.Plugins
             Shadow.SetActive(false);
             // Both points are computed before the tween starts, so the hero's later movement does
             // not change the landing.
-            var langingPoint = GetLandingPoint(targetHero.transform.position, _nextPoint);
+            var landingPoint = GetLandingPoint(targetHero.transform.position, _nextPoint);
             var jumpPoint = GetJumpPoint(targetHero.transform.position, _nextPoint);
 
             _easeTimer = 0f;
@@ -138,13 +138,13 @@ namespace Assets.Scripts.Enemy.Bosses.diablo.Plugins
             gameObject.transform.DOJump(jumpPoint, 5, 0, UpTime).SetEase(Ease.Flash)
                 .OnComplete(() =>
                 {
-                    JumpDown(langingPoint);
+                    JumpDown(landingPoint);
                 });
         }
 
-        private void JumpDown(Vector3 langingPoint)
+        private void JumpDown(Vector3 landingPoint)
         {
-            gameObject.transform.DOJump(langingPoint, 0, 0, DownTime).SetEase(Ease.InQuad)
+            gameObject.transform.DOJump(landingPoint, 0, 0, DownTime).SetEase(Ease.InQuad)
                 .OnComplete(() =>
                 {
                     Shadow.SetActive(true);
@@ -195,8 +195,8 @@ namespace Assets.Scripts.Enemy.Bosses.diablo.Plugins
                     ? transform.position.x - heroPosition.x
                     : heroPosition.x - transform.position.x);
                 var posX = transform.position.x + ((IsLeftFacing() ? -scale : scale) * 0.8f);
-                _getLangingPoint = new Vector2(posX, JUMP_LEVEL);
-                return _getLangingPoint;
+                _getLandingPoint = new Vector2(posX, JUMP_LEVEL);
+                return _getLandingPoint;
             }
 
             return new Vector2(nextPoint.x, JUMP_LEVEL);
@@ -212,8 +212,8 @@ namespace Assets.Scripts.Enemy.Bosses.diablo.Plugins
                 (!IsLeftFacing() && heroPosition.x > transform.position.x))
             {
                 var scale = IsLeftFacing() ? 2 : -2;
-                _getLangingPoint = new Vector2(heroPosition.x + scale, FLOOR_LEVEL);
-                return _getLangingPoint;
+                _getLandingPoint = new Vector2(heroPosition.x + scale, FLOOR_LEVEL);
+                return _getLandingPoint;
             }
 
             return new Vector2(heroPosition.x, FLOOR_LEVEL);
