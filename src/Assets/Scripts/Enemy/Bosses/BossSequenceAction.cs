@@ -10,26 +10,26 @@ namespace Assets.Scripts.Enemy.Bosses
   public class BossSequenceAction<T> : INextAction
   {
     private readonly Dictionary<T, Action<T>> _actions;
-    private readonly List<T> _secuense;
+    private readonly List<T> _sequence;
     private const int COUNTER_MAX = 2;
     private int _counter;
     private int _lastTrigger = 1;
 
-    public BossSequenceAction(Dictionary<T, Action<T>> actions, List<T> secuense)
+    public BossSequenceAction(Dictionary<T, Action<T>> actions, List<T> sequence)
     {
       _actions = actions;
-      _secuense = secuense;
+      _sequence = sequence;
     }
 
     public void ExecuteNextAction()
     {
       // Wraps before indexing, so the list may be shrunk between calls; an empty list throws.
-      if (_counter >= _secuense.Count)
+      if (_counter >= _sequence.Count)
       {
         _counter = 0;
       }
 
-      var action = _secuense[_counter];
+      var action = _sequence[_counter];
       // Every entry in the list must be a key of the dictionary.
       _actions[action].Invoke(action);
       _counter++;
