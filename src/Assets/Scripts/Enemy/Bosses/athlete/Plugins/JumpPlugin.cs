@@ -76,9 +76,9 @@ namespace Assets.Scripts.Enemy.Bosses.athlete.Plugins
             GetComponent<Autopilot>().IsExecutingJumping = true;
 			
             GameObject player = GameObject.FindGameObjectWithTag("Player");
-            var MarioX = player.transform.position.x;
+            var playerX = player.transform.position.x;
             var MyX = _rigidBody.position.x;
-            var xDifference = MyX - MarioX;
+            var xDifference = MyX - playerX;
             // Example: 9 units from the player gives 10 before the angle and scale factors are
             // applied.
             var ShootVelx = xDifference /0.9f;
