@@ -44,7 +44,7 @@ namespace Assets.Scripts.Enemy.Bosses.athlete.Plugins
         {
             // Measures to the hit collider's transform position, not the hit point, so the result
             // depends on where that object's pivot sits.
-            RaycastHit2D hit = Physics2D.Raycast(rigidBody.position, Vector2.down, float.MaxValue, (int)layerWhereGroundIs);
+            RaycastHit2D hit = Physics2D.Raycast(rigidBody.position, Vector2.down, float.MaxValue, layerWhereGroundIs);
             var distance = _groundCheckRadius;
             if (hit.collider != null)
             {
