@@ -113,8 +113,8 @@ namespace Enemy.Bosses.athlete
             StartSinking();
 
             // Hides every shadow in the scene, not only this boss's own.
-            Hb2DShadow[] arrayWhith = FindObjectsOfType<Hb2DShadow>();
-            foreach (var item in arrayWhith)
+            Hb2DShadow[] shadows = FindObjectsOfType<Hb2DShadow>();
+            foreach (var item in shadows)
             {
                 item.HideShadow();
             }
