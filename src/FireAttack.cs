@@ -58,10 +58,10 @@ public class FireAttack : BasePlugin, IHasWeakPoint
                 {
                     Utils.Sound.PlayClipAt(fireSound, transform.position);
                 }
-                var lenght = _trajectories.Count;
+                var length = _trajectories.Count;
                 // The chain stops after the last index. A null Trajectories array is still added
                 // to the list and still counts toward its length.
-                if (lenght > shootNumber + 1)
+                if (length > shootNumber + 1)
                     ShootStart(shootNumber + 1);
             });
     }
