@@ -45,8 +45,8 @@ public class ShootingAttack : BasePlugin
             {
                 // The flash is placed at the point shifted by Dimension, for example a point at
                 // (2, 1) with Dimension (0.5, 0) gives a flash at (2.5, 1).
-                var point2 = new Vector2(point.transform.position.x + Dimension.x, point.transform.position.y + Dimension.y);
-                var flashGo = Instantiate(Flash, point2, new Quaternion());
+                var flashPosition = new Vector2(point.transform.position.x + Dimension.x, point.transform.position.y + Dimension.y);
+                var flashGo = Instantiate(Flash, flashPosition, new Quaternion());
                 Destroy(flashGo, 0.2f);
             }
         }
