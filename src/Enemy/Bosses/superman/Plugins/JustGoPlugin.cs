@@ -245,8 +245,8 @@ namespace Enemy.Bosses.superman.Plugins
                             .OnComplete(() => { DustEffect.SetActive(false); });
                         _currentState = KamikazeStates.GoOutStart;
                         // Landing lifts every platform in the scene.
-                        var _platforms = FindObjectsOfType<Assets.Scripts.Enemy.Bosses.superman.Platform.PlatformBehavior>();
-                        foreach (var platform in _platforms)
+                        var platforms = FindObjectsOfType<Assets.Scripts.Enemy.Bosses.superman.Platform.PlatformBehavior>();
+                        foreach (var platform in platforms)
                         {
                             platform.Up();
                         }
