@@ -19,18 +19,18 @@ namespace Enemy.Bosses.athlete.Plugins
 
             // The direction is taken from the boss's position, but the object is spawned at
             // SoffitStartPoint.
-            var trans = (Vector2)(endPosition - transform.position);
-            var rot = Quaternion.LookRotation(trans, transform.position);
+            var direction = (Vector2)(endPosition - transform.position);
+            var rot = Quaternion.LookRotation(direction, transform.position);
             // Zeroing x, z and w leaves only the y component of the look rotation.
             rot.w = 0;
             rot.z = 0;
             rot.x = 0;
 
-            var obj = Instantiate(Throwable, startPosition, rot);
+            var soffit = Instantiate(Throwable, startPosition, rot);
             // Aims 5 units above the player so the impulse lobs the object in an arc; the impulse
             // grows with distance (×2.2).
             endPosition.y += 5;
-            obj.GetComponent<Rigidbody2D>().AddForce((endPosition - startPosition) * 2.2f, ForceMode2D.Impulse);
+            soffit.GetComponent<Rigidbody2D>().AddForce((endPosition - startPosition) * 2.2f, ForceMode2D.Impulse);
         }
     }
 }
