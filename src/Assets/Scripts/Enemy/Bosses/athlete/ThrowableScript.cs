@@ -49,8 +49,8 @@ namespace Assets.Scripts.Enemy.Bosses.athlete
         }
         void CreateExplosion()
         {
-            GameObject obj = Instantiate(explosion, gameObject.transform.position, Quaternion.identity);
-            Destroy(obj, ExplosionLifeTime);
+            GameObject explosionInstance = Instantiate(explosion, gameObject.transform.position, Quaternion.identity);
+            Destroy(explosionInstance, ExplosionLifeTime);
             GetComponent<ExplosionNew>().Activate();
         }
 
