@@ -13,14 +13,14 @@ public class ShotToBoss : MonoBehaviour {
 		
 	}
 
-    void OnTriggerEnter2D(Collider2D obj)
+    void OnTriggerEnter2D(Collider2D collision)
     {
-        if (obj.gameObject.tag == "Enemy")
+        if (collision.gameObject.tag == "Enemy")
         {
             // Only a FireBallAttack boss reacts. Hits on any other enemy leave the shot alive.
-            if (obj.gameObject.GetComponent<FireBallAttack>())
+            if (collision.gameObject.GetComponent<FireBallAttack>())
             {
-                obj.gameObject.GetComponent<FireBallAttack>().WeakPointStart();
+                collision.gameObject.GetComponent<FireBallAttack>().WeakPointStart();
                 Destroy(gameObject);
             }
         }
