@@ -44,7 +44,7 @@ namespace Assets.Scripts.Enemy.Bosses.athlete.Plugins
         {
             // Measures to the hit collider's transform position, not the hit point, so the result
             // depends on where that object's pivot sits.
-            RaycastHit2D hit = Physics2D.Raycast(rigidBody.position, Vector2.down, float.MaxValue, (int)layerWhereGroundIs);
+            RaycastHit2D hit = Physics2D.Raycast(rigidBody.position, Vector2.down, float.MaxValue, layerWhereGroundIs);
             var distance = _groundCheckRadius;
             if (hit.collider != null)
             {
@@ -76,9 +76,9 @@ namespace Assets.Scripts.Enemy.Bosses.athlete.Plugins
             GetComponent<Autopilot>().IsExecutingJumping = true;
 			
             GameObject player = GameObject.FindGameObjectWithTag("Player");
-            var MarioX = player.transform.position.x;
+            var playerX = player.transform.position.x;
             var MyX = _rigidBody.position.x;
-            var xDifference = MyX - MarioX;
+            var xDifference = MyX - playerX;
             // Example: 9 units from the player gives 10 before the angle and scale factors are
             // applied.
             var ShootVelx = xDifference /0.9f;
