@@ -36,9 +36,9 @@ namespace Assets.Scripts.Enemy.Flying
                 return;
             }
 
-            var disatnce = Vector3.Distance(transform.position, _player.transform.position);
+            var distance = Vector3.Distance(transform.position, _player.transform.position);
 
-            if (disatnce > Distance)
+            if (distance > Distance)
             {
                 var direction = -1;
 
