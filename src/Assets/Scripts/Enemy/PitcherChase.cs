@@ -77,10 +77,10 @@ namespace Assets.Scripts.Enemy
                 Animator.SetFloat("Speed", 0);
                 return;
             }
-            float distanse = Vector3.Distance(transform.position, playerTransform.position);
+            float distance = Vector3.Distance(transform.position, playerTransform.position);
             // Speed is only raised when it reads below 1, so an animator already running is left
             // untouched.
-            if (distanse > MaxDist && IsStaying == false)
+            if (distance > MaxDist && IsStaying == false)
             {
                 if (Animator.GetFloat("Speed") < 1)
                 {
@@ -96,7 +96,7 @@ namespace Assets.Scripts.Enemy
                 }
                 transform.position = Vector2.MoveTowards(transform.position, playerTransform.position, MoveSpeed * Time.deltaTime);
             }
-            else if (distanse < MinDist & IsStaying == false)
+            else if (distance < MinDist & IsStaying == false)
             {
                 if (Animator.GetFloat("Speed") < 1)
                 {
