@@ -22,7 +22,7 @@ namespace Enemy.DecisionMaking
 
         private Assets.Scripts.Enemy.DecisionMaking.SpottedStates _currentState;
 
-        private float _randmizer;
+        private float _randomizer;
         private int _direction;
 
         public StayForShootingBehaviour(Assets.Scripts.Enemy.DecisionMaking.StayForShooting spottedDecisionMaker)
@@ -35,7 +35,7 @@ namespace Enemy.DecisionMaking
 
             // A small per-instance offset of up to ±0.1 keeps groups of enemies from moving in
             // lockstep.
-            _randmizer = Random.Range(-0.1f, 0.1f);
+            _randomizer = Random.Range(-0.1f, 0.1f);
 
             var player = GameObject.FindGameObjectWithTag("Player");
             // Faces the player from the start, before the first Next call.
@@ -105,7 +105,7 @@ namespace Enemy.DecisionMaking
         private void MovingOut(GameObject gameObject)
         {
             // Backing off always uses speed 5 plus the offset, regardless of MaxSpeed.
-            Speed = 5f + _randmizer;
+            Speed = 5f + _randomizer;
 
             GameObject player = GameObject.FindGameObjectWithTag("Player");
             Turnaround(player, gameObject);
@@ -166,9 +166,9 @@ namespace Enemy.DecisionMaking
             // Both distance branches set the same speed; only within 0.1 units does it drop to
             // zero.
             if (distance > 4)
-                Speed = MAX_SPEED + _randmizer;
+                Speed = MAX_SPEED + _randomizer;
             else if (distance > DISTANCE_MIN)
-                Speed = MAX_SPEED + _randmizer;
+                Speed = MAX_SPEED + _randomizer;
             else
                 Speed = 0f;
 
