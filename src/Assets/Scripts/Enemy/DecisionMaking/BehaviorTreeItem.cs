@@ -15,7 +15,7 @@ namespace Assets.Scripts.Enemy.DecisionMaking
 
 		public abstract void InteractWithGameObject(GameObject gameObject);
 
-		public abstract void InteractWithAnimator(Animator gameObject);
+		public abstract void InteractWithAnimator(Animator animator);
 
 		public abstract int GetDirection();
 
