@@ -12,7 +12,7 @@ namespace Assets.Scripts.Enemy.Fire
     /// </summary>
     public class FireManAttack : EnemyAttack
     {
-        private bool _visible;
+        private bool _canHear;
         private float _timer = 1f;
 
         void Start()
@@ -47,7 +47,7 @@ namespace Assets.Scripts.Enemy.Fire
                     0.2f);
             }
 
-            if (_visible)
+            if (_canHear)
                 Sound.PlayClipAt(AttackAudio, player.transform.position, true);
         }
 
@@ -55,7 +55,7 @@ namespace Assets.Scripts.Enemy.Fire
         {
             var player = GameObject.FindGameObjectWithTag("Player");
 
-            // _visible is true when the player is within 15 units.
+            // _canHear is true when the player is within 15 units.
             if (Vector2.Distance(gameObject.transform.position, player.transform.position) > 15f)
             {
                 CannotHear();
@@ -68,12 +68,12 @@ namespace Assets.Scripts.Enemy.Fire
 
         private void CannotHear()
         {
-            _visible = false;
+            _canHear = false;
         }
 
         private void CanHear()
         {
-            _visible = true;
+            _canHear = true;
         }
     }
 }
