@@ -49,10 +49,10 @@ namespace Assets.Scripts.Enemy
                 _timer = 0f;
                 // A second, higher sight line that also hits means the obstacle is too tall, so no
                 // jump happens. The timer is still reset.
-                var hit1 = Physics2D.Linecast(SightStart.position, CannotJump.position,
+                var hitCannotJump = Physics2D.Linecast(SightStart.position, CannotJump.position,
                     1 << LayerMask.NameToLayer("main"));
 
-                if (hit1)
+                if (hitCannotJump)
                 {
                     Debug.Log(string.Format("Too high for jumping for gameObject: {0}", gameObject.transform.parent.name));
                     return;
