@@ -14,9 +14,9 @@ namespace Assets.Scripts.Enemy
 		{
 			// Skins must not be empty; Range with an int upper bound excludes it, so any entry can
 			// be picked.
-			var rnd = Skins[Random.Range(0, Skins.Length)];
+			var skin = Skins[Random.Range(0, Skins.Length)];
 
-			Animator.GetComponent<Spine.Unity.SkeletonAnimator>().Skeleton.SetSkin(rnd);
+			Animator.GetComponent<Spine.Unity.SkeletonAnimator>().Skeleton.SetSkin(skin);
 			Animator.GetComponent<Spine.Unity.SkeletonAnimator>().Skeleton.SetSlotsToSetupPose();
 		}
 
