@@ -103,8 +103,8 @@ namespace Assets.Scripts.Enemy.DecisionMaking
 		{
 			var player = GameObject.FindGameObjectWithTag ("Player");
 			var deltax = gameObject.transform.position.x - player.transform.position.x;
-			var abs = Mathf.Abs (deltax);
-			_speed = GetSpeed(abs);
+			var distance = Mathf.Abs (deltax);
+			_speed = GetSpeed(distance);
 			var dirMultiplier = _direction == Directions.Left ? -1 : 1;
 			// The charge moves toward a point 10 units ahead, at 6 * 3 = 18 units per second.
 			gameObject.transform.position = Vector2.MoveTowards (gameObject.transform.position,
