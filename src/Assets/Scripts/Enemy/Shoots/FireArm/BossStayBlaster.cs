@@ -72,10 +72,10 @@ namespace Assets.Scripts.Enemy.Shoots.FireArm
 			// place; the copy is destroyed when its sweep ends.
 			var aim = _aim = Instantiate (PointStart.transform);
 
-			Vector3 currentPoint = PointEnd.transform.position;
+			Vector3 endPoint = PointEnd.transform.position;
 
 			// The sweep takes 0.8 s; firing stops once the aim reaches PointEnd.
-			_aim.DOMove (currentPoint, 0.8f).OnComplete(() =>
+			_aim.DOMove (endPoint, 0.8f).OnComplete(() =>
 			{
 				_state = State.Stop;
 				Destroy(aim.gameObject);
