@@ -64,10 +64,10 @@ namespace Enemy
 
             GameObject player = GameObject.FindGameObjectWithTag("Player");
 
-            var val = Vector2.Distance(gameObject.transform.position, player.transform.position) < 25f;
+            var isNear = Vector2.Distance(gameObject.transform.position, player.transform.position) < 25f;
 
             // Attacks while alive, either every time within 25 units or when the hero is in range.
-            if (((IsEveryTimeAttack && val) || _playerInRange) && _enemyHealth.currentHealth > 0f)
+            if (((IsEveryTimeAttack && isNear) || _playerInRange) && _enemyHealth.currentHealth > 0f)
             {
                 ExecuteWithTimeout(Attack, timeBetweenAttacks + _timer);
             }
@@ -140,8 +140,8 @@ namespace Enemy
             if (GetComponent<Think>() || (Falling && plugin.InAction))
             {
                 playerHealth.Falling();
-                int val = gameObject.transform.position.x - player.transform.position.x > 0f ? -1 : 1;
-                playerHealth.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(200f * val, 100f), ForceMode2D.Impulse);
+                int direction = gameObject.transform.position.x - player.transform.position.x > 0f ? -1 : 1;
+                playerHealth.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(200f * direction, 100f), ForceMode2D.Impulse);
             }
             else if (PauseBeforeDamage > 0f)
             {
