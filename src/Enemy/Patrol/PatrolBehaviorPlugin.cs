@@ -160,8 +160,8 @@ namespace Enemy.Patrol
                     });
                     return new SpottedBehavior(decisionMaker);
                 case BehaviourType.Shoot:
-                    StayForShooting decisionMaker1 = gameObject.AddComponent<StayForShooting>();
-                        decisionMaker1.Initialize(new StayForShootingInitialConstants()
+                    StayForShooting shootingDecisionMaker = gameObject.AddComponent<StayForShooting>();
+                        shootingDecisionMaker.Initialize(new StayForShootingInitialConstants()
                     {
                         gameObject = gameObject,
                         Indicators = indicators,
@@ -170,7 +170,7 @@ namespace Enemy.Patrol
                         Speed = this.ChaseSpeed,
                         IsReversal = this.IsReversal
                     });
-                    return new StayForShootingBehaviour(decisionMaker1)
+                    return new StayForShootingBehaviour(shootingDecisionMaker)
                     {
                         Children = new List<BehaviorTreeItem>(),
                         CanTurnaround = this.CanTurnaround
