@@ -197,8 +197,7 @@ namespace Enemy.DecisionMaking
 
         private bool IsShooting()
         {
-            GameObject gameObject = _spottedDecisionMaker.gameObject;
-            EnemyShoot enemyShoot = gameObject.GetComponent<EnemyShoot>();
+            EnemyShoot enemyShoot = _spottedDecisionMaker.gameObject.GetComponent<EnemyShoot>();
             return enemyShoot && enemyShoot.IsAttackActive();
         }        
     }
