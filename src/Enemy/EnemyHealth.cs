@@ -166,13 +166,13 @@ namespace Enemy
 
             // The effect appears 5 * scale above the enemy; at scale 2 that is 10 units.
             float offset = 5 * deathEffectScale;
-            Vector2 spawnOffset = new Vector2(transform.position.x, transform.position.y + offset);
+            Vector2 spawnPosition = new Vector2(transform.position.x, transform.position.y + offset);
 
             if (_currentDeathEffect)
             {
                 // This sets the scale on the prefab asset itself, so later instances inherit it.
                 _currentDeathEffect.transform.localScale = new Vector3(deathEffectScale, deathEffectScale);
-                GameObject currentDeathEffect = (GameObject) Instantiate(_currentDeathEffect, spawnOffset, Quaternion.identity);
+                GameObject currentDeathEffect = (GameObject) Instantiate(_currentDeathEffect, spawnPosition, Quaternion.identity);
                 currentDeathEffect.transform.SetParent(GameObject.FindGameObjectWithTag("board").transform);
                 Debug.Log(_currentDeathEffect.name+" death initiated for : "+gameObject.name);
                 Destroy(currentDeathEffect, 1.25f);
