@@ -48,10 +48,9 @@ namespace Enemy
                 UnityEngine.Object.FindObjectOfType<DangerEffect>().Activite();
                 if(_completed)
                     return;
-                var childRom = RoomIndex;
-                if (childRom >= 0)
+                if (RoomIndex >= 0)
                 {
-                    ProCamera2D.Instance.GetComponent<ProCamera2DRooms>().EnterRoom(childRom, true);
+                    ProCamera2D.Instance.GetComponent<ProCamera2DRooms>().EnterRoom(RoomIndex, true);
                 }
 
                     
@@ -151,8 +150,7 @@ namespace Enemy
         {
             if(!_completed)
             {
-                int childRom = RoomIndex;
-                if (childRom >= 0)
+                if (RoomIndex >= 0)
                 {
                     ProCamera2D.Instance.GetComponent<ProCamera2DRooms>().ExitRoom();
                     ProCamera2D.Instance.Reset(true, true, true);
