@@ -88,8 +88,8 @@ namespace Enemy
                     c => c.CompareTag("Enemy") && c.isActiveAndEnabled && c.gameObject.transform.position.x > minX && c.gameObject.transform.position.x < maxX  && c.gameObject.transform.position.y > minY && c.gameObject.transform.position.y < maxY);
             // True when every EnemyRespawnPoint among the bound points is completed; other
             // activating objects and destroyed points are ignored.
-            bool activePoints = BindedPoints.Count(c => c != null && c.GetComponent<EnemyRespawnPoint>() && !c.Completed) == 0;
-                if (_checked&& activePoints && !enemies.Any() && !_completed)
+            bool allPointsCompleted = BindedPoints.Count(c => c != null && c.GetComponent<EnemyRespawnPoint>() && !c.Completed) == 0;
+                if (_checked&& allPointsCompleted && !enemies.Any() && !_completed)
                 {
                     Debug.Log(name+": Wave complete");
                 WaveComplete();
