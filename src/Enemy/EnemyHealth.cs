@@ -172,7 +172,7 @@ namespace Enemy
             {
                 // This sets the scale on the prefab asset itself, so later instances inherit it.
                 _currentDeathEffect.transform.localScale = new Vector3(deathEffectScale, deathEffectScale);
-                GameObject currentDeathEffect = (GameObject) Instantiate(_currentDeathEffect, spawnPosition, Quaternion.identity);
+                GameObject currentDeathEffect = Instantiate(_currentDeathEffect, spawnPosition, Quaternion.identity);
                 currentDeathEffect.transform.SetParent(GameObject.FindGameObjectWithTag("board").transform);
                 Debug.Log(_currentDeathEffect.name+" death initiated for : "+gameObject.name);
                 Destroy(currentDeathEffect, 1.25f);

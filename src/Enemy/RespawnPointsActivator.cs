@@ -111,7 +111,7 @@ namespace Enemy
                 foreach (Assets.Scripts.Enemy.ActivatingObject obj in BindedPoints.Where(c => c != null))
                 {
                     GameObject go = UnityEngine.Object.Instantiate(prefab, obj.gameObject.transform.position,
-                                                                   Quaternion.identity) as GameObject;
+                                                                   Quaternion.identity);
                     Destroy(go, timeToShow);
                 }
             }

@@ -44,7 +44,7 @@ namespace Enemy.Bombs
         }
 
         var explosion = IsFloor(obj.gameObject.tag) ? ExplosionFloorPrefab : ExplosionPrefab;
-        var expl = (Explosion)Instantiate(explosion, transform.position, new Quaternion(0, 0, 0, 0));
+        var expl = Instantiate(explosion, transform.position, new Quaternion(0, 0, 0, 0));
 
         // Settings are copied before Execute so the explosion uses them.
         expl.IgnoreHero = IgnoreHero;
