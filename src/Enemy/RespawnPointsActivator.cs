@@ -48,10 +48,9 @@ namespace Enemy
                 UnityEngine.Object.FindObjectOfType<DangerEffect>().Activite();
                 if(_completed)
                     return;
-                var childRom = RoomIndex;
-                if (childRom >= 0)
+                if (RoomIndex >= 0)
                 {
-                    ProCamera2D.Instance.GetComponent<ProCamera2DRooms>().EnterRoom(childRom, true);
+                    ProCamera2D.Instance.GetComponent<ProCamera2DRooms>().EnterRoom(RoomIndex, true);
                 }
 
                     
@@ -89,8 +88,8 @@ namespace Enemy
                     c => c.CompareTag("Enemy") && c.isActiveAndEnabled && c.gameObject.transform.position.x > minX && c.gameObject.transform.position.x < maxX  && c.gameObject.transform.position.y > minY && c.gameObject.transform.position.y < maxY);
             // True when every EnemyRespawnPoint among the bound points is completed; other
             // activating objects and destroyed points are ignored.
-            bool activePoints = BindedPoints.Count(c => c != null && c.GetComponent<EnemyRespawnPoint>() && !c.Completed) == 0;
-                if (_checked&& activePoints && !enemies.Any() && !_completed)
+            bool allPointsCompleted = BindedPoints.Count(c => c != null && c.GetComponent<EnemyRespawnPoint>() && !c.Completed) == 0;
+                if (_checked&& allPointsCompleted && !enemies.Any() && !_completed)
                 {
                     Debug.Log(name+": Wave complete");
                 WaveComplete();
@@ -112,7 +111,7 @@ namespace Enemy
                 foreach (Assets.Scripts.Enemy.ActivatingObject obj in BindedPoints.Where(c => c != null))
                 {
                     GameObject go = UnityEngine.Object.Instantiate(prefab, obj.gameObject.transform.position,
-                                                                   Quaternion.identity) as GameObject;
+                                                                   Quaternion.identity);
                     Destroy(go, timeToShow);
                 }
             }
@@ -151,8 +150,7 @@ namespace Enemy
         {
             if(!_completed)
             {
-                int childRom = RoomIndex;
-                if (childRom >= 0)
+                if (RoomIndex >= 0)
                 {
                     ProCamera2D.Instance.GetComponent<ProCamera2DRooms>().ExitRoom();
                     ProCamera2D.Instance.Reset(true, true, true);
