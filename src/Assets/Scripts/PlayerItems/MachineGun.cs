@@ -15,7 +15,7 @@ namespace Assets.Scripts.PlayerItems
 
         private ShootState _state;
         private GameObject _hero;
-        private Animator _heroAminator;
+        private Animator _heroAnimator;
 
         public MachineGun()
         {
@@ -59,15 +59,15 @@ namespace Assets.Scripts.PlayerItems
             float posRifle = direction*1.8f;
 
             HeroController hero = FindObjectOfType<HeroController>();
-            float sitOffsest = -0.1f;
+            float sitOffset = -0.1f;
 
             if (hero.IsSit)
             {
-                sitOffsest = -0.7f;
+                sitOffset = -0.7f;
             }
 
             var bulletPosition = new Vector2(CurrentTransform.position.x+posRifle,
-                                             CurrentTransform.position.y+sitOffsest);
+                                             CurrentTransform.position.y+sitOffset);
 
             Vector2 point = GetPointPosition(bulletPosition);
             Instantiate(Bullet, point, Quaternion.identity);
