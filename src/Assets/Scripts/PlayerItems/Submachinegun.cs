@@ -91,10 +91,10 @@ namespace Assets.Scripts.PlayerItems
             var positionRifle = new Vector2(CurrentTransform.position.x + posBullet.x*direction,
                                        CurrentTransform.position.y + posBullet.y);
 
-            var bulletPosition = new Vector2(CurrentTransform.position.x + posFlash.x*direction,
+            var flashPosition = new Vector2(CurrentTransform.position.x + posFlash.x*direction,
                                               CurrentTransform.position.y + posFlash.y);
 
-            Vector2 point = GetPointPosition(bulletPosition);
+            Vector2 flashPoint = GetPointPosition(flashPosition);
             Vector2 pointRifle = GetPointPosition(positionRifle);
             Instantiate(Bullet, pointRifle, Quaternion.identity);
 
