@@ -45,7 +45,7 @@ namespace Assets.Scripts.PlayerItems
             // Example: shots 1 to 19 set a 0.1 s pause; shot 20 sets 0 and refills the magazine.
             if (_holderCapacity == 0)
             {
-                _pause = 0;
+                _pause = HOLDER_CHANGE_TIME;
                 _holderCapacity = INITIAL_HOLDER_CAPACITY;
                 Debug.Log("Change holder");
             }

@@ -47,7 +47,7 @@ namespace Assets.Scripts.PlayerItems
             _holderCapacity--;
             if (_holderCapacity == 0)
             {
-                _pause = 0f;
+                _pause = HOLDER_CHANGE_TIME;
                 _holderCapacity = INITIAL_HOLDER_CAPACITY;
                 Debug.Log("Change holder");
             }
