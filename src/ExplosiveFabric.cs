@@ -69,7 +69,7 @@ public class ExplosiveFabric : MonoBehaviour
 				placement.x += direction * 1;
 				molotov.Initialize(forward, up, direction, pitchTime, force, whatIsGround, breakAudioClip, fireballPrefab);
 				GameObject instance =
-					(GameObject) Instantiate(explosiveableObject, placement, Quaternion.identity);
+					Instantiate(explosiveableObject, placement, Quaternion.identity);
 				// The launch speed is fixed at (force, 10), with no sign from direction;
 				// Molotov.Start then replaces it with its own throw.
 				instance.GetComponent<Rigidbody2D>().velocity = new Vector2(force, 10);
@@ -85,7 +85,7 @@ public class ExplosiveFabric : MonoBehaviour
 			var placement = position;
 			placement.y += 4;
 			GameObject instance =
-				(GameObject) Instantiate(explosiveableObject, placement, Quaternion.identity);
+				Instantiate(explosiveableObject, placement, Quaternion.identity);
 			var grenade = instance.GetComponent<Grenade>();
 			if (grenade != null)
 			{
