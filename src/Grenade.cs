@@ -67,15 +67,15 @@ public class Grenade : MonoBehaviour, IExplosiveObject
 			return;
 
 		// Low ground is checked first and wins when both layers touch.
-		var floor = Physics2D.OverlapCircle(groundCheck.position, groundRadius, whatIsLowGround);
-		if (floor)
+		var lowGround = Physics2D.OverlapCircle(groundCheck.position, groundRadius, whatIsLowGround);
+		if (lowGround)
 		{
 			Explode(explosionGroundPrefab);
 		}
 		else
 		{
-			var floor2 = Physics2D.OverlapCircle(groundCheck.position, groundRadius, whatIsGround);
-			if (floor2)
+			var ground = Physics2D.OverlapCircle(groundCheck.position, groundRadius, whatIsGround);
+			if (ground)
 			{
 				Explode(explosionPrefab);
 			}
@@ -92,12 +92,12 @@ public class Grenade : MonoBehaviour, IExplosiveObject
 	public void Pitch()
 	{
 		var player = GameObject.FindGameObjectWithTag("Player");
-		var script = player.GetComponent<HeroController>();
+		var heroController = player.GetComponent<HeroController>();
 
 		enabled = true;
 		// The hero's current speed is added so a running throw travels further; an object tagged
 		// Player with a HeroController is needed.
-		var xImpulse = (forward + script.heroSpeed + _force) * direction;
+		var xImpulse = (forward + heroController.heroSpeed + _force) * direction;
 		GetComponent<Rigidbody2D>().velocity = new Vector2(xImpulse, up);
 	}
 
