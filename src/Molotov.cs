@@ -114,7 +114,6 @@ public class Molotov : MonoBehaviour, IExplosiveObject
 
 	private bool GroundCheck()
 	{
-		var floor = Physics2D.OverlapCircle(groundCheck.position, groundRadius, whatIsGround);
-		return floor;
+		return Physics2D.OverlapCircle(groundCheck.position, groundRadius, whatIsGround);
 	}
 }
