@@ -127,8 +127,7 @@ namespace Player
                 animator.SetFloat("Speed", 0);
                 animator.SetBool("IsGrounded", true);
                 animator.SetBool("IsSit", false);
-                var w = itemsList.CurrentWeapon.CurrentType;
-                animator.SetInteger("WeaponType", (int)w);
+                animator.SetInteger("WeaponType", (int)itemsList.CurrentWeapon.CurrentType);
                 return;
             }
 
@@ -293,7 +292,7 @@ namespace Player
         {
             // Turns a single-layer mask into its layer index, e.g. 256 gives 8; with several bits
             // set the log is fractional and no layer matches.
-            float layerNumWhatIsGroungHero =
+            float layerNumWhatIsGroundHero =
             Mathf.Log(whatIsGround.value, 2);
 
             // Если герой соприкасается со слоем
@@ -301,7 +300,7 @@ namespace Player
             // с толерантностью, то делаем состояние
             // земли значениям истины
             if (grounded == false &&
-            Math.Abs(layerNumWhatIsGroungHero - collision.gameObject.layer) <
+            Math.Abs(layerNumWhatIsGroundHero - collision.gameObject.layer) <
             TOLERANCE)
             {
                 grounded = true;
@@ -310,11 +309,11 @@ namespace Player
 
         private void OnCollisionStay2D(Collision2D collision)
         {
-            float layerNumWhatIsGroungHero =
+            float layerNumWhatIsGroundHero =
             Mathf.Log(whatIsGround.value, 2);
 
             if (grounded == false &&
-            Math.Abs(layerNumWhatIsGroungHero - collision.gameObject.layer) <
+            Math.Abs(layerNumWhatIsGroundHero - collision.gameObject.layer) <
             TOLERANCE)
             {
                 grounded = true;
@@ -331,10 +330,10 @@ namespace Player
                 IsSit && _jump &&
                 collision.collider.gameObject.CompareTag("oneway"))
             {
-                var layerMask = collision.collider.gameObject.GetComponent<PlatformEffector2D>();
+                var effector = collision.collider.gameObject.GetComponent<PlatformEffector2D>();
                 // For 0.5 seconds the effector collides only with the "ememy" layer, letting the
                 // hero fall through, and then "player" is added back.
-                layerMask.colliderMask = LayerMask.GetMask("ememy");
+                effector.colliderMask = LayerMask.GetMask("ememy");
                 IsSit = false;
                 animator.SetBool("IsSit", IsSit);
                 animator.SetTrigger("JumpDown");
@@ -344,7 +343,7 @@ namespace Player
                     .OnComplete(() =>
                     {
                         isOneWayPlatform = false;
-                        layerMask.colliderMask = LayerMask.GetMask("ememy", "player");
+                        effector.colliderMask = LayerMask.GetMask("ememy", "player");
                     });
 
             }
@@ -355,13 +354,13 @@ namespace Player
         // с кем-либо
         private void OnCollisionExit2D(Collision2D collision)
         {
-            float layerNumWhatIsGroungHero =
+            float layerNumWhatIsGroundHero =
             Mathf.Log(whatIsGround.value, 2);
 
             // И если объект, с которым мы соприкасались
             // совпадает со слоем и значением соотносятся с
             // толерантностью
-            if (Math.Abs(layerNumWhatIsGroungHero - collision.gameObject.layer) <
+            if (Math.Abs(layerNumWhatIsGroundHero - collision.gameObject.layer) <
             TOLERANCE)
             {
                 // A ground-layer exit only ungrounds if the ground circle is also clear, so
