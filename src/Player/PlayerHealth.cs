@@ -242,7 +242,7 @@ namespace Player
             {
                 // Fraction of startingHealth, e.g. 75 of 100 gives 0.75; it can drop below 0 and
                 // the god mode value can exceed 1.
-                this.healthBar.fillAmmount = (float)this.currentHealth / (float)this.startingHealth;
+                this.healthBar.fillAmmount = this.currentHealth / this.startingHealth;
             }
         }
 
