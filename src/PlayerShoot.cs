@@ -174,13 +174,13 @@
                 GetComponent<PlayerItems.ItemsList>().PrevCurrent();
             }
 
-            int num;
+            int number;
             // Number keys 1 to 9 pick slots 0 to 8; anything else parses to 0 and does nothing.
             // The return ends Update, so keep new code above it.
-            if (!Int32.TryParse(Input.inputString, out num)) num = 0;
-            int num2 = num - 1;
-            if (num2 < 0 || num2 >= 9) return;
-            GetComponent<PlayerItems.ItemsList>().SetCurrentIndex(num2);
+            if (!Int32.TryParse(Input.inputString, out number)) number = 0;
+            int index = number - 1;
+            if (index < 0 || index >= 9) return;
+            GetComponent<PlayerItems.ItemsList>().SetCurrentIndex(index);
 
 
 
