@@ -148,22 +148,22 @@ public class Shoot : MonoBehaviour
 
             // Pierce example: with 20 damage against an enemy with 15 health left, the enemy dies
             // and 5 damage carries on.
-            var remainHealth = Damage - enemyHealth.Left;
+            var remainDamage = Damage - enemyHealth.Left;
             enemyHealth.TakeDamage(Damage);
             ShowBlood(obj.gameObject);
-            Damage = remainHealth > 0 ? remainHealth : 0;
+            Damage = remainDamage > 0 ? remainDamage : 0;
 
             if (obj.gameObject.GetComponent<Rigidbody2D>())
             {
-                var component = new Vector3(Impulse, 0);
+                var force = new Vector3(Impulse, 0);
 
                 var movement = obj.gameObject.GetComponent<IMovement>();
                 if (movement != null)
                 {
                     // This pushes with the bullet's Impulse as a fixed force, with X flipped
                     // against its facing.
-                    component.x = component.x * (movement.FacingLeft ? 1 : -1);
-                    obj.gameObject.GetComponent<Rigidbody2D>().AddForce(component);
+                    force.x = force.x * (movement.FacingLeft ? 1 : -1);
+                    obj.gameObject.GetComponent<Rigidbody2D>().AddForce(force);
                 }
             }
 
@@ -180,19 +180,19 @@ public class Shoot : MonoBehaviour
 
     void ActivateRikoshet()
     {
-        var fly = gameObject.GetComponentInChildren<Riсoсhet>(true);
-        if (fly)
+        var ricochet = gameObject.GetComponentInChildren<Riсoсhet>(true);
+        if (ricochet)
         {
-            fly.gameObject.SetActive(true);
-            fly.gameObject.transform.parent = null;
-            Destroy(fly, 0.5f);
+            ricochet.gameObject.SetActive(true);
+            ricochet.gameObject.transform.parent = null;
+            Destroy(ricochet, 0.5f);
         }
     }
 
-    void ShowBlood(GameObject enemyHealth)
+    void ShowBlood(GameObject enemy)
     {
-        var bloodScript = enemyHealth.GetComponentInChildren<Blood>();
-        var movement = enemyHealth.gameObject.GetComponent<IMovement>();
+        var bloodScript = enemy.GetComponentInChildren<Blood>();
+        var movement = enemy.gameObject.GetComponent<IMovement>();
         if (bloodScript != null && movement != null)
         {
             bloodScript.ShowBlood(movement.FacingLeft);
