@@ -141,7 +141,7 @@ namespace Assets.Scripts.PlayerItems
             });
             // A new sequence is created every frame, and each one resets the path 0.3 s later,
             // even after StopShooting.
-            var seq = DOTween.Sequence()
+            DOTween.Sequence()
                 .SetAutoKill()
                 .SetDelay(0.3f)
                 .OnComplete(() =>
