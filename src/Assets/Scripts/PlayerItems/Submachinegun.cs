@@ -47,7 +47,7 @@ namespace Assets.Scripts.PlayerItems
             _holderCapacity--;
             if (_holderCapacity == 0)
             {
-                _pause = 0f;
+                _pause = HOLDER_CHANGE_TIME;
                 _holderCapacity = INITIAL_HOLDER_CAPACITY;
                 Debug.Log("Change holder");
             }
@@ -91,10 +91,10 @@ namespace Assets.Scripts.PlayerItems
             var positionRifle = new Vector2(CurrentTransform.position.x + posBullet.x*direction,
                                        CurrentTransform.position.y + posBullet.y);
 
-            var bulletPosition = new Vector2(CurrentTransform.position.x + posFlash.x*direction,
+            var flashPosition = new Vector2(CurrentTransform.position.x + posFlash.x*direction,
                                               CurrentTransform.position.y + posFlash.y);
 
-            Vector2 point = GetPointPosition(bulletPosition);
+            Vector2 flashPoint = GetPointPosition(flashPosition);
             Vector2 pointRifle = GetPointPosition(positionRifle);
             Instantiate(Bullet, pointRifle, Quaternion.identity);
 
