@@ -180,7 +180,7 @@ public class Shoot : MonoBehaviour
 
     void ActivateRikoshet()
     {
-        var fly = gameObject.GetComponentInChildren<Riсoсhet>(true);
+        var fly = gameObject.GetComponentInChildren<Ricochet>(true);
         if (fly)
         {
             fly.gameObject.SetActive(true);

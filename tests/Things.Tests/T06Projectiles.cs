@@ -64,7 +64,7 @@ namespace Game.Tests.Things
             var bolt = Shot<BlasterBullet>(-3, 0, -20);
             var spark = Child(bolt.gameObject, "spark");
             spark.SetActive(false);
-            spark.AddComponent<Ri\u0441o\u0441het>();
+            spark.AddComponent<Ricochet>();
             var crate = Crate(0, 6);
             var spent = Shot<BlasterBullet>(-3, 6, 20);
             var hit = Shot<BlasterBullet>(3, 0, -20);

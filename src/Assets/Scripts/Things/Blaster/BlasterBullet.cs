@@ -49,7 +49,7 @@ namespace Assets.Scripts.Things.Blaster
 
         private void ActivateRikoshet()
         {
-            var reticka = gameObject.GetComponentInChildren<Riсoсhet>(true);
+            var reticka = gameObject.GetComponentInChildren<Ricochet>(true);
             if (reticka)
             {
                 reticka.gameObject.SetActive(true);
@@ -57,7 +57,7 @@ namespace Assets.Scripts.Things.Blaster
 				// same frame.
 				reticka.gameObject.transform.parent = null;
 				reticka.gameObject.transform.rotation = Quaternion.identity;
-                // This destroys the Riсoсhet component only, not its GameObject.
+                // This destroys the Ricochet component only, not its GameObject.
                 Destroy(reticka, 0.5f);
             }
         }

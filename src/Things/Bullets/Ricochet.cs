@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace Things.Bullets
 {
-    public class Riсoсhet : MonoBehaviour
+    public class Ricochet : MonoBehaviour
     {
         /// <summary>
         /// Self-destructs after 0.5 s whether or not its parent still exists.
