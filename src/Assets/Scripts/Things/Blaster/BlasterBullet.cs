@@ -49,16 +49,16 @@ namespace Assets.Scripts.Things.Blaster
 
         private void ActivateRikoshet()
         {
-            var reticka = gameObject.GetComponentInChildren<Ricochet>(true);
-            if (reticka)
+            var ricochet = gameObject.GetComponentInChildren<Ricochet>(true);
+            if (ricochet)
             {
-                reticka.gameObject.SetActive(true);
+                ricochet.gameObject.SetActive(true);
 				// The ricochet is detached so it outlives this bullet, which is destroyed in the
 				// same frame.
-				reticka.gameObject.transform.parent = null;
-				reticka.gameObject.transform.rotation = Quaternion.identity;
+				ricochet.gameObject.transform.parent = null;
+				ricochet.gameObject.transform.rotation = Quaternion.identity;
                 // This destroys the Ricochet component only, not its GameObject.
-                Destroy(reticka, 0.5f);
+                Destroy(ricochet, 0.5f);
             }
         }
     }
