@@ -14,14 +14,14 @@ namespace Things.Effects
         public void GenerateExplosions()
         {
             // Picks a random point inside the bounds of ExploitedArea.
-            var border1 = UnityEngine.Random.Range(ExploitedArea.bounds.min.y, ExploitedArea.bounds.max.y);
-            var border2 = UnityEngine.Random.Range(ExploitedArea.bounds.min.x, ExploitedArea.bounds.max.x);
+            var y = UnityEngine.Random.Range(ExploitedArea.bounds.min.y, ExploitedArea.bounds.max.y);
+            var x = UnityEngine.Random.Range(ExploitedArea.bounds.min.x, ExploitedArea.bounds.max.x);
 
             if (_currentExplosionEffect)
             {
                 // Effects are parented to this object and removed after 2 s.
-                GameObject explList = Instantiate(_currentExplosionEffect, new Vector2(border2, border1), Quaternion.identity, transform);
-                Destroy(explList, 2f);
+                GameObject explosion = Instantiate(_currentExplosionEffect, new Vector2(x, y), Quaternion.identity, transform);
+                Destroy(explosion, 2f);
             }
         }
 
