@@ -31,8 +31,8 @@ namespace Assets.Scripts.Things
         {
             // The upper bound is exclusive, so indices cover the whole array. An empty
             // ExplosionAudio throws.
-            int muteIndex = (int)Mathf.Floor(Random.Range(0, ExplosionAudio.Length));
-            Sound.PlayClipAt(ExplosionAudio[muteIndex], gameObject.transform.position, true);
+            int clipIndex = (int)Mathf.Floor(Random.Range(0, ExplosionAudio.Length));
+            Sound.PlayClipAt(ExplosionAudio[clipIndex], gameObject.transform.position, true);
             var part = GetComponent<ExplosionNew>();
             if (part)
             {
@@ -44,15 +44,14 @@ namespace Assets.Scripts.Things
 
         private void StopExplosion()
         {
-            var collides = gameObject.GetComponentsInChildren<Collider2D>(true);
             ActiveCollider.SetActive(false);
             DisableCollider.gameObject.SetActive(true);
 
             // Every ActivatingObject on this GameObject is deactivated once the wreck is in place.
-            var AC = GetComponents<ActivatingObject>();
-            if (AC.Length > 0)
+            var activatingObjects = GetComponents<ActivatingObject>();
+            if (activatingObjects.Length > 0)
             {
-                AC.ToList().ForEach((c) => {
+                activatingObjects.ToList().ForEach((c) => {
                     c.Deactivate();
                 });
             }
@@ -61,7 +60,6 @@ namespace Assets.Scripts.Things
 
         public override void Reset()
         {
-            var collides = gameObject.GetComponentsInChildren<Collider2D>(true);
             ActiveCollider.SetActive(true);
             // The intact collider goes back on before the base Reset restores health.
             DisableCollider.SetActive(false);
