@@ -30,8 +30,8 @@ namespace Assets.Scripts.Things
             active.gameObject.SetActive(true);
             // The int overload of Random.Range excludes the max, so every clip can be picked. An
             // empty array fails here.
-            var muteIndex = (int)Mathf.Floor(Random.Range(0, ExplosionAudio.Length));
-            Sound.PlayClipAt(ExplosionAudio[muteIndex], gameObject.transform.position, true);
+            var clipIndex = (int)Mathf.Floor(Random.Range(0, ExplosionAudio.Length));
+            Sound.PlayClipAt(ExplosionAudio[clipIndex], gameObject.transform.position, true);
             // Deals damage within a radius of 9 around the balloon.
             ExplosionObject.Execute(gameObject, gameObject.transform.position, 9f);
         }

@@ -89,8 +89,8 @@ namespace Assets.Scripts.Things {
 
 		public void ExecuteExplosion()
 		{
-            var muteIndex = (int)Mathf.Floor(Random.Range(0, ExplosionAudio.Length));
-            Sound.PlayClipAt(ExplosionAudio[muteIndex], gameObject.transform.position, true);
+            var clipIndex = (int)Mathf.Floor(Random.Range(0, ExplosionAudio.Length));
+            Sound.PlayClipAt(ExplosionAudio[clipIndex], gameObject.transform.position, true);
             
 			// The blast radius is the distance from DamageCenter to DamageEdge, so moving either
 			// object resizes the blast.
