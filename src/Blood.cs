@@ -14,7 +14,7 @@ public class Blood : MonoBehaviour {
         // The first half of the array holds left-facing effects, the rest right-facing. With 6
         // entries the middle is 3.
         middleBloodTypesCount = bloodTypes.Length / 2;
-        DisableAllAnimaion();
+        DisableAllAnimation();
 	}
 	
 	// Update is called once per frame
@@ -22,7 +22,7 @@ public class Blood : MonoBehaviour {
     {
 	}
 
-    private void DisableAllAnimaion()
+    private void DisableAllAnimation()
     {
         if(bloodTypes == null || bloodTypes.Length == 0)
         {
