@@ -94,9 +94,9 @@ namespace Assets.Scripts.Things.EnemyGenerator
 				generatePoint = ActivatorPoint.transform.position;
 			}
 
-			var o = Instantiate(RabbitPrefab, generatePoint, Quaternion.identity);
+			var rabbit = Instantiate(RabbitPrefab, generatePoint, Quaternion.identity);
 			// The spawned prefab must implement IChangeDirectionByEvents, or this line throws.
-			o.GetComponent<IChangeDirectionByEvents>().ChangeDirection();
+			rabbit.GetComponent<IChangeDirectionByEvents>().ChangeDirection();
 			attackSound.PlayClipAt(transform.position);
 		}
 	}
