@@ -25,11 +25,11 @@ namespace Assets.Scripts.Things
             position.y -= 2.5f;
 
             //Spawn exposion
-            var newThing = Instantiate(Explosion, position, new Quaternion(0, 0, 0, 0));
+            var explosion = Instantiate(Explosion, position, new Quaternion(0, 0, 0, 0));
             // The hero is not exempt, so a player stepping on the bomb is caught in its own blast.
-            newThing.IgnoreHero = false;
+            explosion.IgnoreHero = false;
             // The bomb object is passed as the source before it is destroyed on the next line.
-            newThing.Execute(gameObject, transform.position, 7f);
+            explosion.Execute(gameObject, transform.position, 7f);
 
             //Suicide
             Destroy(gameObject);
