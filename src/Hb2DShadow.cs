@@ -104,9 +104,9 @@ public class Hb2DShadow : MonoBehaviour
       
 		// Scale is 1 when the ground lies at the reference point below the parent. Example:
 		// maxShadowDistance 20 and ground 5 below the parent gives |-5 - (-20)| / 20 = 0.75.
-		float ls = Mathf.Abs(_newYLocation - _calculatedMaxLocation.y) / maxShadowDistance;
+		float scale = Mathf.Abs(_newYLocation - _calculatedMaxLocation.y) / maxShadowDistance;
   
-		transform.localScale = new Vector3 (_originalScale.x * ls, _originalScale.y * ls, 1);
+		transform.localScale = new Vector3 (_originalScale.x * scale, _originalScale.y * scale, 1);
 	}
 
 	public void HideShadow()
