@@ -33,7 +33,6 @@ public class Volcano : MonoBehaviour
 
         if (_timer >= volcanoPause)
         {
-            var collider = GetComponent<BoxCollider2D>();
             // Every volcanoPause seconds the eruption switches between on and off.
             if (IsVolcanoActive())
             {

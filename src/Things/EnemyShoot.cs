@@ -32,7 +32,6 @@ namespace Things
 				// an object tagged Player in the scene.
 				direction = transform.position.x - player.transform.position.x > 0 ? -1 : 1;
 			}
-			var time = 45;
 			var xImpulse = HorizontalImpulse * direction;
 			var yImpulse = 0;
 			var randomValue = 0;

@@ -16,7 +16,6 @@ namespace Assets.Scripts.Things
         void Update()
         {
             Vector2 point = new Vector2(transform.position.x, transform.position.y);
-            Vector2 pointX = new Vector2(transform.position.x + Range, transform.position.y);
 
             // Range is the radius of the damage circle.
             var hits = Physics2D.OverlapCircleAll(point, Range);
