@@ -180,7 +180,7 @@ public class Shoot : MonoBehaviour
 
     void ActivateRikoshet()
     {
-        var ricochet = gameObject.GetComponentInChildren<Riсoсhet>(true);
+        var ricochet = gameObject.GetComponentInChildren<Ricochet>(true);
         if (ricochet)
         {
             ricochet.gameObject.SetActive(true);
