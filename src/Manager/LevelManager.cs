@@ -238,10 +238,10 @@ namespace Manager
 		    // The camera is moved after CameraRepositionTime so restored objects settle first.
 		    var t = DOTween.Sequence().SetAutoKill(true)
 		        .SetDelay(CameraRepositionTime)
-		        .OnComplete(() => CameraPerosition());
+		        .OnComplete(() => CameraReposition());
 		}  
 
-	    private void CameraPerosition()
+	    private void CameraReposition()
 	    {
 	        Transform player = GameObject.FindGameObjectWithTag("Player").transform;
 	        // An offset within 0.01 of zero skips the instant move and only re-adds the target.
