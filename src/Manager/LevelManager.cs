@@ -369,9 +369,9 @@ namespace Manager
 		private void RespawnRocketPoint()
 		{
 		    var objects = Resources.FindObjectsOfTypeAll(typeof(Things.RocketPoint.RocketPoint));
-			foreach (var holeColliderScript in objects)
+			foreach (var rocketPoint in objects)
 			{
-                ((IRespawning)holeColliderScript).Respawn();
+                ((IRespawning)rocketPoint).Respawn();
             }
         }
 
