@@ -236,7 +236,7 @@ namespace Manager
             RespawnRocketPoint();
 
 		    // The camera is moved after CameraRepositionTime so restored objects settle first.
-		    var t = DOTween.Sequence().SetAutoKill(true)
+		    DOTween.Sequence().SetAutoKill(true)
 		        .SetDelay(CameraRepositionTime)
 		        .OnComplete(() => CameraReposition());
 		}  
