@@ -86,7 +86,7 @@ namespace Manager
 
 		public void LevelSetup()
 		{
-		    // Kills only tweens with the "tweenable" id, leaving other tweens running.
+		    // Kills every tween except those with the "tweenable" id.
 		    DOTween.KillAll(false, "tweenable");
 		    
 
