@@ -108,12 +108,12 @@ namespace Dialogs
             _startedDeactivate = true;
             // The id is compared by reference, so it matches only when the interned GOTO_ID
             // literal was assigned. SingleOrDefault throws if two level jumps are queued.
-            var go_res = _sequences.SingleOrDefault(c => ReferenceEquals(c.id, GOTO_ID));
-            if (go_res != null)
+            var gotoSequence = _sequences.SingleOrDefault(c => ReferenceEquals(c.id, GOTO_ID));
+            if (gotoSequence != null)
             {
                 // With a level jump queued, closing plays the jump and skips the panel slide-out
                 // and StartLevel.
-                go_res.Play().OnComplete(() =>
+                gotoSequence.Play().OnComplete(() =>
                 {
                     _sequences.ForEach(c =>
                     {
