@@ -247,8 +247,7 @@ namespace Dialogs
         #region creation
         private Sequence Create(TweenAction tweenAction)
         {
-            var seq = CreateSequenceByTweenAction(tweenAction);
-            return seq;
+            return CreateSequenceByTweenAction(tweenAction);
         }
 
         private Sequence CreateSequenceByTweenAction(TweenAction tweenAction)
