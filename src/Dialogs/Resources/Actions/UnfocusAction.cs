@@ -22,7 +22,7 @@ namespace Dialogs.Resources.Actions
             if (obj.GetComponent<RectTransform>())
             {
                 // The tween is appended to the sequence and also played by hand in OnPlay.
-                var tween1 = obj.GetComponent<RectTransform>().DOAnchorPosX((int)dir, animationDuration).Pause();
+                var tween1 = obj.GetComponent<RectTransform>().DOAnchorPosX(dir, animationDuration).Pause();
                 result.Append(tween1);
                 result.OnPlay(() =>
                 {
@@ -54,7 +54,7 @@ namespace Assets.Scripts.Dialogs.Resources
             result.SetDelay(animationDuration);
             if (obj.GetComponent<RectTransform>())
             {
-                var tween1 = obj.GetComponent<RectTransform>().DOAnchorPosX((int)dir, animationDuration).Pause();
+                var tween1 = obj.GetComponent<RectTransform>().DOAnchorPosX(dir, animationDuration).Pause();
                 result.Append(tween1);
                 result.OnPlay(() =>
                 {
