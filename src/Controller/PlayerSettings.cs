@@ -41,9 +41,9 @@ namespace Controller
         {
             var resolutions = GetResolutions();
 
-            var minResolution = resolutions.First();
+            var largestResolution = resolutions.First();
             var currentResolution = Screen.currentResolution;
-            var websiteResolution = string.Format("{0}x{1}", Screen.currentResolution.width, Screen.currentResolution.height);
+            var currentResolutionKey = string.Format("{0}x{1}", Screen.currentResolution.width, Screen.currentResolution.height);
 
             // Throws if no AudioSource outputs to a mixer group named "Effects"; every AudioSource
             // in the scene must also have an output group.
@@ -69,7 +69,7 @@ namespace Controller
                     Value = string.Format("{0}x{1}", c.width, c.height)
                 }).ToList();
                 // With no saved key, the current screen resolution is preselected.
-                Resolution.SetCurrentKey(TryGetValue("KeyResolution", websiteResolution));
+                Resolution.SetCurrentKey(TryGetValue("KeyResolution", currentResolutionKey));
                 Resolution.onValueChanged.AddListener((value) =>
                 {
                     SaveData("KeyResolution", value);
