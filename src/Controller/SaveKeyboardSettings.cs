@@ -37,9 +37,9 @@ namespace Controller
             });
 
             // With nothing stored the layout is 1, so the first toggle is the one selected.
-            var typePlayer = PlayerPrefs.GetInt("KeyboardType", 1);
+            var keyboardType = PlayerPrefs.GetInt("KeyboardType", 1);
             
-            if (typePlayer == 1)
+            if (keyboardType == 1)
             {
                 Button1.GetComponent<Toggle>().Select();
             }
