@@ -100,9 +100,9 @@ namespace Statistic.DataStorage
             }
         }
 
-        private bool CheckLevels(List<LevelInfo> levelsLevels)
+        private bool CheckLevels(List<LevelInfo> levels)
         {
-            foreach (var level in levelsLevels)
+            foreach (var level in levels)
             {
                 if (level.Id == null || string.IsNullOrEmpty(level.Id))
                 {
