@@ -43,13 +43,13 @@ namespace Assets
 				var startPosition = player.transform.position;
 				startPosition.y = player.transform.position.y + 7;
 				var position = GetRandomPosition(startPosition, 2, 15);
-				var newParticleSystem = Instantiate(currentEffect, position, Quaternion.identity);
+				Instantiate(currentEffect, position, Quaternion.identity);
 
 				position = GetRandomPosition(startPosition, 2, 15);
-				newParticleSystem = Instantiate(currentEffect, position, Quaternion.identity);
+				Instantiate(currentEffect, position, Quaternion.identity);
 				
 				position = GetRandomPosition(startPosition, 2, 15);
-				newParticleSystem = Instantiate(currentEffect, position, Quaternion.identity);
+				Instantiate(currentEffect, position, Quaternion.identity);
 			}
 			else
 			{
