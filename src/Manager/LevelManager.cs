@@ -86,7 +86,7 @@ namespace Manager
 
 		public void LevelSetup()
 		{
-		    // Kills only tweens with the "tweenable" id, leaving other tweens running.
+		    // Kills every tween except those with the "tweenable" id.
 		    DOTween.KillAll(false, "tweenable");
 		    
 
@@ -236,12 +236,12 @@ namespace Manager
             RespawnRocketPoint();
 
 		    // The camera is moved after CameraRepositionTime so restored objects settle first.
-		    var t = DOTween.Sequence().SetAutoKill(true)
+		    DOTween.Sequence().SetAutoKill(true)
 		        .SetDelay(CameraRepositionTime)
-		        .OnComplete(() => CameraPerosition());
+		        .OnComplete(() => CameraReposition());
 		}  
 
-	    private void CameraPerosition()
+	    private void CameraReposition()
 	    {
 	        Transform player = GameObject.FindGameObjectWithTag("Player").transform;
 	        // An offset within 0.01 of zero skips the instant move and only re-adds the target.
@@ -369,9 +369,9 @@ namespace Manager
 		private void RespawnRocketPoint()
 		{
 		    var objects = Resources.FindObjectsOfTypeAll(typeof(Things.RocketPoint.RocketPoint));
-			foreach (var holeColliderScript in objects)
+			foreach (var rocketPoint in objects)
 			{
-                ((IRespawning)holeColliderScript).Respawn();
+                ((IRespawning)rocketPoint).Respawn();
             }
         }
 
