@@ -13,10 +13,10 @@ public class ShootFist : Shoot
     private const float HAND_HEIGHT = 3f;
     private const float NEAR_TO_PLAYER = 5f;
 
-    void ShowBlood(GameObject enemyHealth)
+    void ShowBlood(GameObject enemy)
     {
-        var bloodScript = enemyHealth.GetComponentInChildren<Blood>();
-        var movement = enemyHealth.gameObject.GetComponent<IMovement>();
+        var bloodScript = enemy.GetComponentInChildren<Blood>();
+        var movement = enemy.gameObject.GetComponent<IMovement>();
         if (bloodScript != null && movement != null)
         {
             bloodScript.ShowBlood(movement.FacingLeft);
