@@ -50,7 +50,7 @@ namespace Game.Tests.Things
             var onHero = Creature<PandaDeath>(0, 1.2f);
             onHero.GetComponent<Rigidbody2D>().gravityScale = 0;
             var missed = Creature<PandaDeath>(30, 0);
-            missed.TimeToDead = 0.5f;
+            missed.TimeToDead = onHero.TimeToDead = 0.5f;
             Ground(30, -3.5f, 4);
             EngineLoop.RunFor(0.5f);
             Assert.Equal(80, hero.Left);
@@ -58,12 +58,11 @@ namespace Game.Tests.Things
             Assert.False(missed.GetComponent<Animator>().GetBool("Grounded")); // still falling
             EngineLoop.RunFor(0.6f);
             Assert.True(missed.GetComponent<Animator>().GetBool("Grounded"));
-            Assert.False(Dead(onHero) || Dead(missed));
+            Assert.True(Dead(onHero) && !Dead(missed));
             EngineLoop.RunFor(0.6f);
-            Assert.True(Dead(missed));
-            Assert.False(Dead(onHero));
+            Assert.True(Dead(missed) && onHero == null);
             EngineLoop.RunFor(0.5f);
-            Assert.True(missed == null && onHero != null);
+            Assert.True(missed == null);
             Assert.Equal(80, hero.Left);
         }
     }

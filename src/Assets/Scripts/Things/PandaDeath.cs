@@ -50,6 +50,9 @@ namespace Assets.Scripts.Things
                 playerHealth.Falling();
                 // Along with the fall, the player takes 5 damage, only once per creature.
                 playerHealth.TakeDamage(5);
+                // A creature that has hit the player dies a second later, as a missed one does
+                // after landing.
+                Invoke("Dead", 1);
             }
 
             if (_isChecked)
