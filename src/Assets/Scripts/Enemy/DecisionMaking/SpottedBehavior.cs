@@ -65,7 +65,7 @@ namespace Assets.Scripts.Enemy.DecisionMaking
             // player.
             GameObject player = GameObject.FindGameObjectWithTag("Player");
             _faceLeft = player.transform.position.x <= gameObject.transform.position.x;
-            if (player.transform.position.x > gameObject.transform.position.x)
+            if (!_faceLeft)
                 gameObject.transform.eulerAngles = new Vector2(0, 0);
             else
                 gameObject.transform.eulerAngles = new Vector2(0, 180);
