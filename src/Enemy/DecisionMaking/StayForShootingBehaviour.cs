@@ -186,11 +186,9 @@ namespace Enemy.DecisionMaking
 
             // Walking backwards without turning plays the walk animation in reverse, otherwise
             // forward, but only on animators that have this parameter.
-            if (_currentState == Assets.Scripts.Enemy.DecisionMaking.SpottedStates.MovingOut && !CanTurnaround &&
-                AnimatorHelper.ContainsParam(animator, "Multiplicator"))
-                animator.SetFloat("Multiplicator", -1);
-            else if (AnimatorHelper.ContainsParam(animator, "Multiplicator"))
-                animator.SetFloat("Multiplicator", 1);
+            if (AnimatorHelper.ContainsParam(animator, "Multiplicator"))
+                animator.SetFloat("Multiplicator",
+                    _currentState == Assets.Scripts.Enemy.DecisionMaking.SpottedStates.MovingOut && !CanTurnaround ? -1 : 1);
 
             animator.SetFloat("Speed", Speed);
         }
